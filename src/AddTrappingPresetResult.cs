@@ -1,0 +1,19 @@
+using Ixvera.Proglibs.Ipc2;
+
+namespace Ixvera.IFace.Colori
+{
+    /// <summary>
+    ///  <![CDATA[Result status of adding trapping preset request]]>
+    /// </summary>
+    public enum AddTrappingPresetResult
+    {
+        /// <summary>
+        /// Success = 0
+        /// </summary>
+        Success = 0, // Success
+        /// <summary>
+        /// NameAlreadyExists = 1
+        /// </summary>
+        NameAlreadyExists = 1, // NameAlreadyExists
+    }
+}

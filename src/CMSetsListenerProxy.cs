@@ -1,0 +1,129 @@
+using System;
+using Ixvera.Proglibs.Dus;
+using Ixvera.Proglibs.Ipc2;
+
+namespace Ixvera.IFace.Colori
+{
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("IdlCodeGeneratorCS3", "0.1")]
+    class CMSetsListenerProxy : ICMSetsListener, IProxy
+    {
+        /// <summary>
+        /// The Connection ID of this proxy
+        /// </summary>
+        public int StubId { get; }
+
+        private bool mDisposed = false;
+
+        private ConnectionHandler mConnectionHandler;
+
+        private readonly IInterfaceBrokers mBrokers;
+
+        /// <summary>
+        /// The reference count of this Proxy instance
+        /// </summary>
+        private int mReferenceCount = 1;
+        private byte mModuleId;
+
+        internal CMSetsListenerProxy(int stubId, ConnectionHandler connectionHandler, IInterfaceBrokers brokers)
+        {
+            StubId = stubId;
+            mConnectionHandler = connectionHandler;
+            mBrokers = brokers;
+            mModuleId = mConnectionHandler.GetModuleId("colori");
+        }
+
+        ~CMSetsListenerProxy()
+        {
+            try
+            {
+                if (!this.mDisposed)
+                {
+                    this.ReleaseReferences();
+                }
+            }
+            catch (Exception)
+            {
+                /// INTENT: we don't want an exception in the dispose method.
+            }
+        }
+
+        /// <summary>
+        /// Release all references this proxy might have in his input parameters, in a synchronous operation.
+        /// </summary>
+        public void ReleaseReferences()
+        {
+            this.mDisposed = true;
+            if (this.mConnectionHandler.IsConnected)
+            {
+                int methodId = (int)FunctionID.CMSETSLISTENER__REMOVE_REF;
+
+                {
+                    var request = this.mConnectionHandler.Allocate(13);
+                    IntMarshaller.Encode(request.Writer, StubId, mConnectionHandler);
+                    ByteMarshaller.Encode(request.Writer, mModuleId, mConnectionHandler);
+                    IntMarshaller.Encode(request.Writer, methodId, mConnectionHandler);
+                    IntMarshaller.Encode(request.Writer, mReferenceCount, mConnectionHandler);
+
+                    var result = this.mConnectionHandler.Send(request, true);
+                    this.mConnectionHandler.Free(result);
+                }
+            }
+
+            this.mConnectionHandler.RemoveProxy(StubId);
+        }
+
+        #pragma warning disable 108
+
+        public void IncreaseReferenceCount()
+        {
+            lock (this)
+            {
+                this.mReferenceCount++;
+            }
+        }
+
+        /// <summary>
+        /// Is called when the name of a color management set is changed.
+        /// </summary>
+        public void OnCMSetRename(string oldname, string newname)
+        {
+            int methodId = (int)FunctionID.CMSETSLISTENER_ON_CMSET_RENAME;
+            Int32 additional_size = sizeof(Int32) + sizeof(byte) + sizeof(Int32);
+            additional_size += StringMarshaller.SizeOf(oldname);
+            additional_size += StringMarshaller.SizeOf(newname);
+
+            var request = this.mConnectionHandler.Allocate(additional_size); ;
+            IntMarshaller.Encode(request.Writer, StubId, mConnectionHandler);
+            ByteMarshaller.Encode(request.Writer, mModuleId, mConnectionHandler);
+            IntMarshaller.Encode(request.Writer, methodId, mConnectionHandler);
+            StringMarshaller.Encode(request.Writer, oldname, this.mConnectionHandler);
+            StringMarshaller.Encode(request.Writer, newname, this.mConnectionHandler);
+
+            var response = this.mConnectionHandler.Send(request, true);
+            this.mConnectionHandler.Free(response);
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// Is called when a color management set has been removed.
+        /// </summary>
+        public void OnCMSetRemove(string name)
+        {
+            int methodId = (int)FunctionID.CMSETSLISTENER_ON_CMSET_REMOVE;
+            Int32 additional_size = sizeof(Int32) + sizeof(byte) + sizeof(Int32);
+            additional_size += StringMarshaller.SizeOf(name);
+
+            var request = this.mConnectionHandler.Allocate(additional_size); ;
+            IntMarshaller.Encode(request.Writer, StubId, mConnectionHandler);
+            ByteMarshaller.Encode(request.Writer, mModuleId, mConnectionHandler);
+            IntMarshaller.Encode(request.Writer, methodId, mConnectionHandler);
+            StringMarshaller.Encode(request.Writer, name, this.mConnectionHandler);
+
+            var response = this.mConnectionHandler.Send(request, true);
+            this.mConnectionHandler.Free(response);
+            GC.KeepAlive(this);
+        }
+
+        #pragma warning restore 108
+    }
+}

@@ -1,0 +1,590 @@
+using System;
+using Ixvera.Proglibs.Ipc2;
+using Ixvera.IFace.Printqualitysettings;
+namespace Ixvera.IFace.Colori
+{
+	/// <summary>
+	/// Client proxy for the remote colour defaults. Every call writes a 9-byte header of stub id (4
+	/// bytes), module id (1 byte) and method id (4 bytes), followed by any arguments, sends it and
+	/// waits for the reply. Method ids run from 31 to 56, and 30 is reserved for releasing
+	/// references, so the order here must match the service.
+	/// </summary>
+	internal class ColorDefaultsProxy : IColorDefaults, Ixvera.Proglibs.Ipc2.IProxy
+	{
+		public int StubId { get; }
+		/// <summary>
+		/// Starts at 1 for the reference that created this proxy; each IncreaseReferenceCount adds
+		/// one, and ReleaseReferences sends the total rather than releasing one at a time.
+		/// </summary>
+		private int mReferenceCount = 1;
+		internal ColorDefaultsProxy(int stubId,Ixvera.Proglibs.Ipc2.ConnectionHandler connectionHandler,IInterfaceBrokers brokers)
+		{
+			StubId = stubId;
+			mConnectionHandler = connectionHandler;
+			mBrokers = brokers;
+			// The module id is looked up once by name and written into every request header.
+			mModuleId = mConnectionHandler.GetModuleId("colori");
+		}
+		/// <summary>
+		/// Finalizer fallback for proxies never released explicitly. Exceptions are swallowed
+		/// because an exception escaping a finalizer thread ends the process.
+		/// </summary>
+		~ColorDefaultsProxy()
+		{
+			try
+			{
+				if (!mDisposed)
+					{
+						ReleaseReferences();
+					}
+			}
+			catch (Exception)
+			{
+			}
+		}
+		private bool mDisposed = false;
+		private Ixvera.Proglibs.Ipc2.ConnectionHandler mConnectionHandler;
+		private readonly IInterfaceBrokers mBrokers;
+		private byte mModuleId;
+		public void ReleaseReferences()
+		{
+			// Set before any remote work so the finalizer skips a second release once this method
+			// has run, even if the send below throws.
+			mDisposed = true;
+			
+			// Only a live connection can carry the release; when disconnected the message is
+			// skipped, but the proxy is still removed from the handler below.
+			if (mConnectionHandler.IsConnected)
+			{
+				// The release message is 13 bytes: stub id (4), module id (1), method id 30 (4)
+				// and the accumulated reference count (4), so the remote side can drop every
+				// reference this proxy holds in one call.
+				Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(13);
+				Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+				Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+				Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,30,mConnectionHandler);
+				Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,mReferenceCount,mConnectionHandler);
+				Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+				mConnectionHandler.Free(byteStream2);
+			}
+			// Runs whether or not the connection is up, so the handler never keeps a stub id whose
+			// proxy has been released.
+			mConnectionHandler.RemoveProxy(this.StubId);
+		}
+		public void IncreaseReferenceCount()
+		{
+			// Locks the proxy itself because the count may be bumped from several threads while
+			// the same stub is handed out again.
+			lock(this)
+			{
+				mReferenceCount++;
+			}
+		}
+
+		// method 0
+		public string GetDeviceRGBProfile()
+		{
+			// 9 bytes is the header alone: 4 for the stub id, 1 for the module id and 4 for the
+			// method id. Getters take no arguments.
+			int sizeOfRequest = 9;
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,31,mConnectionHandler);
+			// The second argument asks Send to wait for a reply; a null reply means the connection
+			// dropped, which the assert below reports because a result is expected.
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetDeviceRGBProfile' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",93,"GetDeviceRGBProfile");
+			System.String string_result_1 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
+			// The reply buffer is freed only after decoding has read everything it needs from it.
+			mConnectionHandler.Free(byteStream2);
+			// Keeps the proxy reachable until the call completes, so the finalizer cannot release
+			// the remote references while a request is still in flight.
+			System.GC.KeepAlive(this);
+			return string_result_1;
+
+
+
+		}
+
+		// method 1
+		public Ixvera.IFace.Printqualitysettings.RenderingIntent GetDeviceRGBIntent()
+		{
+			int sizeOfRequest = 9;
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,32,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetDeviceRGBIntent' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",112,"GetDeviceRGBIntent");
+			Ixvera.IFace.Printqualitysettings.RenderingIntent renderingIntent_result_1 = Ixvera.IFace.Printqualitysettings.RenderingIntentMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
+			mConnectionHandler.Free(byteStream2);
+			System.GC.KeepAlive(this);
+			return renderingIntent_result_1;
+
+
+
+		}
+
+		// method 2
+		public string GetDeviceCMYKProfile()
+		{
+			int sizeOfRequest = 9;
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,33,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetDeviceCMYKProfile' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",131,"GetDeviceCMYKProfile");
+			System.String string_result_1 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
+			mConnectionHandler.Free(byteStream2);
+			System.GC.KeepAlive(this);
+			return string_result_1;
+
+
+
+		}
+
+		// method 3
+		public Ixvera.IFace.Printqualitysettings.RenderingIntent GetDeviceCMYKIntent()
+		{
+			int sizeOfRequest = 9;
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,34,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetDeviceCMYKIntent' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",150,"GetDeviceCMYKIntent");
+			Ixvera.IFace.Printqualitysettings.RenderingIntent renderingIntent_result_1 = Ixvera.IFace.Printqualitysettings.RenderingIntentMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
+			mConnectionHandler.Free(byteStream2);
+			System.GC.KeepAlive(this);
+			return renderingIntent_result_1;
+
+
+
+		}
+
+		// method 4
+		public bool GetBlackAndWhite()
+		{
+			int sizeOfRequest = 9;
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,35,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetBlackAndWhite' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",169,"GetBlackAndWhite");
+			System.Boolean boolean_result_1 = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
+			mConnectionHandler.Free(byteStream2);
+			System.GC.KeepAlive(this);
+			return boolean_result_1;
+
+
+
+		}
+
+		// method 5
+		public bool GetBlackPreservation()
+		{
+			int sizeOfRequest = 9;
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,36,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetBlackPreservation' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",188,"GetBlackPreservation");
+			System.Boolean boolean_result_1 = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
+			mConnectionHandler.Free(byteStream2);
+			System.GC.KeepAlive(this);
+			return boolean_result_1;
+
+
+
+		}
+
+		// method 6
+		public bool GetCMYKSaturationIntentICCComplient()
+		{
+			int sizeOfRequest = 9;
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,37,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetCMYKSaturationIntentICCComplient' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",207,"GetCMYKSaturationIntentICCComplient");
+			System.Boolean boolean_result_1 = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
+			mConnectionHandler.Free(byteStream2);
+			System.GC.KeepAlive(this);
+			return boolean_result_1;
+
+
+
+		}
+
+		// method 7
+		public bool GetImageSmoothing()
+		{
+			int sizeOfRequest = 9;
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,38,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetImageSmoothing' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",226,"GetImageSmoothing");
+			System.Boolean boolean_result_1 = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
+			mConnectionHandler.Free(byteStream2);
+			System.GC.KeepAlive(this);
+			return boolean_result_1;
+
+
+
+		}
+
+		// method 8
+		public Ixvera.IFace.Printqualitysettings.ImageMoireReduction GetImageMoireReduction()
+		{
+			int sizeOfRequest = 9;
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,39,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetImageMoireReduction' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",245,"GetImageMoireReduction");
+			Ixvera.IFace.Printqualitysettings.ImageMoireReduction imageMoireReduction_result_1 = Ixvera.IFace.Printqualitysettings.ImageMoireReductionMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
+			mConnectionHandler.Free(byteStream2);
+			System.GC.KeepAlive(this);
+			return imageMoireReduction_result_1;
+
+
+
+		}
+
+		// method 9
+		public bool GetPDFOverprint()
+		{
+			int sizeOfRequest = 9;
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,40,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetPDFOverprint' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",264,"GetPDFOverprint");
+			System.Boolean boolean_result_1 = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
+			mConnectionHandler.Free(byteStream2);
+			System.GC.KeepAlive(this);
+			return boolean_result_1;
+
+
+
+		}
+
+		// method 10
+		public bool GetSpotcolorMatching()
+		{
+			int sizeOfRequest = 9;
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,41,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetSpotcolorMatching' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",283,"GetSpotcolorMatching");
+			System.Boolean boolean_result_1 = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
+			mConnectionHandler.Free(byteStream2);
+			System.GC.KeepAlive(this);
+			return boolean_result_1;
+
+
+
+		}
+
+		// method 11
+		public string GetDefaultCMSet()
+		{
+			int sizeOfRequest = 9;
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,42,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetDefaultCMSet' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",302,"GetDefaultCMSet");
+			System.String string_result_1 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
+			mConnectionHandler.Free(byteStream2);
+			System.GC.KeepAlive(this);
+			return string_result_1;
+
+
+
+		}
+
+		// method 12
+		public void SetDefaultCMSet(string name)
+		{
+			int sizeOfRequest = 9;
+			// The string size is added to the 9-byte header so the buffer holds the name. For
+			// example, if SizeOf returns 12, the request is 21 bytes.
+			sizeOfRequest+=Ixvera.Proglibs.Ipc2.StringMarshaller.SizeOf(name);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,43,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.StringMarshaller.Encode(byteStream.Writer,name,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			// No result is decoded here, so the reply is freed without the null check the getters
+			// make.
+			mConnectionHandler.Free(byteStream2);
+			System.GC.KeepAlive(this);
+
+		}
+
+		// method 13
+		public string GetDefaultColorMode()
+		{
+			int sizeOfRequest = 9;
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,44,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetDefaultColorMode' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",339,"GetDefaultColorMode");
+			System.String string_result_1 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
+			mConnectionHandler.Free(byteStream2);
+			System.GC.KeepAlive(this);
+			return string_result_1;
+
+
+
+		}
+
+		// method 14
+		public bool GetPdfOutputIntent()
+		{
+			int sizeOfRequest = 9;
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,45,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetPdfOutputIntent' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",358,"GetPdfOutputIntent");
+			System.Boolean boolean_result_1 = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
+			mConnectionHandler.Free(byteStream2);
+			System.GC.KeepAlive(this);
+			return boolean_result_1;
+
+
+
+		}
+
+		// method 15
+		public Ixvera.IFace.Printqualitysettings.OverruleEmbeddedProfileIntent GetOverruleRGB()
+		{
+			int sizeOfRequest = 9;
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,46,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetOverruleRGB' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",377,"GetOverruleRGB");
+			Ixvera.IFace.Printqualitysettings.OverruleEmbeddedProfileIntent overruleEmbeddedProfileIntent_result_1 = Ixvera.IFace.Printqualitysettings.OverruleEmbeddedProfileIntentMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
+			mConnectionHandler.Free(byteStream2);
+			System.GC.KeepAlive(this);
+			return overruleEmbeddedProfileIntent_result_1;
+
+
+
+		}
+
+		// method 16
+		public Ixvera.IFace.Printqualitysettings.OverruleEmbeddedProfileIntent GetOverruleCMYK()
+		{
+			int sizeOfRequest = 9;
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,47,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetOverruleCMYK' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",396,"GetOverruleCMYK");
+			Ixvera.IFace.Printqualitysettings.OverruleEmbeddedProfileIntent overruleEmbeddedProfileIntent_result_1 = Ixvera.IFace.Printqualitysettings.OverruleEmbeddedProfileIntentMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
+			mConnectionHandler.Free(byteStream2);
+			System.GC.KeepAlive(this);
+			return overruleEmbeddedProfileIntent_result_1;
+
+
+
+		}
+
+		// method 17
+		public string GetHalftoneForImages()
+		{
+			int sizeOfRequest = 9;
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,48,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetHalftoneForImages' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",415,"GetHalftoneForImages");
+			System.String string_result_1 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
+			mConnectionHandler.Free(byteStream2);
+			System.GC.KeepAlive(this);
+			return string_result_1;
+
+
+
+		}
+
+		// method 18
+		public string GetHalftoneForText()
+		{
+			int sizeOfRequest = 9;
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,49,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetHalftoneForText' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",434,"GetHalftoneForText");
+			System.String string_result_1 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
+			mConnectionHandler.Free(byteStream2);
+			System.GC.KeepAlive(this);
+			return string_result_1;
+
+
+
+		}
+
+		// method 19
+		public string GetHalftoneForGraphics()
+		{
+			int sizeOfRequest = 9;
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,50,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetHalftoneForGraphics' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",453,"GetHalftoneForGraphics");
+			System.String string_result_1 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
+			mConnectionHandler.Free(byteStream2);
+			System.GC.KeepAlive(this);
+			return string_result_1;
+
+
+
+		}
+
+		// method 20
+		public string GetHalftoneForGraphicsAndImages()
+		{
+			int sizeOfRequest = 9;
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,51,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetHalftoneForGraphicsAndImages' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",472,"GetHalftoneForGraphicsAndImages");
+			System.String string_result_1 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
+			mConnectionHandler.Free(byteStream2);
+			System.GC.KeepAlive(this);
+			return string_result_1;
+
+
+
+		}
+
+		// method 21
+		public MaximumCoveragePriority GetMaximumCoveragePriority()
+		{
+			int sizeOfRequest = 9;
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,52,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetMaximumCoveragePriority' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",491,"GetMaximumCoveragePriority");
+			MaximumCoveragePriority maximumCoveragePriority_result_1 = MaximumCoveragePriorityMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
+			mConnectionHandler.Free(byteStream2);
+			System.GC.KeepAlive(this);
+			return maximumCoveragePriority_result_1;
+
+
+
+		}
+
+		// method 22
+		public Ixvera.IFace.Printqualitysettings.ForceBlackOverprint GetForceBlackOverprint()
+		{
+			int sizeOfRequest = 9;
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,53,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetForceBlackOverprint' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",510,"GetForceBlackOverprint");
+			Ixvera.IFace.Printqualitysettings.ForceBlackOverprint forceBlackOverprint_result_1 = Ixvera.IFace.Printqualitysettings.ForceBlackOverprintMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
+			mConnectionHandler.Free(byteStream2);
+			System.GC.KeepAlive(this);
+			return forceBlackOverprint_result_1;
+
+
+
+		}
+
+		// method 23
+		public Ixvera.IFace.Printqualitysettings.BlackpointCompensation GetBlackpointCompensationType()
+		{
+			int sizeOfRequest = 9;
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,54,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetBlackpointCompensationType' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",529,"GetBlackpointCompensationType");
+			Ixvera.IFace.Printqualitysettings.BlackpointCompensation blackpointCompensation_result_1 = Ixvera.IFace.Printqualitysettings.BlackpointCompensationMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
+			mConnectionHandler.Free(byteStream2);
+			System.GC.KeepAlive(this);
+			return blackpointCompensation_result_1;
+
+
+
+		}
+
+		// method 24
+		public void Subscribe(IColorDefaultsListener listener)
+		{
+			int sizeOfRequest = 9;
+			// The listener's encoded size is added to the 9-byte header before allocating.
+			sizeOfRequest+=ColorDefaultsListenerMarshaller.SizeOf(listener);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,55,mConnectionHandler);
+			// The brokers are passed so the listener can be marshalled as a callback object that
+			// the service can call back into.
+			ColorDefaultsListenerMarshaller.Encode(byteStream.Writer,listener,mConnectionHandler,mBrokers);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			mConnectionHandler.Free(byteStream2);
+			// The listener is kept alive until the send finishes, so it cannot be collected while
+			// its reference is still being registered remotely.
+			System.GC.KeepAlive(listener);
+			System.GC.KeepAlive(this);
+
+		}
+
+		// method 25
+		public void Unsubscribe(IColorDefaultsListener listener)
+		{
+			int sizeOfRequest = 9;
+			// Sized and encoded exactly like Subscribe, so the service can match this listener to
+			// the one registered earlier.
+			sizeOfRequest+=ColorDefaultsListenerMarshaller.SizeOf(listener);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,56,mConnectionHandler);
+			ColorDefaultsListenerMarshaller.Encode(byteStream.Writer,listener,mConnectionHandler,mBrokers);
+			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			mConnectionHandler.Free(byteStream2);
+			// Keeps the listener reachable until the unsubscribe request has completed.
+			System.GC.KeepAlive(listener);
+			System.GC.KeepAlive(this);
+
+		}
+	}
+}

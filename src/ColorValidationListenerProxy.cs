@@ -1,0 +1,93 @@
+using System;
+using Ixvera.Proglibs.Ipc2;
+using Ixvera.Proglibs.Dus;
+using System.Collections.Generic;
+
+namespace Ixvera.IFace.Colori {
+/// <internal />
+	internal class ColorValidationListenerProxy : IColorValidationListener, IProxy {
+		private bool mDisposed;
+		private ConnectionHandler mConnectionHandler;
+		public int StubId { get; }
+		private byte mModuleId;
+		private readonly IInterfaceBrokers mBrokers;
+		private int mReferenceCount = 1;
+		
+		internal ColorValidationListenerProxy(int stubId, ConnectionHandler connectionHandler, IInterfaceBrokers brokers) {
+			this.StubId = stubId;
+			this.mConnectionHandler = connectionHandler;
+			mBrokers = brokers;
+			mModuleId = mConnectionHandler.GetModuleId("colori");
+		}
+
+		~ColorValidationListenerProxy() {
+			try{
+				if (!mDisposed) {
+					ReleaseReferences();
+				}
+			}
+			catch (Exception) {}
+		}
+
+		public void ReleaseReferences() {
+			mDisposed = true;
+
+			if (mConnectionHandler.IsConnected) {
+				ByteStream b = mConnectionHandler.Allocate(13);
+				IntMarshaller.Encode(b.Writer, StubId, mConnectionHandler);
+				ByteMarshaller.Encode(b.Writer, mModuleId, mConnectionHandler);
+				IntMarshaller.Encode(b.Writer, 297, mConnectionHandler);
+				IntMarshaller.Encode(b.Writer, mReferenceCount, mConnectionHandler);
+				ByteStream bRet = mConnectionHandler.Send(b,true);
+				mConnectionHandler.Free(bRet);
+			}
+
+			mConnectionHandler.RemoveProxy(StubId);
+		}
+		public void IncreaseReferenceCount() {
+			lock (this) {
+				mReferenceCount++;
+			}
+		}
+
+		public void ColorValidationScenarioChanged(ColorValidationScenario changedScenario) {
+			int cSizeMethodParams = 8+1;
+			cSizeMethodParams += ColorValidationScenarioMarshaller.SizeOf(changedScenario);
+			ByteStream b = mConnectionHandler.Allocate(cSizeMethodParams);
+			IntMarshaller.Encode(b.Writer, StubId, mConnectionHandler);
+			ByteMarshaller.Encode(b.Writer, mModuleId, mConnectionHandler);
+			IntMarshaller.Encode(b.Writer, 298, mConnectionHandler);
+			ColorValidationScenarioMarshaller.Encode(b.Writer, changedScenario, mConnectionHandler, mBrokers);
+			ByteStream bRet = mConnectionHandler.Send(b,true);
+			mConnectionHandler.Free(bRet);
+			GC.KeepAlive(this);	//Just to be sure it's not garbage collected for unsafe input like an enum
+
+		}
+		public void ColorValidationScenarioAdded(ColorValidationScenario addedScenario) {
+			int cSizeMethodParams = 8+1;
+			cSizeMethodParams += ColorValidationScenarioMarshaller.SizeOf(addedScenario);
+			ByteStream b = mConnectionHandler.Allocate(cSizeMethodParams);
+			IntMarshaller.Encode(b.Writer, StubId, mConnectionHandler);
+			ByteMarshaller.Encode(b.Writer, mModuleId, mConnectionHandler);
+			IntMarshaller.Encode(b.Writer, 299, mConnectionHandler);
+			ColorValidationScenarioMarshaller.Encode(b.Writer, addedScenario, mConnectionHandler, mBrokers);
+			ByteStream bRet = mConnectionHandler.Send(b,true);
+			mConnectionHandler.Free(bRet);
+			GC.KeepAlive(this);	//Just to be sure it's not garbage collected for unsafe input like an enum
+
+		}
+		public void ColorValidationScenariosRemoved(List<int> ids) {
+			int cSizeMethodParams = 8+1;
+			cSizeMethodParams += ColorValidationScenarioIdsMarshaller.SizeOf(ids);
+			ByteStream b = mConnectionHandler.Allocate(cSizeMethodParams);
+			IntMarshaller.Encode(b.Writer, StubId, mConnectionHandler);
+			ByteMarshaller.Encode(b.Writer, mModuleId, mConnectionHandler);
+			IntMarshaller.Encode(b.Writer, 300, mConnectionHandler);
+			ColorValidationScenarioIdsMarshaller.Encode(b.Writer, ids, mConnectionHandler, mBrokers);
+			ByteStream bRet = mConnectionHandler.Send(b,true);
+			mConnectionHandler.Free(bRet);
+			GC.KeepAlive(this);	//Just to be sure it's not garbage collected for unsafe input like an enum
+
+		}
+	}
+}

@@ -1,0 +1,107 @@
+using System;
+using Ixvera.Proglibs.Dus;
+using Ixvera.Proglibs.Ipc2;
+
+namespace Ixvera.IFace.Colori
+{
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("IdlCodeGeneratorCS3", "0.1")]
+    class ConversionDataListenerProxy : IConversionDataListener, IProxy
+    {
+        /// <summary>
+        /// The Connection ID of this proxy
+        /// </summary>
+        public int StubId { get; }
+
+        private bool mDisposed = false;
+
+        private ConnectionHandler mConnectionHandler;
+
+        private readonly IInterfaceBrokers mBrokers;
+
+        /// <summary>
+        /// The reference count of this Proxy instance
+        /// </summary>
+        private int mReferenceCount = 1;
+        private byte mModuleId;
+
+        internal ConversionDataListenerProxy(int stubId, ConnectionHandler connectionHandler, IInterfaceBrokers brokers)
+        {
+            StubId = stubId;
+            mConnectionHandler = connectionHandler;
+            mBrokers = brokers;
+            mModuleId = mConnectionHandler.GetModuleId("colori");
+        }
+
+        ~ConversionDataListenerProxy()
+        {
+            try
+            {
+                if (!this.mDisposed)
+                {
+                    this.ReleaseReferences();
+                }
+            }
+            catch (Exception)
+            {
+                /// INTENT: we don't want an exception in the dispose method.
+            }
+        }
+
+        /// <summary>
+        /// Release all references this proxy might have in his input parameters, in a synchronous operation.
+        /// </summary>
+        public void ReleaseReferences()
+        {
+            this.mDisposed = true;
+            if (this.mConnectionHandler.IsConnected)
+            {
+                int methodId = (int)FunctionID.CONVERSIONDATALISTENER__REMOVE_REF;
+
+                {
+                    var request = this.mConnectionHandler.Allocate(13);
+                    IntMarshaller.Encode(request.Writer, StubId, mConnectionHandler);
+                    ByteMarshaller.Encode(request.Writer, mModuleId, mConnectionHandler);
+                    IntMarshaller.Encode(request.Writer, methodId, mConnectionHandler);
+                    IntMarshaller.Encode(request.Writer, mReferenceCount, mConnectionHandler);
+
+                    var result = this.mConnectionHandler.Send(request, true);
+                    this.mConnectionHandler.Free(result);
+                }
+            }
+
+            this.mConnectionHandler.RemoveProxy(StubId);
+        }
+
+        #pragma warning disable 108
+
+        public void IncreaseReferenceCount()
+        {
+            lock (this)
+            {
+                this.mReferenceCount++;
+            }
+        }
+
+        /// <summary>
+        /// Called from Broker after the data has been set failed/successful
+        /// </summary>
+        public void ConversionDataSet(bool successful)
+        {
+            int methodId = (int)FunctionID.CONVERSIONDATALISTENER_CONVERSION_DATA_SET;
+            Int32 additional_size = sizeof(Int32) + sizeof(byte) + sizeof(Int32);
+            additional_size += BoolMarshaller.SizeOf(successful);
+
+            var request = this.mConnectionHandler.Allocate(additional_size); ;
+            IntMarshaller.Encode(request.Writer, StubId, mConnectionHandler);
+            ByteMarshaller.Encode(request.Writer, mModuleId, mConnectionHandler);
+            IntMarshaller.Encode(request.Writer, methodId, mConnectionHandler);
+            BoolMarshaller.Encode(request.Writer, successful, this.mConnectionHandler);
+
+            var response = this.mConnectionHandler.Send(request, true);
+            this.mConnectionHandler.Free(response);
+            GC.KeepAlive(this);
+        }
+
+        #pragma warning restore 108
+    }
+}

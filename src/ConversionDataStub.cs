@@ -1,0 +1,122 @@
+using System;
+using Ixvera.Proglibs.Dus;
+using Ixvera.Proglibs.Ipc2;
+
+namespace Ixvera.IFace.Colori
+{
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("IdlCodeGeneratorCS3", "0.1")]
+    class ConversionDataStub : IStub
+    {
+        private readonly byte mModuleId;
+
+        /// <summary>
+        /// The Broker's Connection object
+        /// </summary>
+        private readonly ConnectionHandler mConnection;
+
+        private readonly IInterfaceBrokers mBrokers;
+
+        private int mReferenceCount = 1;
+
+        internal ConversionDataStub(object key, int id, ConnectionHandler ch, IInterfaceBrokers brokers, IConversionData instance)
+        {
+            mModuleId = ch.GetModuleId("colori");
+            Key = key;
+            Id = id;
+            mConnection = ch;
+            mBrokers = brokers;
+            Instance = instance;
+        }
+
+        internal IConversionData Instance { get; }
+
+        public int Id { get; }
+
+        public object Key { get; }
+
+        public bool LogCall(int methodId)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// This function decodes the transfered messages by calling the appropriate function, and encodes the result if needed.
+        /// </summary>
+        /// <param name="data">Contains the received data.</param>
+        /// <param name="ch">Is needed for future calls.</param>
+        public ByteStream Receive(ByteStream data, ConnectionHandler ch)
+        {
+            ByteStream result = null;
+            ByteMarshaller.Decode(data.Reader, ch);
+            int methodId = IntMarshaller.Decode(data.Reader, ch);
+            FunctionID functionId = (FunctionID)(methodId);
+            switch (functionId)
+            {
+                case FunctionID.CONVERSIONDATA__REMOVE_REF:
+                    {
+                        Int32 amount = IntMarshaller.Decode(data.Reader, ch);
+                        this.DecreaseReferenceCountLocked(amount);
+                        result = ch.Allocate(0);
+                        ch.Free(data);
+                    }
+                    break;
+                case FunctionID.CONVERSIONDATA_GET_ILS_CONVERSION_DATA:
+                    {
+                        string key = StringMarshaller.Decode(data.Reader, ch);
+                        ch.Free(data);
+
+                        string returnValue = Instance.GetIlsConversionData(key);
+                        Int32 returnValueSize = 0;
+                        returnValueSize += StringMarshaller.SizeOf(returnValue);
+                        result = ch.Allocate(returnValueSize);
+                        StringMarshaller.Encode(result.Writer, returnValue, ch);
+                    }
+                    break;
+                case FunctionID.CONVERSIONDATA_SET_ILS_CONVERSION_DATA:
+                    {
+                        string key = StringMarshaller.Decode(data.Reader, ch);
+                        string filePath = StringMarshaller.Decode(data.Reader, ch);
+                        IConversionDataListener listener = ConversionDataListenerMarshaller.Decode(data.Reader, ch, this.mBrokers);
+                        ch.Free(data);
+
+                        Instance.SetIlsConversionData(key, filePath, listener);
+                        Int32 returnValueSize = 0;
+                        result = ch.Allocate(returnValueSize);
+                    }
+                    break;
+                case FunctionID.CONVERSIONDATA_CLEAR_ILS_CONVERSION_DATA:
+                    {
+                        string key = StringMarshaller.Decode(data.Reader, ch);
+                        ch.Free(data);
+
+                        Instance.ClearIlsConversionData(key);
+                        Int32 returnValueSize = 0;
+                        result = ch.Allocate(returnValueSize);
+                    }
+                    break;
+                default:
+                     Dus.Fatal("Unsupported method: " + methodId);
+                    break;
+            }
+
+            return result;
+        }
+
+        public void IncreaseReferenceCount()
+        {
+            this.mReferenceCount++;
+        }
+
+        public int DecreaseReferenceCount(int amount)
+        {
+            this.mReferenceCount -= amount;
+            Dus.Assert(this.mReferenceCount >= 0, "Negative reference count");
+            return this.mReferenceCount;
+        }
+
+        private void DecreaseReferenceCountLocked(int amount)
+        {
+            this.mConnection.DecreaseStubReferenceCount(this, amount, typeof(IConversionData));
+        }
+    }
+}

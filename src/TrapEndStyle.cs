@@ -1,0 +1,11 @@
+namespace Ixvera.IFace.Colori
+{
+   /// <summary>
+   /// How trap ends are drawn.
+   /// </summary>
+   public enum TrapEndStyle
+   {
+      Miter,
+      Overlap
+   }
+}
