@@ -1,0 +1,11 @@
+namespace Ixvera.IFace.Colori
+{
+    /// <summary>
+    /// Outcome code of the request and the id it concerns.
+    /// </summary>
+    public class ColorMappingGroupUpdateResult
+    {
+        public ColorMappingGroupUpdateResultCode ResultCode { get; set; }
+        public int Id { get; set; }
+    }
+}
