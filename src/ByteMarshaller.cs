@@ -5,6 +5,8 @@ namespace Ixvera.IFace.Colori
 {
 	internal static class ByteMarshaller
 	{
+		internal const int minSize = 1;
+
 		/// <summary>
 		/// Always one byte, so callers can add up sizes before writing.
 		/// </summary>

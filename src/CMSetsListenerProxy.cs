@@ -87,7 +87,7 @@ namespace Ixvera.IFace.Colori
         /// </summary>
         public void OnCMSetRename(string oldname, string newname)
         {
-            int methodId = (int)FunctionID.CMSETSLISTENER_ON_CMSET_RENAME;
+            int methodId = (int)FunctionID.CMSETSLISTENER_ON_CM_SET_RENAME;
             Int32 additional_size = sizeof(Int32) + sizeof(byte) + sizeof(Int32);
             additional_size += StringMarshaller.SizeOf(oldname);
             additional_size += StringMarshaller.SizeOf(newname);
@@ -109,7 +109,7 @@ namespace Ixvera.IFace.Colori
         /// </summary>
         public void OnCMSetRemove(string name)
         {
-            int methodId = (int)FunctionID.CMSETSLISTENER_ON_CMSET_REMOVE;
+            int methodId = (int)FunctionID.CMSETSLISTENER_ON_CM_SET_REMOVE;
             Int32 additional_size = sizeof(Int32) + sizeof(byte) + sizeof(Int32);
             additional_size += StringMarshaller.SizeOf(name);
 

@@ -56,7 +56,7 @@ namespace Ixvera.IFace.Colori
             mConnectionHandler  = connectionHandler;
             mBrokers            = brokers;
             // Must resolve to the same module ID the server-side stub reads.
-            mModuleId           = mConnectionHandler.GetModuleId(InterfaceData.MODULE_NAME);
+            mModuleId           = mConnectionHandler.GetModuleId(Defines.ModuleName);
         } // ColorBarListenerProxy
 
 

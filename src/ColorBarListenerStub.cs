@@ -47,7 +47,7 @@ namespace Ixvera.IFace.Colori
         internal ColorBarListenerStub(object key, int id, ConnectionHandler ch, IInterfaceBrokers brokers, IColorBarListener instance)
         {
             // Must equal the module ID the proxy writes.
-            mModuleId = ch.GetModuleId(InterfaceData.MODULE_NAME);
+            mModuleId = ch.GetModuleId(Defines.ModuleName);
             Key = key;
             Id = id;
             mConnection = ch;

@@ -64,7 +64,7 @@ namespace Ixvera.IFace.Colori
             // The module ID is looked up once here and then written into every message header, so
             // a connection that registers the module under another name would route calls
             // elsewhere.
-            mModuleId           = mConnectionHandler.GetModuleId(InterfaceData.MODULE_NAME);
+            mModuleId           = mConnectionHandler.GetModuleId(Defines.ModuleName);
         } // ColorBarsProxy
 
 

@@ -48,7 +48,7 @@ namespace Ixvera.IFace.Colori
         internal ColorBarsStub(object key, int id, ConnectionHandler ch, IInterfaceBrokers brokers, IColorBars instance)
         {
             // Read from the handler once, so this matches the module ID the proxy writes.
-            mModuleId = ch.GetModuleId(InterfaceData.MODULE_NAME);
+            mModuleId = ch.GetModuleId(Defines.ModuleName);
             Key = key;
             Id = id;
             mConnection = ch;

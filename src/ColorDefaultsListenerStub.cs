@@ -53,7 +53,7 @@ namespace Ixvera.IFace.Colori
                     break;
                 }
                 default:
-                    Dus.Dus.Fatal("Unsupported method: " + funcIdInt);
+                    Dus.Fatal("Unsupported method: " + funcIdInt);
                     break;
             }
 
@@ -74,7 +74,7 @@ namespace Ixvera.IFace.Colori
         public int DecreaseReferenceCount(int amount)
         {
             mReferenceCount -= amount;
-            Dus.Dus.Assert(mReferenceCount >= 0, "Negative reference count");
+            Dus.Assert(mReferenceCount >= 0, "Negative reference count");
             return mReferenceCount;
         }
 

@@ -344,7 +344,7 @@ namespace Ixvera.IFace.Colori
                 // Any id not listed here is treated as a fatal protocol mismatch; retVal stays
                 // null.
                 default:
-                    Dus.Dus.Fatal("Unsupported method: " + funcIdInt);
+                    Dus.Fatal("Unsupported method: " + funcIdInt);
                     break;
             }
 
@@ -373,7 +373,7 @@ namespace Ixvera.IFace.Colori
         public int DecreaseReferenceCount(int amount)
         {
             mReferenceCount -= amount;
-            Dus.Dus.Assert(mReferenceCount >= 0, "Negative reference count");
+            Dus.Assert(mReferenceCount >= 0, "Negative reference count");
             return mReferenceCount;
         }
 

@@ -768,46 +768,6 @@ namespace Ixvera.IFace.Colori
          string name );   
    }
   
-   // A class with interface to Spotcolor Library.
-   
-   public interface ISpotcolorLibrary
-   {
-      /// get the library name
-      string GetName (); 
-    
-      /// set the If the  library name
-      void SetName (string name); 
-
-      /// gets the library description 
-      string GetDescription (); 
-    
-      /// set the library description 
-      void SetDescription (string description); 
-    
-      /// return if a predefined library or not
-      bool GetLibraryType (); 
-   }
-
-   // A Listener class for change notification of Spotcolors Library-s.
-  
-   //Note: the Name cannot be changed for an existing Library 
-   //      A change to a Library can only change its description it is 
-   //      no anonymous library.
-   public interface ISpotcolorLibraryListener
-   {
-     // call back if a new Library has been added 
-      void LibraryAdded(
-         string name );
-    
-     // call back if a Library has been changed or removed. 
-      void LibraryChanged(
-         string name );
-
-     // call back if a Library has been removed. 
-      void LibraryRemoved(
-         string name );
-   }
- 
    //
    // A Listener class to get informed of the configuration being changed.
    //
@@ -817,62 +777,6 @@ namespace Ixvera.IFace.Colori
       void OnConfigurationChange();
    }
   
-   // The color profile interface.
-   
-   public interface IProfile
-   {
-      /// return true if this is factory installed born data
-      bool IsFactoryInstalled();
-
-      /// return profile class
-      ProfileClassType GetProfileClass(); 
-
-      /// get the name used (for displaying)
-      string GetInputProfile();
-
-      /// set the name (for displaying) 
-      void SetInputProfile(string name); 
-
-      /// get the output profile used
-      string GetOutputProfile();
-
-      /// set the output profile 
-      void SetOutputProfile(string path);
-
-      /// return the id
-      string GetName(); 
-
-      /// set the If the  file name
-      void SetName (string name); 
-
-      /// gets the file description 
-      string GetDescription (); 
-
-      /// set the file description 
-      void SetDescription (string description); 
-
-      // adjustment data that is applied to the ink channels 
-      CmykCurveSettings GetAdjustment();
-
-      // calibration data that compensates the behaviour of a device in device color space. 
-      // Used for the combined curve. 
-      CMYKCurves GetCalibration(
-         HalftoneSheetSide halftoneSheetSide
-         );
-    
-         // calculate device color
-      IntentCMYKColor CalculateDeviceColor ( 
-      IntentLabColor          lab  );
-
-      // calulcate a list of device colors
-      List<IntentCMYKColor> CalculateDeviceColors ( 
-         List<IntentLabColor>   labList );
-      
-      // calulcate Lab (inverse of above)
-      IntentLabColor CalculateLab(
-         IntentCMYKColor    cmyk  );
-   }
-
    // The color bar listener interface.
    public interface IColorBarListener
    {

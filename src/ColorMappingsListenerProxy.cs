@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Ixvera.Proglibs.Dus;
 using Ixvera.Proglibs.Ipc2;
-using Spotcolors;
-using Ifaces;
 
 namespace Ixvera.IFace.Colori {
 internal class ColorMappingsListenerProxy

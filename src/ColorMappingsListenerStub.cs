@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Ixvera.Proglibs.Dus;
 using Ixvera.Proglibs.Ipc2;
-using Spotcolors;
-using Ifaces;
 
 namespace Ixvera.IFace.Colori {
 /// <summary>

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 
-using Ixvera.Dus.Exceptions;
-using Ixvera.Dus.LogFramework;
-using Ixvera.Dus.Status;
 using Ixvera.Proglibs.Ipc2;
 
 namespace Ixvera.IFace.Colori {

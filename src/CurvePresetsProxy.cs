@@ -79,7 +79,7 @@ namespace Ixvera.IFace.Colori
             var replyBa = mConnectionHandler.Send(ba, true);
             // Methods with results cannot continue on a null reply, so a lost connection is
             // asserted here; void methods just free it.
-            Dus.Dus.Assert(replyBa != null, "The connection was lost unexpectedly during method call but 'CurvePresets.GetNames' has a return value or out params!");
+            Dus.Assert(replyBa != null, "The connection was lost unexpectedly during method call but 'CurvePresets.GetNames' has a return value or out params!");
             var retVal = NameListMarshaller.Decode(replyBa.Reader, mConnectionHandler, mBrokers);
 
             mConnectionHandler.Free(replyBa);
@@ -102,7 +102,7 @@ namespace Ixvera.IFace.Colori
             StringMarshaller.Encode(ba.Writer, name, mConnectionHandler);
 
             var replyBa = mConnectionHandler.Send(ba, true);
-            Dus.Dus.Assert(replyBa != null, "The connection was lost unexpectedly during method call but 'CurvePresets.Get' has a return value or out params!");
+            Dus.Assert(replyBa != null, "The connection was lost unexpectedly during method call but 'CurvePresets.Get' has a return value or out params!");
             var retVal = BoolMarshaller.Decode(replyBa.Reader, mConnectionHandler);
             curvePreset = CmykCurveSettingsMarshaller.Decode(replyBa.Reader, mConnectionHandler, mBrokers);
 
@@ -136,7 +136,7 @@ namespace Ixvera.IFace.Colori
             StringMarshaller.Encode(ba.Writer, name, mConnectionHandler);
 
             var replyBa = mConnectionHandler.Send(ba, true);
-            Dus.Dus.Assert(replyBa != null, "The connection was lost unexpectedly during method call but 'CurvePresets.Remove' has a return value or out params!");
+            Dus.Assert(replyBa != null, "The connection was lost unexpectedly during method call but 'CurvePresets.Remove' has a return value or out params!");
             var retVal = BoolMarshaller.Decode(replyBa.Reader, mConnectionHandler);
 
             mConnectionHandler.Free(replyBa);

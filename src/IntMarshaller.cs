@@ -5,6 +5,8 @@ namespace Ixvera.IFace.Colori
 {
 	internal static class IntMarshaller
 	{
+		internal const int minSize = 4;
+
 		/// <summary>
 		/// Four bytes, little-endian as BinaryWriter stores it; the colour marshallers build on
 		/// this.

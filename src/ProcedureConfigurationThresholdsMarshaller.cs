@@ -1,7 +1,5 @@
 using Ixvera.Proglibs.Dus;
 using Ixvera.Proglibs.Ipc2;
-using Ixvera.Iface.ColoriCommon; // Includes: [ ColoriCommonTypes ]
-using Ixvera.Iface.GammaConfiguration; // Includes: [ GammaConfigurationTypes ]
 
 namespace Ixvera.IFace.Colori
 {

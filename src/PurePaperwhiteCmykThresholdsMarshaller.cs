@@ -1,6 +1,5 @@
 using Ixvera.Proglibs.Dus;
 using Ixvera.Proglibs.Ipc2;
-using Ixvera.Iface.ColoriCommon; // Includes: [ ColoriCommonTypes ]
 
 namespace Ixvera.IFace.Colori
 {

@@ -1,5 +1,4 @@
 using Ixvera.Proglibs.Ipc2;
-using printqualitysettings;
 using System.Collections.Generic;
 using Ixvera.Proglibs.Dus;
 

@@ -31,7 +31,7 @@ namespace Ixvera.Proglibs.Ipc2
         {
         }
 
-        public ByteStream(byte[] data) : this(new MemoryStream(data, false))
+        public ByteStream(byte[] data) : this(new MemoryStream(data))
         {
         }
 

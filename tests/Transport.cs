@@ -1,0 +1,32 @@
+using System;
+using Ixvera.IFace.Colori;
+using Moq;
+using Xunit;
+
+// The tests share the process-wide connector and its port, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Colori.Tests
+{
+    /// <summary>
+    /// A server registered with ServerConnector.RegisterServer around the test's mock, and a client
+    /// connected to it with ServerConnector.Connect.
+    /// </summary>
+    public abstract class Transport : IDisposable
+    {
+        protected readonly Mock<IServer> Server = new Mock<IServer>();
+        protected readonly IServer Client;
+
+        protected Transport()
+        {
+            ServerConnector.RegisterServer(Server.Object);
+            Client = ServerConnector.Connect();
+        }
+
+        public void Dispose()
+        {
+            ServerConnector.Disconnect(Client);
+            ServerConnector.UnregisterServer();
+        }
+    }
+}
