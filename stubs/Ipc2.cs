@@ -382,9 +382,9 @@ namespace Ixvera.Proglibs.Ipc2
                         ch.Start();
                     }
                 }
-                catch (SocketException)
+                catch (Exception e) when (e is SocketException || e is InvalidOperationException || e is ObjectDisposedException)
                 {
-                    // The listener was stopped.
+                    // The listener was stopped, also before this thread first waited on it.
                 }
             });
             acceptor.IsBackground = true;
