@@ -22,12 +22,15 @@ namespace Ixvera.Proglibs.Ipc2
         public const int ProxyHeaderSize = 9;
     }
 
-    /// <summary>A message being written or read: little-endian, over a MemoryStream.</summary>
+    /// <summary>
+    /// A message being written or read: little-endian, over a MemoryStream. One that is allocated has
+    /// exactly the allocated size and must be written full.
+    /// </summary>
     public class ByteStream
     {
         private readonly MemoryStream mStream;
 
-        public ByteStream(int capacity) : this(new MemoryStream(capacity))
+        public ByteStream(int size) : this(new MemoryStream(new byte[size], true))
         {
         }
 
@@ -48,6 +51,7 @@ namespace Ixvera.Proglibs.Ipc2
 
         internal byte[] ToArray()
         {
+            Dus.Dus.Assert(mStream.Position == mStream.Length, mStream.Length + " bytes allocated, " + mStream.Position + " written");
             return mStream.ToArray();
         }
 

@@ -29,6 +29,17 @@ namespace Colori.Tests
         }
 
         [Fact]
+        public void ServersExceptionReachesTheCallerAndTheConnectionStaysUp()
+        {
+            Server.Setup(s => s.CreateReport("bad", It.IsAny<List<CmSetNameMapping>>())).Throws(new ArgumentException("no such set"));
+            Server.Setup(s => s.CreateReport("good", It.IsAny<List<CmSetNameMapping>>())).Returns(true);
+
+            var e = Assert.Throws<InvalidOperationException>(() => Client.CreateReport("bad", new List<CmSetNameMapping>()));
+            Assert.Contains("no such set", e.Message);
+            Assert.True(Client.CreateReport("good", new List<CmSetNameMapping>()));
+        }
+
+        [Fact]
         public void ServerCallsReachTheServerAndReturn()
         {
             var settings = new Mock<ISettings>();

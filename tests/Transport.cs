@@ -1,4 +1,5 @@
 using System;
+using System.Linq.Expressions;
 using Ixvera.IFace.Colori;
 using Moq;
 using Xunit;
@@ -21,6 +22,17 @@ namespace Colori.Tests
         {
             ServerConnector.RegisterServer(Server.Object);
             Client = ServerConnector.Connect();
+        }
+
+        /// <summary>
+        /// The client's proxy for an area of a configuration, whose server side is the test's object.
+        /// </summary>
+        protected T Remote<T>(Expression<Func<IConfiguration, T>> getter, T served) where T : class
+        {
+            var configuration = new Mock<IConfiguration>();
+            configuration.Setup(getter).Returns(served);
+            Server.Setup(s => s.OpenConfiguration("test", false, false)).Returns(configuration.Object);
+            return getter.Compile()(Client.OpenConfiguration("test", false, false));
         }
 
         public void Dispose()
