@@ -87,6 +87,8 @@ namespace Ixvera.Proglibs.Ipc2
     /// </summary>
     public class ConnectionHandler
     {
+        /// <summary>The stub id that stands for a null reference.</summary>
+        private const int NullId = -1;
         private const byte KindRequest = 0;
         private const byte KindReply = 1;
         private const byte KindError = 2;
@@ -99,7 +101,7 @@ namespace Ixvera.Proglibs.Ipc2
         private readonly Dictionary<int, IStub> mStubs = new Dictionary<int, IStub>();
         private readonly Dictionary<object, Dictionary<Type, IStub>> mStubsByKey = new Dictionary<object, Dictionary<Type, IStub>>(ReferenceEqualityComparer.Instance);
         private readonly Dictionary<int, object> mStubKeys = new Dictionary<int, object>();
-        private readonly Dictionary<int, IProxy> mProxies = new Dictionary<int, IProxy>();
+        private readonly Dictionary<int, WeakReference<IProxy>> mProxies = new Dictionary<int, WeakReference<IProxy>>();
         private int mNextStubId;
         private int mNextRequestId;
         private volatile bool mConnected = true;
@@ -119,6 +121,9 @@ namespace Ixvera.Proglibs.Ipc2
         {
             get { return mConnected; }
         }
+
+        /// <summary>Raised when the connection closes, so that the connector lets go of it.</summary>
+        internal event Action<ConnectionHandler> Closed;
 
         internal void Start()
         {
@@ -149,8 +154,9 @@ namespace Ixvera.Proglibs.Ipc2
         }
 
         /// <summary>
-        /// Sends the request and, when waiting, returns the reply with its Reader at the first byte, or null
-        /// when the connection is lost. A request that failed on the other side throws with its message.
+        /// Sends the request and returns the reply with its Reader at the first byte, or null when the
+        /// connection is lost. A request that failed on the other side throws with its message. Every call
+        /// waits for its reply, whatever waitForReply says.
         /// </summary>
         public ByteStream Send(ByteStream request, bool waitForReply)
         {
@@ -164,12 +170,9 @@ namespace Ixvera.Proglibs.Ipc2
                 {
                     return null;
                 }
-                if (waitForReply)
-                {
-                    mPending[requestId] = pending;
-                }
+                mPending[requestId] = pending;
             }
-            if (!WriteFrame(requestId, KindRequest, payload) || !waitForReply)
+            if (!WriteFrame(requestId, KindRequest, payload))
             {
                 return null;
             }
@@ -185,9 +188,16 @@ namespace Ixvera.Proglibs.Ipc2
             return new ByteStream(reply.Item2);
         }
 
-        /// <summary>One stub per object and type on this connection; handing it out again raises its count.</summary>
+        /// <summary>
+        /// One stub per object and type on this connection; handing it out again raises its count. A null
+        /// object gets a stub that is not kept, whose id stands for null.
+        /// </summary>
         public IStub GetOrCreateStub(object key, Type type, StubFactory factory)
         {
+            if (key == null)
+            {
+                return factory(null, NullId, this);
+            }
             lock (mStubs)
             {
                 Dictionary<Type, IStub> byType;
@@ -210,19 +220,27 @@ namespace Ixvera.Proglibs.Ipc2
             }
         }
 
-        /// <summary>One proxy per stub id; handing it out again raises its count.</summary>
+        /// <summary>
+        /// One proxy per stub id, held weakly so that a dropped proxy is collected and its finalizer releases
+        /// the stub; handing it out again raises its count. The id that stands for null gives null.
+        /// </summary>
         public IProxy GetOrCreateProxy(int stubId, ProxyFactory factory)
         {
+            if (stubId == NullId)
+            {
+                return null;
+            }
             lock (mProxies)
             {
+                WeakReference<IProxy> reference;
                 IProxy proxy;
-                if (mProxies.TryGetValue(stubId, out proxy))
+                if (mProxies.TryGetValue(stubId, out reference) && reference.TryGetTarget(out proxy))
                 {
                     proxy.IncreaseReferenceCount();
                     return proxy;
                 }
                 proxy = factory(stubId, this);
-                mProxies[stubId] = proxy;
+                mProxies[stubId] = new WeakReference<IProxy>(proxy);
                 return proxy;
             }
         }
@@ -245,7 +263,7 @@ namespace Ixvera.Proglibs.Ipc2
             }
         }
 
-        /// <summary>Lowers the stub's count and drops the stub when it reaches zero.</summary>
+        /// <summary>Lowers the stub's count and drops the stub at zero, and its object once it has no stub.</summary>
         public void DecreaseStubReferenceCount(IStub stub, int amount, Type type)
         {
             lock (mStubs)
@@ -253,7 +271,12 @@ namespace Ixvera.Proglibs.Ipc2
                 if (stub.DecreaseReferenceCount(amount) == 0)
                 {
                     mStubs.Remove(stub.Id);
-                    mStubsByKey[mStubKeys[stub.Id]].Remove(type);
+                    object key = mStubKeys[stub.Id];
+                    mStubsByKey[key].Remove(type);
+                    if (mStubsByKey[key].Count == 0)
+                    {
+                        mStubsByKey.Remove(key);
+                    }
                     mStubKeys.Remove(stub.Id);
                 }
             }
@@ -273,6 +296,7 @@ namespace Ixvera.Proglibs.Ipc2
             {
                 pending.TrySetResult(null);
             }
+            Closed?.Invoke(this);
         }
 
         private bool WriteFrame(int requestId, byte kind, byte[] payload)
@@ -377,13 +401,7 @@ namespace Ixvera.Proglibs.Ipc2
                 {
                     while (true)
                     {
-                        ConnectionHandler ch = new ConnectionHandler(listener.AcceptTcpClient(), true, imports);
-                        ch.GetOrCreateStub(instance, type, factory);
-                        lock (mServed)
-                        {
-                            mServed.Add(ch);
-                        }
-                        ch.Start();
+                        Serve(listener.AcceptTcpClient(), type, instance, factory, imports);
                     }
                 }
                 catch (Exception e) when (e is SocketException || e is InvalidOperationException || e is ObjectDisposedException)
@@ -400,11 +418,35 @@ namespace Ixvera.Proglibs.Ipc2
             mListener.Stop();
             lock (mServed)
             {
-                foreach (ConnectionHandler ch in mServed)
+                foreach (ConnectionHandler ch in mServed.ToArray())
                 {
                     ch.Close();
                 }
-                mServed.Clear();
+            }
+        }
+
+        /// <summary>
+        /// Gives an accepted client a handler whose stub 0 is the registered instance. It is a method of its
+        /// own so that no frame of the acceptor keeps a handler that has closed.
+        /// </summary>
+        private void Serve(TcpClient client, Type type, object instance, StubFactory factory, List<string> imports)
+        {
+            ConnectionHandler ch = new ConnectionHandler(client, true, imports);
+            ch.GetOrCreateStub(instance, type, factory);
+            ch.Closed += Forget;
+            lock (mServed)
+            {
+                mServed.Add(ch);
+            }
+            ch.Start();
+        }
+
+        /// <summary>A served connection that closed leaves the list, and with it its stubs and their objects.</summary>
+        private void Forget(ConnectionHandler ch)
+        {
+            lock (mServed)
+            {
+                mServed.Remove(ch);
             }
         }
 

@@ -47,6 +47,8 @@ namespace Colori.Tests
             Assert.True(remote.Contains("Office"));
             Assert.True(remote.Get("Office", out IProfile got));
             Assert.Equal("Office", got.GetName());
+            Assert.False(remote.Get("Missing", out IProfile missing));
+            Assert.Null(missing);
             Assert.True(remote.GetCopy("Office", out IProfile copy));
             Assert.Same(got, copy);
             Assert.True(remote.Parse("New", "en", "/in/new.icc", out IProfile newProfile));
