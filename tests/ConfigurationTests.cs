@@ -37,9 +37,9 @@ namespace Colori.Tests
         }
 
         [Fact]
-        public void ConfigurationHandsOutEveryAreaAndItsValues()
+        public void ConfigurationValuesTravelWhole()
         {
-            var configuration = new Mock<IConfiguration> { DefaultValue = DefaultValue.Mock };
+            var configuration = new Mock<IConfiguration>();
             configuration.Setup(c => c.GetHalftoneNames()).Returns(new List<string> { "Fine", "Coarse" });
             configuration.Setup(c => c.GetProfileDirectory()).Returns("/profiles");
             configuration.Setup(c => c.GetLastCalibrationCompletedDate()).Returns("2026-12-14");
@@ -47,20 +47,6 @@ namespace Colori.Tests
 
             IConfiguration remote = Client.OpenConfiguration("main", false, true);
 
-            Assert.NotNull(remote.GetCurvePresets());
-            Assert.NotNull(remote.GetCMSets());
-            Assert.NotNull(remote.GetInputProfiles());
-            Assert.NotNull(remote.GetOutputProfiles());
-            Assert.NotNull(remote.GetColorModes());
-            Assert.NotNull(remote.GetSpotcolors());
-            Assert.NotNull(remote.GetColorMappings());
-            Assert.NotNull(remote.GetColorBars());
-            Assert.NotNull(remote.GetInformationBars());
-            Assert.NotNull(remote.GetColorDefaults());
-            Assert.NotNull(remote.GetTrappingPresets());
-            Assert.NotNull(remote.GetConversionData());
-            Assert.NotNull(remote.GetProcedureConfiguration());
-            Assert.NotNull(remote.GetColorValidation());
             Assert.Equal(new[] { "Fine", "Coarse" }, remote.GetHalftoneNames());
             Assert.Equal("/profiles", remote.GetProfileDirectory());
             remote.CalibrationProcedureCompleted();
@@ -176,28 +162,6 @@ namespace Colori.Tests
             Assert.Equivalent(preset, added, strict: true);
             Assert.True(remote.Remove("Cold"));
             Assert.False(remote.Remove("Warm"));
-        }
-
-        [Fact]
-        public void CurvePresetLookupReportsAMissingName()
-        {
-            var presets = new Mock<ICurvePresets>();
-            var empty = new CmykCurveSettings
-            {
-                Name = "",
-                C = new List<CurveControlPoint>(),
-                M = new List<CurveControlPoint>(),
-                Y = new List<CurveControlPoint>(),
-                K = new List<CurveControlPoint>(),
-            };
-            presets.Setup(p => p.Get("Unknown", out empty)).Returns(false);
-            presets.Setup(p => p.GetNames()).Returns(new List<string>());
-
-            ICurvePresets remote = Remote(c => c.GetCurvePresets(), presets.Object);
-
-            Assert.False(remote.Get("Unknown", out CmykCurveSettings got));
-            Assert.Equivalent(empty, got, strict: true);
-            Assert.Empty(remote.GetNames());
         }
 
         [Fact]

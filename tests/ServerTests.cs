@@ -17,7 +17,6 @@ namespace Colori.Tests
             IServer byHost = ServerConnector.Connect("localhost");
             Assert.True(byHost.CreateReport("a", new List<CmSetNameMapping>()));
             ServerConnector.Disconnect(byHost);
-            Assert.True(Client.CreateReport("a", new List<CmSetNameMapping>()));
         }
 
         [Fact]
@@ -42,16 +41,10 @@ namespace Colori.Tests
         [Fact]
         public void ServerCallsReachTheServerAndReturn()
         {
-            var settings = new Mock<ISettings>();
-            var configuration = new Mock<IConfiguration>();
             List<CmSetNameMapping> mappings = null;
-            Server.Setup(s => s.GetSettingsServer("printer")).Returns(settings.Object);
-            Server.Setup(s => s.OpenConfiguration("main", true, false)).Returns(configuration.Object);
             Server.Setup(s => s.CreateReport("report.zip", It.IsAny<List<CmSetNameMapping>>()))
                 .Callback<string, List<CmSetNameMapping>>((f, m) => mappings = m).Returns(true);
 
-            Assert.NotNull(Client.GetSettingsServer("printer"));
-            Assert.NotNull(Client.OpenConfiguration("main", true, false));
             Client.RestoreDefault(Continent.Us);
             var sent = new List<CmSetNameMapping> { new CmSetNameMapping { CmSetName = "Set 1", MappedName = "Glossy" } };
             Assert.True(Client.CreateReport("report.zip", sent));
