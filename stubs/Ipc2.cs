@@ -65,6 +65,8 @@ namespace Ixvera.Proglibs.Ipc2
     {
         int Id { get; }
 
+        object Key { get; }
+
         ByteStream Receive(ByteStream data, ConnectionHandler ch);
 
         void IncreaseReferenceCount();
@@ -100,7 +102,6 @@ namespace Ixvera.Proglibs.Ipc2
         private readonly Dictionary<int, TaskCompletionSource<Tuple<byte, byte[]>>> mPending = new Dictionary<int, TaskCompletionSource<Tuple<byte, byte[]>>>();
         private readonly Dictionary<int, IStub> mStubs = new Dictionary<int, IStub>();
         private readonly Dictionary<object, Dictionary<Type, IStub>> mStubsByKey = new Dictionary<object, Dictionary<Type, IStub>>(ReferenceEqualityComparer.Instance);
-        private readonly Dictionary<int, object> mStubKeys = new Dictionary<int, object>();
         private readonly Dictionary<int, WeakReference<IProxy>> mProxies = new Dictionary<int, WeakReference<IProxy>>();
         private int mNextStubId;
         private int mNextRequestId;
@@ -215,7 +216,6 @@ namespace Ixvera.Proglibs.Ipc2
                 stub = factory(key, mNextStubId++, this);
                 byType[type] = stub;
                 mStubs[stub.Id] = stub;
-                mStubKeys[stub.Id] = key;
                 return stub;
             }
         }
@@ -271,13 +271,11 @@ namespace Ixvera.Proglibs.Ipc2
                 if (stub.DecreaseReferenceCount(amount) == 0)
                 {
                     mStubs.Remove(stub.Id);
-                    object key = mStubKeys[stub.Id];
-                    mStubsByKey[key].Remove(type);
-                    if (mStubsByKey[key].Count == 0)
+                    mStubsByKey[stub.Key].Remove(type);
+                    if (mStubsByKey[stub.Key].Count == 0)
                     {
-                        mStubsByKey.Remove(key);
+                        mStubsByKey.Remove(stub.Key);
                     }
-                    mStubKeys.Remove(stub.Id);
                 }
             }
         }

@@ -13,6 +13,7 @@ namespace Colori.Tests
         {
             public OldServerStub(int id) { Id = id; }
             public int Id { get; }
+            public object Key { get; }
             public void IncreaseReferenceCount() { }
             public int DecreaseReferenceCount(int amount) { return 0; }
 
