@@ -21,14 +21,21 @@ namespace Ixvera.IFace.Colori {
 		~ActionReplyProxy() {
 			try{
 				if (!mDisposed) {
-					ReleaseReferences();
+					// Run on the thread pool, so the finalizer thread never waits for the peer's reply.
+					System.Threading.Tasks.Task.Run(ReleaseReferences);
 				}
 			}
 			catch (Exception) {}
 		}
 
 		public void ReleaseReferences() {
-			mDisposed = true;
+			lock (this) {
+				if (mDisposed) return;
+				mDisposed = true;
+			}
+			// Before the count is read: the handler raises a reused proxy's count under its own lock,
+			// which RemoveProxy takes, so no reference joins the count after it is sent.
+			mConnectionHandler.RemoveProxy(StubId);
 
 			if (mConnectionHandler.IsConnected) {
 				ByteStream b = mConnectionHandler.Allocate(13);
@@ -39,8 +46,6 @@ namespace Ixvera.IFace.Colori {
 				ByteStream bRet = mConnectionHandler.Send(b,true);
 				mConnectionHandler.Free(bRet);
 			}
-
-			mConnectionHandler.RemoveProxy(StubId);
 		}
 		public void IncreaseReferenceCount() {
 			lock (this) {

@@ -37,7 +37,8 @@ namespace Ixvera.IFace.Colori
       {
         if (!mDisposed)
         {
-          ReleaseReferences();
+          // Run on the thread pool, so the finalizer thread never waits for the peer's reply.
+          System.Threading.Tasks.Task.Run(ReleaseReferences);
         }
       }
       catch (Exception)
@@ -45,15 +46,22 @@ namespace Ixvera.IFace.Colori
     }
 
     /// <summary>
-    /// Tells the remote side how many references this proxy holds, then removes the proxy from the
-    /// connection handler. The removal happens whether or not the connection is still up, so the
+    /// Removes the proxy from the connection handler, then tells the remote side how many
+    /// references this proxy holds. The removal happens whether or not the connection is still up, so the
     /// handler never keeps a proxy that has been released.
     /// </summary>
     public void ReleaseReferences()
     {
       // The flag is set before anything is sent. If the send throws, the finalizer will not try
       // the release a second time.
-      mDisposed = true;
+      lock (this)
+      {
+        if (mDisposed) return;
+        mDisposed = true;
+      }
+      // Before the count is read: the handler raises a reused proxy's count under its own lock,
+      // which RemoveProxy takes, so no reference joins the count after it is sent.
+      mConnectionHandler.RemoveProxy(StubId);
       if (mConnectionHandler.IsConnected)
       {
         // 13 = 9-byte header + 4 bytes for the reference count encoded below.
@@ -70,7 +78,6 @@ namespace Ixvera.IFace.Colori
         // The reply is freed without being read, because release returns nothing.
         ByteStream response = mConnectionHandler.Send(request, true); mConnectionHandler.Free(response);
       }
-      mConnectionHandler.RemoveProxy(StubId);
     }
 
     /// <summary>

@@ -33,7 +33,8 @@ namespace Ixvera.IFace.Colori
 			{
 				if (!mDisposed)
 				{
-					ReleaseReferences();
+					// Run on the thread pool, so the finalizer thread never waits for the peer's reply.
+					System.Threading.Tasks.Task.Run(ReleaseReferences);
 				}
 			}
 			catch (System.Exception ) { }
@@ -42,7 +43,16 @@ namespace Ixvera.IFace.Colori
 		public void ReleaseReferences()
 		{
 			// Set before sending so the finalizer does not release a second time.
-			mDisposed = true;
+			lock (this)
+			{
+				if (mDisposed) return;
+				mDisposed = true;
+			}
+			// The proxy is unregistered even when disconnected, so a later decode of the same id
+			// builds a new proxy.
+			// Before the count is read: the handler raises a reused proxy's count under its own lock,
+			// which RemoveProxy takes, so no reference joins the count after it is sent.
+			mConnectionHandler.RemoveProxy(StubId);
 
 			if (mConnectionHandler.IsConnected)
 			{
@@ -59,9 +69,6 @@ namespace Ixvera.IFace.Colori
 
 				mConnectionHandler.Free(receive);
 			}
-			// The proxy is unregistered even when disconnected, so a later decode of the same id
-			// builds a new proxy.
-			mConnectionHandler.RemoveProxy(StubId);
 		}
 
 		public void IncreaseReferenceCount()

@@ -75,7 +75,8 @@ namespace Ixvera.IFace.Colori
                 if (!mDisposed)
                 {
                     // Runs at most once, guarded by mDisposed.
-                    ReleaseReferences();
+                    // Run on the thread pool, so the finalizer thread never waits for the peer's reply.
+                    System.Threading.Tasks.Task.Run(ReleaseReferences);
                 }
             }
             catch (Exception) // Throwing in a destructor causes terrible problems, so just catch
@@ -90,7 +91,15 @@ namespace Ixvera.IFace.Colori
         public void ReleaseReferences()
         {
             // Set first so a failing send still prevents a second release from the finalizer.
-            mDisposed = true;
+            lock(this)
+            {
+                if (mDisposed) return;
+                mDisposed = true;
+            }
+            // Removed even when disconnected, so the ID is not reused by a dead proxy.
+            // Before the count is read: the handler raises a reused proxy's count under its own lock,
+            // which RemoveProxy takes, so no reference joins the count after it is sent.
+            mConnectionHandler.RemoveProxy(StubId);
 
             if(mConnectionHandler.IsConnected) 
             {
@@ -105,9 +114,6 @@ namespace Ixvera.IFace.Colori
                 ByteStream answer = mConnectionHandler.Send(arguments, true);
                 mConnectionHandler.Free(answer);
             }
-
-            // Removed even when disconnected, so the ID is not reused by a dead proxy.
-            mConnectionHandler.RemoveProxy(StubId);
         } // ReleaseReferences
 
         /// <summary>

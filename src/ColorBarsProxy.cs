@@ -73,8 +73,8 @@ namespace Ixvera.IFace.Colori
         /// </summary>
         ~ColorBarsProxy()
         {
-            // The finalizer runs on the finalizer thread and may still send a message over the
-            // connection, so ReleaseReferences must tolerate being reached from there.
+            // The finalizer hands the release to the thread pool, so ReleaseReferences never
+            // sends from the finalizer thread.
             try
             {
                 // Destructors get called on all objects when the entire application is
@@ -86,7 +86,7 @@ namespace Ixvera.IFace.Colori
                 {
                     // Skipped once ReleaseReferences has run, so the remote count is decremented
                     // at most once per proxy.
-                    ReleaseReferences();
+                    System.Threading.Tasks.Task.Run(ReleaseReferences);
                 }
             }
             catch (Exception) // Throwing in a destructor causes terrible problems, so just catch
@@ -102,10 +102,17 @@ namespace Ixvera.IFace.Colori
         {
             // Set before the send so that a throw inside the send still keeps the finalizer from
             // releasing a second time.
-            mDisposed = true;
+            lock(this)
+            {
+                if (mDisposed) return;
+                mDisposed = true;
+            }
+            // Before the count is read: the handler raises a reused proxy's count under its own lock,
+            // which RemoveProxy takes, so no reference joins the count after it is sent.
+            mConnectionHandler.RemoveProxy(StubId);
 
             // Without a live connection no message is sent, but the proxy is still removed from
-            // the handler's table below.
+            // the handler's table above.
             if(mConnectionHandler.IsConnected) 
             {
                 // 13 bytes, fixed: stub ID (4) + module ID (1) + method ID (4) + reference count
@@ -122,14 +129,10 @@ namespace Ixvera.IFace.Colori
                 IntMarshaller.Encode(arguments.Writer, mReferenceCount, mConnectionHandler);
 
                 // The reply is empty but is waited on, so the stub has applied the decrement
-                // before the proxy is removed.
+                // when this call returns.
                 ByteStream answer = mConnectionHandler.Send(arguments, true);
                 mConnectionHandler.Free(answer);
             }
-
-            // Done after the send so a proxy looked up for the same ID in the meantime still
-            // reaches a live stub.
-            mConnectionHandler.RemoveProxy(StubId);
         } // ReleaseReferences
 
         /// <summary>

@@ -30,7 +30,8 @@ namespace Ixvera.IFace.Colori
             try
             {
                 if (!mDisposed)
-                    ReleaseReferences();
+                    // Run on the thread pool, so the finalizer thread never waits for the peer's reply.
+                    System.Threading.Tasks.Task.Run(ReleaseReferences);
             }
             catch (Exception)
             {
@@ -44,7 +45,14 @@ namespace Ixvera.IFace.Colori
         /// </summary>
         public void ReleaseReferences()
         {
-            mDisposed = true;
+            lock (this)
+            {
+                if (mDisposed) return;
+                mDisposed = true;
+            }
+            // Before the count is read: the handler raises a reused proxy's count under its own lock,
+            // which RemoveProxy takes, so no reference joins the count after it is sent.
+            mConnectionHandler.RemoveProxy(StubId);
             if (mConnectionHandler.IsConnected)
             {
                 // 13 bytes = 4 stub id + 1 module id + 4 method id + 4 count.
@@ -58,7 +66,6 @@ namespace Ixvera.IFace.Colori
 
                 mConnectionHandler.Free(replyBa);
             }
-            mConnectionHandler.RemoveProxy(StubId);
         }
 
         /// <summary>

@@ -35,7 +35,8 @@ namespace Ixvera.IFace.Colori
 			{
 				if (!mDisposed)
 					{
-						ReleaseReferences();
+						// Run on the thread pool, so the finalizer thread never waits for the peer's reply.
+						System.Threading.Tasks.Task.Run(ReleaseReferences);
 					}
 			}
 			catch (Exception)
@@ -50,10 +51,19 @@ namespace Ixvera.IFace.Colori
 		{
 			// Set before any remote work so the finalizer skips a second release once this method
 			// has run, even if the send below throws.
-			mDisposed = true;
+			lock(this)
+			{
+				if (mDisposed) return;
+				mDisposed = true;
+			}
+			// Runs whether or not the connection is up, so the handler never keeps a stub id whose
+			// proxy has been released.
+			// Before the count is read: the handler raises a reused proxy's count under its own lock,
+			// which RemoveProxy takes, so no reference joins the count after it is sent.
+			mConnectionHandler.RemoveProxy(this.StubId);
 			
 			// Only a live connection can carry the release; when disconnected the message is
-			// skipped, but the proxy is still removed from the handler below.
+			// skipped, but the proxy is still removed from the handler above.
 			if (mConnectionHandler.IsConnected)
 			{
 				// The release message is 13 bytes: stub id (4), module id (1), method id 30 (4)
@@ -67,9 +77,6 @@ namespace Ixvera.IFace.Colori
 				Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 				mConnectionHandler.Free(byteStream2);
 			}
-			// Runs whether or not the connection is up, so the handler never keeps a stub id whose
-			// proxy has been released.
-			mConnectionHandler.RemoveProxy(this.StubId);
 		}
 		public void IncreaseReferenceCount()
 		{

@@ -37,7 +37,8 @@ internal class ColorMappingsListenerProxy
         {
             if (!mDisposed)
             {
-                ReleaseReferences();
+                // Run on the thread pool, so the finalizer thread never waits for the peer's reply.
+                System.Threading.Tasks.Task.Run(ReleaseReferences);
             }
         }
         catch (Exception)
@@ -49,11 +50,18 @@ internal class ColorMappingsListenerProxy
     public void ReleaseReferences()
     {
         // Set first so that the finalizer does not release a second time after an explicit call.
-        mDisposed = true;
+        lock (this)
+        {
+            if (mDisposed) return;
+            mDisposed = true;
+        }
+        // Before the count is read: the handler raises a reused proxy's count under its own lock,
+        // which RemoveProxy takes, so no reference joins the count after it is sent.
+        mConnectionHandler.RemoveProxy(StubId);
 
 
         // The remote release is skipped when disconnected, but the local proxy entry is still
-        // removed below.
+        // removed above.
         if (mConnectionHandler.IsConnected)
         {
             // 13 bytes: a 4-byte stub id, a 1-byte module id, a 4-byte method id and a 4-byte
@@ -68,8 +76,6 @@ internal class ColorMappingsListenerProxy
             ByteStream rep = mConnectionHandler.Send(args, true);
             mConnectionHandler.Free(rep);
         }
-
-        mConnectionHandler.RemoveProxy(StubId);
     }
 
     public void IncreaseReferenceCount()

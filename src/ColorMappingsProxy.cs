@@ -41,7 +41,8 @@ namespace Ixvera.IFace.Colori
             {
                 if (!mDisposed)
                 {
-                    ReleaseReferences();
+                    // Run on the thread pool, so the finalizer thread never waits for the peer's reply.
+                    System.Threading.Tasks.Task.Run(ReleaseReferences);
                 }
             }
             catch (Exception)
@@ -54,9 +55,18 @@ namespace Ixvera.IFace.Colori
         {
             // Set first, so that a later finalizer run sees the flag and skips a second release,
             // even if the send below throws.
-            mDisposed = true;
+            lock (this)
+            {
+                if (mDisposed) return;
+                mDisposed = true;
+            }
+            // Runs whether or not the message was sent, so the handler never keeps a stale entry
+            // for this stub id.
+            // Before the count is read: the handler raises a reused proxy's count under its own lock,
+            // which RemoveProxy takes, so no reference joins the count after it is sent.
+            mConnectionHandler.RemoveProxy(StubId);
             // When the connection is already gone there is no remote side to notify, but the proxy
-            // is still removed from the handler below.
+            // is still removed from the handler above.
             if (mConnectionHandler.IsConnected)
             {
                 // Sized as the 9-byte header used by every call plus room for the one
@@ -72,9 +82,6 @@ namespace Ixvera.IFace.Colori
                 var byteStreamReceive = mConnectionHandler.Send(byteStreamSend, true);
                 mConnectionHandler.Free(byteStreamReceive);
             }
-            // Runs whether or not the message was sent, so the handler never keeps a stale entry
-            // for this stub id.
-            mConnectionHandler.RemoveProxy(StubId);
         }
 
         public void IncreaseReferenceCount()

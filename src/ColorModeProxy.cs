@@ -58,10 +58,11 @@ namespace Ixvera.IFace.Colori
                 // prevents a second release message with the same count.
                 if (!mDisposed)
                 {
-                    this.ReleaseReferences();
+                    // Run on the thread pool, so the finalizer thread never waits for the peer's reply.
+                    System.Threading.Tasks.Task.Run(this.ReleaseReferences);
                 }
             }
-            // This can happen on program exit: ReleaseReferences may fail due to ConnectionHandler has already been destructed.
+            // This can happen on program exit; a release that fails because ConnectionHandler has already been destructed fails in its task.
             catch (System.Exception) { }
         }
 
@@ -75,7 +76,16 @@ namespace Ixvera.IFace.Colori
         {
             // The flag is set before anything is sent, so if the release message throws, the
             // finalizer will not try to send the release a second time for this proxy.
-            mDisposed = true;
+            lock (this)
+            {
+                if (mDisposed) return;
+                mDisposed = true;
+            }
+            // The proxy is unregistered locally whether or not the release reached the stub, so a
+            // lost connection never leaves a stale entry for this stub id.
+            // Before the count is read: the handler raises a reused proxy's count under its own lock,
+            // which RemoveProxy takes, so no reference joins the count after it is sent.
+            mConnectionHandler.RemoveProxy(this.StubId);
 
             // Only send release message if connection is still valid
             if (mConnectionHandler.IsConnected)
@@ -98,16 +108,13 @@ namespace Ixvera.IFace.Colori
                 ByteStream returnStream = mConnectionHandler.Send(stream, true);
                 mConnectionHandler.Free(returnStream);
             }
-            // The proxy is unregistered locally whether or not the release reached the stub, so a
-            // lost connection never leaves a stale entry for this stub id.
-            mConnectionHandler.RemoveProxy(this.StubId);
         }
 
         /// <summary>
-        /// Increments the reference count of this object to ensure a later call to ReleaseReferences() does not cause the deletion of the proxy on the stub side.
+        /// Increments the reference count of this object each time the connection handler hands this proxy out again, as the stub side counts it.
         /// </summary>
         /// <remarks>
-        /// If IncreaseReferenceCount() is invoked a couple of times, ReleaseReferences() needs to be invoked the same number of times to actually release the object on the stub side.
+        /// However often IncreaseReferenceCount() was invoked, one call of ReleaseReferences() releases them all on the stub side; later calls do nothing.
         /// </remarks>
         public void IncreaseReferenceCount()
         {

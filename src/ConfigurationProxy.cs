@@ -43,7 +43,8 @@ namespace Ixvera.IFace.Colori
 			try
 			{
 				if (!mDisposed)
-					this.ReleaseReferences();
+					// Run on the thread pool, so the finalizer thread never waits for the peer's reply.
+					System.Threading.Tasks.Task.Run(this.ReleaseReferences);
 			}
 			catch (Exception)
 			{
@@ -54,10 +55,19 @@ namespace Ixvera.IFace.Colori
 		{
 			// Set before anything is sent, so a later finalizer run skips a second release even if
 			// this one throws.
-			mDisposed = true; 
+			lock (this)
+			{
+				if (mDisposed) return;
+				mDisposed = true;
+			}
+			// Runs whether or not the release message was sent, so the handler never keeps a proxy
+			// it has already released.
+			// Before the count is read: the handler raises a reused proxy's count under its own lock,
+			// which RemoveProxy takes, so no reference joins the count after it is sent.
+			mConnectionHandler.RemoveProxy(StubId);
 
 			// When the connection is gone, no message is sent and only the local proxy entry is
-			// removed below.
+			// removed above.
 			if (mConnectionHandler.IsConnected)
 			{
 				// 13 bytes is the 9-byte call header plus one more int for the reference count.
@@ -73,9 +83,6 @@ namespace Ixvera.IFace.Colori
 				var ignoredResultStream = mConnectionHandler.Send(writeStream, true);
 				mConnectionHandler.Free(ignoredResultStream);
 			}          
-			// Runs whether or not the release message was sent, so the handler never keeps a proxy
-			// it has already released.
-			mConnectionHandler.RemoveProxy(StubId);
 		}
 
 		public void IncreaseReferenceCount()

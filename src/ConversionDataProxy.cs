@@ -39,7 +39,8 @@ namespace Ixvera.IFace.Colori
             {
                 if (!this.mDisposed)
                 {
-                    this.ReleaseReferences();
+                    // Run on the thread pool, so the finalizer thread never waits for the peer's reply.
+                    System.Threading.Tasks.Task.Run(this.ReleaseReferences);
                 }
             }
             catch (Exception)
@@ -53,7 +54,14 @@ namespace Ixvera.IFace.Colori
         /// </summary>
         public void ReleaseReferences()
         {
-            this.mDisposed = true;
+            lock (this)
+            {
+                if (this.mDisposed) return;
+                this.mDisposed = true;
+            }
+            // Before the count is read: the handler raises a reused proxy's count under its own lock,
+            // which RemoveProxy takes, so no reference joins the count after it is sent.
+            this.mConnectionHandler.RemoveProxy(StubId);
             if (this.mConnectionHandler.IsConnected)
             {
                 int methodId = (int)FunctionID.CONVERSIONDATA__REMOVE_REF;
@@ -69,8 +77,6 @@ namespace Ixvera.IFace.Colori
                     this.mConnectionHandler.Free(result);
                 }
             }
-
-            this.mConnectionHandler.RemoveProxy(StubId);
         }
 
         #pragma warning disable 108

@@ -32,7 +32,8 @@ namespace Ixvera.IFace.Colori {
 		{
 			try
 			{
-				if (!mDisposed) ReleaseReferences();
+				// Run on the thread pool, so the finalizer thread never waits for the peer's reply.
+				if (!mDisposed) System.Threading.Tasks.Task.Run(ReleaseReferences);
 			}
 			catch (Exception) {}
 		}
@@ -40,7 +41,15 @@ namespace Ixvera.IFace.Colori {
 		public void ReleaseReferences()
 		{
 			// Set before sending so the finalizer never releases twice.
-			mDisposed = true;
+			lock (this)
+			{
+				if (mDisposed) return;
+				mDisposed = true;
+			}
+			// Unregistered even when disconnected so a released proxy is never reused.
+			// Before the count is read: the handler raises a reused proxy's count under its own lock,
+			// which RemoveProxy takes, so no reference joins the count after it is sent.
+			mConnectionHandler.RemoveProxy(this.StubId);
 
 			if (mConnectionHandler.IsConnected)
 			{
@@ -55,9 +64,6 @@ namespace Ixvera.IFace.Colori {
 				ByteStream returnedMessage = mConnectionHandler.Send(buffer, true);
 				mConnectionHandler.Free(returnedMessage);
 			}
-
-			// Unregistered even when disconnected so a released proxy is never reused.
-			mConnectionHandler.RemoveProxy(this.StubId);
 		}
 
 		public void IncreaseReferenceCount()

@@ -33,7 +33,8 @@ namespace Ixvera.IFace.Colori {
 		{
 			try
 			{
-				if (!mDisposed) ReleaseReferences();
+				// Run on the thread pool, so the finalizer thread never waits for the peer's reply.
+				if (!mDisposed) System.Threading.Tasks.Task.Run(ReleaseReferences);
 			}
 			catch (Exception) {}
 		}
@@ -42,10 +43,19 @@ namespace Ixvera.IFace.Colori {
 		{
 			// Set first so the finalizer will not send a second remove-ref after an explicit
 			// release.
-			mDisposed = true;
+			lock (this)
+			{
+				if (mDisposed) return;
+				mDisposed = true;
+			}
+			// Runs even when disconnected, so the handler never hands out a proxy that has already
+			// been released.
+			// Before the count is read: the handler raises a reused proxy's count under its own lock,
+			// which RemoveProxy takes, so no reference joins the count after it is sent.
+			mConnectionHandler.RemoveProxy(this.StubId);
 
 			// With the connection gone there is nobody to notify, but the proxy is still
-			// unregistered locally below.
+			// unregistered locally above.
 			if (mConnectionHandler.IsConnected)
 			{
 				// Header (stub id int, module id byte, function id int) plus one int for the
@@ -61,10 +71,6 @@ namespace Ixvera.IFace.Colori {
 				ByteStream returnedMessage = mConnectionHandler.Send(buffer, true);
 				mConnectionHandler.Free(returnedMessage);
 			}
-
-			// Runs even when disconnected, so the handler never hands out a proxy that has already
-			// been released.
-			mConnectionHandler.RemoveProxy(this.StubId);
 		}
 
 		public void IncreaseReferenceCount()

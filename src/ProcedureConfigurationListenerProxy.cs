@@ -34,7 +34,8 @@ namespace Ixvera.IFace.Colori
             {
                 if (!mDisposed)
                 {
-                    ReleaseReferences();
+                    // Run on the thread pool, so the finalizer thread never waits for the peer's reply.
+                    System.Threading.Tasks.Task.Run(ReleaseReferences);
                 }
             }
             catch (Exception)
@@ -46,7 +47,14 @@ namespace Ixvera.IFace.Colori
         {
             // Marked first so the finalizer skips the release if it has already been done
             // explicitly.
-            mDisposed = true;
+            lock (this)
+            {
+                if (mDisposed) return;
+                mDisposed = true;
+            }
+            // Before the count is read: the handler raises a reused proxy's count under its own lock,
+            // which RemoveProxy takes, so no reference joins the count after it is sent.
+            mConnectionHandler.RemoveProxy(this.StubId);
             if (mConnectionHandler.IsConnected)
             {
                 // Stub id (4) plus module and function id (5) plus reference count (4) makes 13
@@ -59,8 +67,6 @@ namespace Ixvera.IFace.Colori
                 ByteStream recieved = mConnectionHandler.Send(stream, true);
                 mConnectionHandler.Free(recieved);
             }
-
-            mConnectionHandler.RemoveProxy(this.StubId);
         }
 
         public void IncreaseReferenceCount()

@@ -20,7 +20,8 @@ namespace Ixvera.IFace.Colori
       {
         if (!mDisposed)
         {
-          ReleaseReferences();
+          // Run on the thread pool, so the finalizer thread never waits for the peer's reply.
+          System.Threading.Tasks.Task.Run(ReleaseReferences);
         }
       }
       catch (Exception)
@@ -37,7 +38,16 @@ namespace Ixvera.IFace.Colori
     {
       // Set first, so the finalizer does not send a second release for a proxy already released
       // here.
-      mDisposed = true;
+      lock (this)
+      {
+        if (mDisposed) return;
+        mDisposed = true;
+      }
+      // The proxy is removed from the handler even when disconnected, so a later decode of the
+      // same stub id builds a new proxy with a count of one.
+      // Before the count is read: the handler raises a reused proxy's count under its own lock,
+      // which RemoveProxy takes, so no reference joins the count after it is sent.
+      mConnectionHandler.RemoveProxy(StubId);
 
       // Tell the server to delete it's reference count by the amount of references
       // we have added up here.
@@ -54,10 +64,6 @@ namespace Ixvera.IFace.Colori
         ByteStream reply = mConnectionHandler.Send(data, true);
         mConnectionHandler.Free(reply);
       }
-
-      // The proxy is removed from the handler even when disconnected, so a later decode of the
-      // same stub id builds a new proxy with a count of one.
-      mConnectionHandler.RemoveProxy(StubId);
     }
 
     /// <summary>

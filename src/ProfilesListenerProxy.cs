@@ -48,7 +48,8 @@ namespace Ixvera.IFace.Colori
             {
                 if (!mDisposed)
                 {
-                    ReleaseReferences();
+                    // Run on the thread pool, so the finalizer thread never waits for the peer's reply.
+                    System.Threading.Tasks.Task.Run(ReleaseReferences);
                 }
             }
             catch (Exception)
@@ -57,12 +58,19 @@ namespace Ixvera.IFace.Colori
         }
 
         /// <summary>
-        /// Sends the accumulated count to the stub and then drops the proxy from the handler's
-        /// table, so a later decode of the same stub id builds a new proxy.
+        /// Drops the proxy from the handler's table and then sends the accumulated count to the
+        /// stub, so a later decode of the same stub id builds a new proxy.
         /// </summary>
         public void ReleaseReferences()
         {
-            mDisposed = true;
+            lock (this)
+            {
+                if (mDisposed) return;
+                mDisposed = true;
+            }
+            // Before the count is read: the handler raises a reused proxy's count under its own lock,
+            // which RemoveProxy takes, so no reference joins the count after it is sent.
+            mConnectionHandler.RemoveProxy(StubId);
             // With the connection gone there is no stub to tell, but the proxy is still removed
             // from the local table.
             if (mConnectionHandler.IsConnected)
@@ -81,7 +89,6 @@ namespace Ixvera.IFace.Colori
 
                 mConnectionHandler.Free(returnstream);
             }
-            mConnectionHandler.RemoveProxy(StubId);
         }
 
         public void IncreaseReferenceCount()

@@ -36,7 +36,8 @@ namespace Ixvera.IFace.Colori
             {
                 if (!mDisposed)
                 {
-                    ReleaseReferences();
+                    // Run on the thread pool, so the finalizer thread never waits for the peer's reply.
+                    System.Threading.Tasks.Task.Run(ReleaseReferences);
                 }
             }
             catch (Exception)
@@ -52,7 +53,16 @@ namespace Ixvera.IFace.Colori
         public void ReleaseReferences()
         {
             // After ReleaseReferences() the Proxy instance is no longer usable and must not be used by the user!
-            mDisposed = true;
+            lock (this)
+            {
+                if (mDisposed) return;
+                mDisposed = true;
+            }
+            // Runs whether or not the link is up, so the handler never keeps a proxy that has been
+            // released.
+            // Before the count is read: the handler raises a reused proxy's count under its own lock,
+            // which RemoveProxy takes, so no reference joins the count after it is sent.
+            mConnectionHandler.RemoveProxy(StubId);
             // When the link is down there is nobody to notify. Only the local registration is
             // dropped.
             if (mConnectionHandler.IsConnected)
@@ -68,10 +78,6 @@ namespace Ixvera.IFace.Colori
                 ByteStream revStream = mConnectionHandler.Send(sendStream, true);
                 mConnectionHandler.Free(revStream);
             }
-
-            // Runs whether or not the link is up, so the handler never keeps a proxy that has been
-            // released.
-            mConnectionHandler.RemoveProxy(StubId);
         }
 
         public void IncreaseReferenceCount()

@@ -48,7 +48,8 @@ namespace Ixvera.IFace.Colori
                 // remove-ref messages for one proxy.
                 if( !this.mDisposed )
                 {
-                    this.ReleaseReferences();
+                    // Run on the thread pool, so the finalizer thread never waits for the peer's reply.
+                    System.Threading.Tasks.Task.Run( this.ReleaseReferences );
                 }
             }
             catch( Exception )
@@ -64,10 +65,19 @@ namespace Ixvera.IFace.Colori
         {
             // Set before any sending, so the finalizer does not release again even if the send
             // below throws.
-            this.mDisposed = true;
+            lock( this )
+            {
+                if( this.mDisposed ) return;
+                this.mDisposed = true;
+            }
+            // Runs whether or not connected, so a later message with this stub id creates a fresh
+            // proxy instead of reusing this one.
+            // Before the count is read: the handler raises a reused proxy's count under its own lock,
+            // which RemoveProxy takes, so no reference joins the count after it is sent.
+            this.mConnectionHandler.RemoveProxy( this.StubId );
 
             // Without a connection no message can reach the other side, but the proxy is still
-            // removed from the local table below.
+            // removed from the local table above.
             if( this.mConnectionHandler.IsConnected )
             {
                 // Send a request to the other end to decrease the reference count of the target object
@@ -86,9 +96,6 @@ namespace Ixvera.IFace.Colori
 
                 this.mConnectionHandler.Free( reply );
             }
-            // Runs whether or not connected, so a later message with this stub id creates a fresh
-            // proxy instead of reusing this one.
-            this.mConnectionHandler.RemoveProxy( this.StubId );
         }
 
         /// <summary>

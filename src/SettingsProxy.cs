@@ -32,7 +32,8 @@ namespace Ixvera.IFace.Colori
                 // exceptions are swallowed because a finalizer must not throw.
                 if (!mDisposed)
                 {
-                    ReleaseReferences();
+                    // Run on the thread pool, so the finalizer thread never waits for the peer's reply.
+                    System.Threading.Tasks.Task.Run(ReleaseReferences);
                 }
             }
             catch(Exception)
@@ -42,7 +43,16 @@ namespace Ixvera.IFace.Colori
         public void ReleaseReferences()
         {
             // Set first so a later finalizer run skips the release even if sending fails.
-            mDisposed = true;
+            lock (this)
+            {
+                if (mDisposed) return;
+                mDisposed = true;
+            }
+            // The proxy is unregistered even when disconnected, so the next decode of this id
+            // creates a fresh proxy.
+            // Before the count is read: the handler raises a reused proxy's count under its own lock,
+            // which RemoveProxy takes, so no reference joins the count after it is sent.
+            mConnectionHandler.RemoveProxy(StubId);
             if(mConnectionHandler.IsConnected)
             {
                 // 13 bytes: stub id (4) + module id (1) + function id (4) + reference count (4).
@@ -54,9 +64,6 @@ namespace Ixvera.IFace.Colori
                 ByteStream result = mConnectionHandler.Send(toSend, true);
                 mConnectionHandler.Free(result);
             }
-            // The proxy is unregistered even when disconnected, so the next decode of this id
-            // creates a fresh proxy.
-            mConnectionHandler.RemoveProxy(StubId);
         }
         public void IncreaseReferenceCount()
         {

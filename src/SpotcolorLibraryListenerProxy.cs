@@ -36,7 +36,8 @@ namespace Ixvera.IFace.Colori
                 // decremented twice.
                 if (!mDisposed)
                 {
-                    ReleaseReferences();
+                    // Run on the thread pool, so the finalizer thread never waits for the peer's reply.
+                    System.Threading.Tasks.Task.Run(ReleaseReferences);
                 }
             }
             catch (System.Exception)
@@ -49,7 +50,15 @@ namespace Ixvera.IFace.Colori
         public void ReleaseReferences()
         {
             // Marked disposed first, so a later finalizer run does not send a second release.
-            mDisposed = true;
+            lock(this)
+            {
+                if (mDisposed) return;
+                mDisposed = true;
+            }
+            // Runs whether or not the release message was sent.
+            // Before the count is read: the handler raises a reused proxy's count under its own lock,
+            // which RemoveProxy takes, so no reference joins the count after it is sent.
+            mConnectionHandler.RemoveProxy(StubId);
 
             // When disconnected, no message is sent and only the local proxy entry is dropped.
             if(mConnectionHandler.IsConnected)
@@ -66,9 +75,6 @@ namespace Ixvera.IFace.Colori
                 ByteStream receiveData = mConnectionHandler.Send(sendData, true);
                 mConnectionHandler.Free(receiveData);
             }
-    	
-            // Runs whether or not the release message was sent.
-            mConnectionHandler.RemoveProxy(StubId);
         }
 
         public int StubId { get; }

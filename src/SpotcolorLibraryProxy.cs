@@ -34,7 +34,8 @@ namespace Ixvera.IFace.Colori
       {
         if (!mDisposed)
         {
-          ReleaseReferences();
+          // Run on the thread pool, so the finalizer thread never waits for the peer's reply.
+          System.Threading.Tasks.Task.Run(ReleaseReferences);
         }
       }
       catch (System.Exception)
@@ -45,8 +46,15 @@ namespace Ixvera.IFace.Colori
     public void ReleaseReferences()
     {
       // Set first so that the finalizer does not send a second REMOVE_REF for this proxy.
-      mDisposed = true;
-      // With no connection nothing can be sent, but the proxy is still removed locally below.
+      lock (this)
+      {
+        if (mDisposed) return;
+        mDisposed = true;
+      }
+      // Before the count is read: the handler raises a reused proxy's count under its own lock,
+      // which RemoveProxy takes, so no reference joins the count after it is sent.
+      mConnectionHandler.RemoveProxy(StubId);
+      // With no connection nothing can be sent, but the proxy is still removed locally above.
       if (mConnectionHandler.IsConnected)
       {
         // Message size: stub id + module id + function id + the reference count being returned.
@@ -59,8 +67,6 @@ namespace Ixvera.IFace.Colori
         Ixvera.Proglibs.Ipc2.ByteStream recieved = mConnectionHandler.Send(toSend, true);
         mConnectionHandler.Free(recieved);
       }
-
-      mConnectionHandler.RemoveProxy(StubId);
     }
 
     public void IncreaseReferenceCount()

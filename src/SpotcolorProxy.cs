@@ -28,7 +28,8 @@ namespace Ixvera.IFace.Colori
     {
       try {
         if( !mDisposed ) {
-          ReleaseReferences();
+          // Run on the thread pool, so the finalizer thread never waits for the peer's reply.
+          System.Threading.Tasks.Task.Run( ReleaseReferences );
         }
       } catch( Exception ) {
         return;
@@ -41,9 +42,17 @@ namespace Ixvera.IFace.Colori
     /// </summary>
     public void ReleaseReferences()
     {
-      mDisposed = true;
+      lock(this) {
+        if( mDisposed ) return;
+        mDisposed = true;
+      }
+      // Unregisters the proxy even when disconnected, so the handler keeps no entry for a released
+      // stub id.
+      // Before the count is read: the handler raises a reused proxy's count under its own lock,
+      // which RemoveProxy takes, so no reference joins the count after it is sent.
+      mConnectionHandler.RemoveProxy( StubId );
       // When the connection is gone no release message is sent, but the proxy is still removed
-      // from the handler below.
+      // from the handler above.
       if( mConnectionHandler.IsConnected ) {
         // 13 bytes: a 4-byte stub id, a 1-byte module id, a 4-byte method id and a 4-byte count.
         ByteStream sendStream = mConnectionHandler.Allocate(13);
@@ -59,14 +68,12 @@ namespace Ixvera.IFace.Colori
 
         mConnectionHandler.Free(recvData);
       }
-      // Unregisters the proxy even when disconnected, so the handler keeps no entry for a released
-      // stub id.
-      mConnectionHandler.RemoveProxy( StubId );
     }
 
     /// <summary>
     /// Counts one more remote reference held through this proxy. The lock guards against concurrent
-    /// increments, but ReleaseReferences reads the count without taking it.
+    /// increments; ReleaseReferences reads the count after RemoveProxy, when the handler no longer
+    /// raises it.
     /// </summary>
     public void IncreaseReferenceCount()
     {

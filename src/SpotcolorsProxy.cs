@@ -63,7 +63,8 @@ namespace Ixvera.IFace.Colori
 				// not dropped twice.
 				if (!mDisposed)
 				{
-					ReleaseReferences();
+					// Run on the thread pool, so the finalizer thread never waits for the peer's reply.
+					System.Threading.Tasks.Task.Run(ReleaseReferences);
 				}
 			}
 			catch (System.Exception)
@@ -77,7 +78,16 @@ namespace Ixvera.IFace.Colori
 		{
 			// Set before any remote work so that the finalizer will not release a second time,
 			// even if the send below throws.
-			mDisposed = true;
+			lock (this)
+			{
+				if (mDisposed) return;
+				mDisposed = true;
+			}
+			// Runs whether or not the connection is up, so the handler stops routing to this stub
+			// id even when the remote side can no longer be told.
+			// Before the count is read: the handler raises a reused proxy's count under its own lock,
+			// which RemoveProxy takes, so no reference joins the count after it is sent.
+			mConnectionHandler.RemoveProxy(StubId);
 
 			// When the connection is down, no release message is sent. Only the local registration
 			// is removed.
@@ -97,10 +107,6 @@ namespace Ixvera.IFace.Colori
 				ByteStream in_ = mConnectionHandler.Send(out_, true);
 				mConnectionHandler.Free(in_);
 			}
-
-			// Runs whether or not the connection is up, so the handler stops routing to this stub
-			// id even when the remote side can no longer be told.
-			mConnectionHandler.RemoveProxy(StubId);
 		}
 
 		//-------------------------------------------------------------------------

@@ -35,7 +35,8 @@ namespace Ixvera.IFace.Colori
             {
                 if (!mDisposed)
                 {
-                    ReleaseReferences();
+                    // Run on the thread pool, so the finalizer thread never waits for the peer's reply.
+                    System.Threading.Tasks.Task.Run(ReleaseReferences);
                 }
             }
             catch (Exception)
@@ -47,9 +48,16 @@ namespace Ixvera.IFace.Colori
         {
             // Set before sending so a later finalizer run does not release the same references a
             // second time.
-            mDisposed = true;
+            lock (this)
+            {
+                if (mDisposed) return;
+                mDisposed = true;
+            }
+            // Before the count is read: the handler raises a reused proxy's count under its own lock,
+            // which RemoveProxy takes, so no reference joins the count after it is sent.
+            mConnectionHandler.RemoveProxy(this.StubId);
             // When the connection is down, no REMOVE_REF is sent, but the proxy is still dropped
-            // from the handler's table below.
+            // from the handler's table above.
             if (mConnectionHandler.IsConnected)
             {
                 // The header is 4 bytes of stub id plus 5 for module id and function id, then 4
@@ -64,8 +72,6 @@ namespace Ixvera.IFace.Colori
                 ByteStream recieved = mConnectionHandler.Send(stream, true);
                 mConnectionHandler.Free(recieved);
             }
-
-            mConnectionHandler.RemoveProxy(this.StubId);
         }
 
         public void IncreaseReferenceCount()

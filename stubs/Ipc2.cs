@@ -222,7 +222,8 @@ namespace Ixvera.Proglibs.Ipc2
 
         /// <summary>
         /// One proxy per stub id, held weakly so that a dropped proxy is collected and its finalizer releases
-        /// the stub; handing it out again raises its count. The id that stands for null gives null.
+        /// the stub; handing it out again raises its count under the lock that RemoveProxy takes, so a proxy
+        /// that has removed itself gains no more. The id that stands for null gives null.
         /// </summary>
         public IProxy GetOrCreateProxy(int stubId, ProxyFactory factory)
         {

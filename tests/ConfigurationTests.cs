@@ -1,4 +1,9 @@
+using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using System.Threading.Tasks;
 using Ixvera.IFace.Colori;
 using Ixvera.IFace.Printqualitysettings;
 using Ixvera.Proglibs.Ipc2;
@@ -167,12 +172,7 @@ namespace Colori.Tests
         [Fact]
         public void ReleasedProxyFreesTheServersStubAndTheSameObjectComesBackAsTheSameProxy()
         {
-            var presets = new Mock<ICurvePresets>();
-            presets.Setup(p => p.GetNames()).Returns(new List<string> { "Warm" });
-            var configuration = new Mock<IConfiguration>();
-            configuration.Setup(c => c.GetCurvePresets()).Returns(presets.Object);
-            Server.Setup(s => s.OpenConfiguration("main", false, false)).Returns(configuration.Object);
-            IConfiguration remote = Client.OpenConfiguration("main", false, false);
+            IConfiguration remote = ServePresets();
 
             ICurvePresets first = remote.GetCurvePresets();
             Assert.Same(first, remote.GetCurvePresets());
@@ -181,7 +181,59 @@ namespace Colori.Tests
             Assert.ThrowsAny<System.Exception>(() => first.GetNames());
             ICurvePresets again = remote.GetCurvePresets();
             Assert.NotSame(first, again);
+            ((IProxy)first).ReleaseReferences();
             Assert.Equal(new[] { "Warm" }, again.GetNames());
+        }
+
+        [Fact]
+        public void AProxyHandedOutWhileItIsReleasedKeepsItsReferenceAndLeavesNoStubBehind()
+        {
+            IConfiguration remote = ServePresets();
+            IDictionary stubs = ServedStubs();
+            int before = stubs.Count;
+            var held = new List<ICurvePresets>();
+
+            Task releasing = Task.Run(() =>
+            {
+                for (int i = 0; i < 3000; i++) ((IProxy)remote.GetCurvePresets()).ReleaseReferences();
+            });
+            for (int i = 0; i < 3000; i++) held.Add(remote.GetCurvePresets());
+            releasing.Wait();
+            foreach (ICurvePresets presets in new HashSet<ICurvePresets>(held)) ((IProxy)presets).ReleaseReferences();
+
+            Assert.Equal(before, stubs.Count);
+        }
+
+        [Fact]
+        public void ADroppedProxyIsReleasedWithoutHoldingUpTheFinalizerThreadWhileTheServerIsBusy()
+        {
+            IConfiguration remote = ServePresets();
+            IDictionary stubs = ServedStubs();
+            int before = stubs.Count;
+
+            Drop(remote);
+            lock (stubs)
+            {
+                GC.Collect();
+                Assert.True(Task.Run(GC.WaitForPendingFinalizers).Wait(2000));
+            }
+            Assert.True(SpinWait.SpinUntil(() => { lock (stubs) return stubs.Count == before; }, 2000));
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void Drop(IConfiguration remote)
+        {
+            remote.GetCurvePresets();
+        }
+
+        private IConfiguration ServePresets()
+        {
+            var presets = new Mock<ICurvePresets>();
+            presets.Setup(p => p.GetNames()).Returns(new List<string> { "Warm" });
+            var configuration = new Mock<IConfiguration>();
+            configuration.Setup(c => c.GetCurvePresets()).Returns(presets.Object);
+            Server.Setup(s => s.OpenConfiguration("main", false, false)).Returns(configuration.Object);
+            return Client.OpenConfiguration("main", false, false);
         }
     }
 }

@@ -1,6 +1,10 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
 using System.Linq.Expressions;
 using Ixvera.IFace.Colori;
+using Ixvera.Proglibs.Ipc2;
 using Moq;
 using Xunit;
 
@@ -33,6 +37,18 @@ namespace Colori.Tests
             configuration.Setup(getter).Returns(served);
             Server.Setup(s => s.OpenConfiguration("test", false, false)).Returns(configuration.Object);
             return getter.Compile()(Client.OpenConfiguration("test", false, false));
+        }
+
+        /// <summary>
+        /// The stub table of the server's end of the connection, read from the stand-in transport; it
+        /// shows which of the server's objects are still held for the client.
+        /// </summary>
+        protected static IDictionary ServedStubs()
+        {
+            const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+            object connector = typeof(ServerConnector).GetField("sInstance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var served = (List<ConnectionHandler>)typeof(Connector).GetField("mServed", Private).GetValue(connector);
+            return (IDictionary)typeof(ConnectionHandler).GetField("mStubs", Private).GetValue(served[0]);
         }
 
         public void Dispose()
