@@ -71,7 +71,7 @@ namespace Ixvera.IFace.Colori
         ByteMarshaller.Encode(request.Writer, mModuleId, mConnectionHandler);
         // Method 131 is the release call. The numbers 131 to 160 identify each call on the remote
         // side, so each must stay unique and match the remote dispatcher.
-        IntMarshaller.Encode(request.Writer, 131, mConnectionHandler);
+        IntMarshaller.Encode(request.Writer, (int)FunctionID.CMSET__REMOVE_REF, mConnectionHandler);
         // The full accumulated count is sent, not just 1. A proxy handed out several times is then
         // released by the remote side in a single message.
         IntMarshaller.Encode(request.Writer, mReferenceCount, mConnectionHandler);
@@ -103,7 +103,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 132, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_IS_FACTORY_INSTALLED, mConnectionHandler);
       ByteStream __response = mConnectionHandler.Send(__request, true);
       // A null reply means the connection dropped during the call. Calls that return a value
       // cannot continue without one. Void calls skip this check.
@@ -123,7 +123,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 133, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_GET_DESCRIPTION, mConnectionHandler);
       ByteStream __response = mConnectionHandler.Send(__request, true);
       It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetDescription' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 112, "GetDescription");
       var __result = StringMarshaller.Decode(__response.Reader, mConnectionHandler);
@@ -141,7 +141,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 134, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_GET_PROFILE, mConnectionHandler);
       // The arguments are written in declaration order after the header. The remote side reads
       // them back in that same order.
       StringMarshaller.Encode(__request.Writer, halftone, mConnectionHandler);
@@ -161,7 +161,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 135, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_GET_CALIBRATION, mConnectionHandler);
       // Structured types get the brokers as well as the connection handler. Primitive types such
       // as int, bool and string are encoded with the handler alone.
       HalftoneSheetSideMarshaller.Encode(__request.Writer, halftoneSheetSide, mConnectionHandler, mBrokers);
@@ -180,7 +180,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 136, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_GET_CALIBRATION_DATE, mConnectionHandler);
       HalftoneSheetSideMarshaller.Encode(__request.Writer, halftoneSheetSide, mConnectionHandler, mBrokers);
       ByteStream __response = mConnectionHandler.Send(__request, true);
       It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetCalibrationDate' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 175, "GetCalibrationDate");
@@ -197,7 +197,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 137, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_SET_DESCRIPTION, mConnectionHandler);
       StringMarshaller.Encode(__request.Writer, description, mConnectionHandler);
       ByteStream __response = mConnectionHandler.Send(__request, true);
       // Setters do not check for a null reply. A lost connection turns the call into a silent
@@ -217,7 +217,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 138, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_SET_PROFILE, mConnectionHandler);
       StringMarshaller.Encode(__request.Writer, halftone, mConnectionHandler);
       StringMarshaller.Encode(__request.Writer, name, mConnectionHandler);
       ByteStream __response = mConnectionHandler.Send(__request, true);
@@ -236,7 +236,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 139, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_SET_CALIBRATION, mConnectionHandler);
       HalftoneSheetSideMarshaller.Encode(__request.Writer, halftoneSheetSide, mConnectionHandler, mBrokers);
       CMYKCurvesMarshaller.Encode(__request.Writer, curves, mConnectionHandler, mBrokers);
       ByteStream __response = mConnectionHandler.Send(__request, true);
@@ -253,7 +253,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 140, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_SET_CALIBRATION_TARGET, mConnectionHandler);
       HalftoneSheetSideMarshaller.Encode(__request.Writer, halftoneSheetSide, mConnectionHandler, mBrokers);
       CalibrationTargetMarshaller.Encode(__request.Writer, target, mConnectionHandler, mBrokers);
       ByteStream __response = mConnectionHandler.Send(__request, true);
@@ -268,7 +268,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 141, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_GET_CALIBRATION_TARGET, mConnectionHandler);
       HalftoneSheetSideMarshaller.Encode(__request.Writer, halftoneSheetSide, mConnectionHandler, mBrokers);
       ByteStream __response = mConnectionHandler.Send(__request, true);
       It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetCalibrationTarget' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 274, "GetCalibrationTarget");
@@ -285,7 +285,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 142, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_HAS_CALIBRATION_TARGET, mConnectionHandler);
       HalftoneSheetSideMarshaller.Encode(__request.Writer, halftoneSheetSide, mConnectionHandler, mBrokers);
       ByteStream __response = mConnectionHandler.Send(__request, true);
       It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.HasCalibrationTarget' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 295, "HasCalibrationTarget");
@@ -302,7 +302,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 143, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_HAS_CALIBRATION, mConnectionHandler);
       HalftoneSheetSideMarshaller.Encode(__request.Writer, halftoneSheetSide, mConnectionHandler, mBrokers);
       ByteStream __response = mConnectionHandler.Send(__request, true);
       It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.HasCalibration' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 316, "HasCalibration");
@@ -319,7 +319,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 144, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_CLEAR_CALIBRATION_TARGET, mConnectionHandler);
       HalftoneSheetSideMarshaller.Encode(__request.Writer, halftoneSheetSide, mConnectionHandler, mBrokers);
       ByteStream __response = mConnectionHandler.Send(__request, true);
       mConnectionHandler.Free(__response);
@@ -333,7 +333,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 145, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_CLEAR_CALIBRATION, mConnectionHandler);
       HalftoneSheetSideMarshaller.Encode(__request.Writer, halftoneSheetSide, mConnectionHandler, mBrokers);
       ByteStream __response = mConnectionHandler.Send(__request, true);
       mConnectionHandler.Free(__response);
@@ -347,7 +347,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 146, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_GET_ADJUSTMENT, mConnectionHandler);
       StringMarshaller.Encode(__request.Writer, halftone, mConnectionHandler);
       ByteStream __response = mConnectionHandler.Send(__request, true);
       It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetAdjustment' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 373, "GetAdjustment");
@@ -378,7 +378,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 147, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_GET_COMBINED, mConnectionHandler);
       HalftoneSheetSideMarshaller.Encode(__request.Writer, halftoneSheetSide, mConnectionHandler, mBrokers);
       // Job curves come before ink curves on the wire. Swapping these two lines would swap their
       // meaning on the remote side, because both have the same type.
@@ -402,7 +402,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 148, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_GET_CALIBRATION_INTERVAL, mConnectionHandler);
       ByteStream __response = mConnectionHandler.Send(__request, true);
       It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetCalibrationInterval' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 421, "GetCalibrationInterval");
       var __result = IntMarshaller.Decode(__response.Reader, mConnectionHandler);
@@ -420,7 +420,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 149, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_SET_CALIBRATION_INTERVAL, mConnectionHandler);
       IntMarshaller.Encode(__request.Writer, setCalibrationInterval, mConnectionHandler);
       ByteStream __response = mConnectionHandler.Send(__request, true);
       mConnectionHandler.Free(__response);
@@ -436,7 +436,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 150, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_SET_ADJUSTMENT, mConnectionHandler);
       StringMarshaller.Encode(__request.Writer, halftone, mConnectionHandler);
       CmykCurveSettingsMarshaller.Encode(__request.Writer, cmykCurveSettings, mConnectionHandler, mBrokers);
       ByteStream __response = mConnectionHandler.Send(__request, true);
@@ -451,7 +451,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 151, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_CLEAR_ADJUSTMENT, mConnectionHandler);
       StringMarshaller.Encode(__request.Writer, halftone, mConnectionHandler);
       ByteStream __response = mConnectionHandler.Send(__request, true);
       mConnectionHandler.Free(__response);
@@ -464,7 +464,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 152, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_IS_G7, mConnectionHandler);
       ByteStream __response = mConnectionHandler.Send(__request, true);
       It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.IsG7' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 496, "IsG7");
       var __result = BoolMarshaller.Decode(__response.Reader, mConnectionHandler);
@@ -480,7 +480,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 153, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_SET_G7, mConnectionHandler);
       BoolMarshaller.Encode(__request.Writer, isG7, mConnectionHandler);
       ByteStream __response = mConnectionHandler.Send(__request, true);
       mConnectionHandler.Free(__response);
@@ -493,7 +493,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 154, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_HAS_MEDIA_FOR_CALIBRATION, mConnectionHandler);
       ByteStream __response = mConnectionHandler.Send(__request, true);
       It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.HasMediaForCalibration' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 533, "HasMediaForCalibration");
       var __result = BoolMarshaller.Decode(__response.Reader, mConnectionHandler);
@@ -510,7 +510,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 155, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_GET_MEDIA_FOR_CALIBRATION, mConnectionHandler);
       ByteStream __response = mConnectionHandler.Send(__request, true);
       It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetMediaForCalibration' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 552, "GetMediaForCalibration");
       var __result = MediaSpecificationMarshaller.Decode(__response.Reader, mConnectionHandler, mBrokers);
@@ -526,7 +526,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 156, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_SET_MEDIA_FOR_CALIBRATION, mConnectionHandler);
       MediaSpecificationMarshaller.Encode(__request.Writer, mediaForCalibration, mConnectionHandler, mBrokers);
       ByteStream __response = mConnectionHandler.Send(__request, true);
       mConnectionHandler.Free(__response);
@@ -542,7 +542,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 157, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_CLEAR_MEDIA_FOR_CALIBRATION, mConnectionHandler);
       ByteStream __response = mConnectionHandler.Send(__request, true);
       mConnectionHandler.Free(__response);
       System.GC.KeepAlive(this);
@@ -558,7 +558,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 158, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_HAS_PURE_PAPERWHITE_CMYK, mConnectionHandler);
       HalftoneSheetSideMarshaller.Encode(__request.Writer, halftoneSheetSide, mConnectionHandler, mBrokers);
       ByteStream __response = mConnectionHandler.Send(__request, true);
       It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.HasPurePaperwhiteCmyk' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 607, "HasPurePaperwhiteCmyk");
@@ -575,7 +575,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 159, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_GET_PURE_PAPERWHITE_CMYK, mConnectionHandler);
       HalftoneSheetSideMarshaller.Encode(__request.Writer, halftoneSheetSide, mConnectionHandler, mBrokers);
       ByteStream __response = mConnectionHandler.Send(__request, true);
       It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetPurePaperwhiteCmyk' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 628, "GetPurePaperwhiteCmyk");
@@ -596,7 +596,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __request = mConnectionHandler.Allocate(__size);
       IntMarshaller.Encode(__request.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(__request.Writer, 160, mConnectionHandler);
+      IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_SET_PURE_PAPERWHITE_CMYK, mConnectionHandler);
       HalftoneSheetSideMarshaller.Encode(__request.Writer, halftoneSheetSide, mConnectionHandler, mBrokers);
       PurePaperwhiteCmykMarshaller.Encode(__request.Writer, measurements, mConnectionHandler, mBrokers);
       ByteStream __response = mConnectionHandler.Send(__request, true);

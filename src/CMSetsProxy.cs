@@ -63,7 +63,7 @@ namespace Ixvera.IFace.Colori
 				Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(sendBuffer.Writer, StubId, mConnectionHandler);
 				Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(sendBuffer.Writer, mModuleId, mConnectionHandler);
 				// 64 is the remove-ref method id, handled by CMSETS__REMOVE_REF on the stub.
-				Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(sendBuffer.Writer, 64, mConnectionHandler);
+				Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(sendBuffer.Writer, (int)FunctionID.CMSETS__REMOVE_REF, mConnectionHandler);
 				Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(sendBuffer.Writer, mReferenceCount, mConnectionHandler);
 				var receive = mConnectionHandler.Send(sendBuffer, true);
 
@@ -91,7 +91,7 @@ namespace Ixvera.IFace.Colori
 
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(sendBuffer.Writer, mModuleId, mConnectionHandler);
 
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(sendBuffer.Writer, 65, mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(sendBuffer.Writer, (int)FunctionID.CMSETS_SUBSCRIBE_CM_SETS_LISTENER, mConnectionHandler);
 
 			 CMSetsListenerMarshaller.Encode(sendBuffer.Writer, listener, mConnectionHandler, mBrokers); 
 
@@ -115,7 +115,7 @@ namespace Ixvera.IFace.Colori
 
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(sendBuffer.Writer, mModuleId, mConnectionHandler);
 
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(sendBuffer.Writer, 66, mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(sendBuffer.Writer, (int)FunctionID.CMSETS_UNSUBSCRIBE_CM_SETS_LISTENER, mConnectionHandler);
 
 			 CMSetsListenerMarshaller.Encode(sendBuffer.Writer, listener, mConnectionHandler, mBrokers); 
 
@@ -138,7 +138,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(sendBuffer.Writer, mModuleId, mConnectionHandler);
 
 
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(sendBuffer.Writer, 67, mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(sendBuffer.Writer, (int)FunctionID.CMSETS_GET_NAMES, mConnectionHandler);
 
 
 
@@ -167,7 +167,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(sendBuffer.Writer, mModuleId, mConnectionHandler);
 
 
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(sendBuffer.Writer, 68, mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(sendBuffer.Writer, (int)FunctionID.CMSETS_FIND, mConnectionHandler);
 
 
 			Ixvera.Proglibs.Ipc2.StringMarshaller.Encode(sendBuffer.Writer, filter, mConnectionHandler);
@@ -196,7 +196,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(sendBuffer.Writer, mModuleId, mConnectionHandler);
 
 
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(sendBuffer.Writer, 69, mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(sendBuffer.Writer, (int)FunctionID.CMSETS_CONTAINS, mConnectionHandler);
 
 
 			Ixvera.Proglibs.Ipc2.StringMarshaller.Encode(sendBuffer.Writer, name, mConnectionHandler);
@@ -224,7 +224,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(sendBuffer.Writer, mModuleId, mConnectionHandler);
 
 
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(sendBuffer.Writer, 70, mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(sendBuffer.Writer, (int)FunctionID.CMSETS_GET, mConnectionHandler);
 
 
 			Ixvera.Proglibs.Ipc2.StringMarshaller.Encode(sendBuffer.Writer, name, mConnectionHandler);
@@ -256,7 +256,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(sendBuffer.Writer, mModuleId, mConnectionHandler);
 
 
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(sendBuffer.Writer, 71, mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(sendBuffer.Writer, (int)FunctionID.CMSETS_ADD, mConnectionHandler);
 
 
 			Ixvera.Proglibs.Ipc2.StringMarshaller.Encode(sendBuffer.Writer, name, mConnectionHandler);
@@ -289,7 +289,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(sendBuffer.Writer, mModuleId, mConnectionHandler);
 
 
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(sendBuffer.Writer, 72, mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(sendBuffer.Writer, (int)FunctionID.CMSETS_REMOVE, mConnectionHandler);
 
 
 			Ixvera.Proglibs.Ipc2.StringMarshaller.Encode(sendBuffer.Writer, name, mConnectionHandler);
@@ -319,7 +319,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(sendBuffer.Writer, mModuleId, mConnectionHandler);
 
 
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(sendBuffer.Writer, 73, mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(sendBuffer.Writer, (int)FunctionID.CMSETS_RENAME, mConnectionHandler);
 
 
 			// Both strings are written old name first; the stub reads them in that order.
@@ -353,7 +353,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(sendBuffer.Writer, mModuleId, mConnectionHandler);
 
 
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(sendBuffer.Writer, 74, mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(sendBuffer.Writer, (int)FunctionID.CMSETS_COPY, mConnectionHandler);
 
 
 			Ixvera.Proglibs.Ipc2.StringMarshaller.Encode(sendBuffer.Writer, oldname, mConnectionHandler);

@@ -108,7 +108,7 @@ namespace Ixvera.IFace.Colori
                 IntMarshaller.Encode(arguments.Writer, StubId, mConnectionHandler);
                 ByteMarshaller.Encode(arguments.Writer, mModuleId, mConnectionHandler);
                 // 272 must match the remove-ref case in ColorBarListenerStub.Receive.
-                IntMarshaller.Encode(arguments.Writer, 272, mConnectionHandler);
+                IntMarshaller.Encode(arguments.Writer, (int)FunctionID.COLORBARLISTENER__REMOVE_REF, mConnectionHandler);
                 IntMarshaller.Encode(arguments.Writer, mReferenceCount, mConnectionHandler);
 
                 ByteStream answer = mConnectionHandler.Send(arguments, true);
@@ -140,7 +140,7 @@ namespace Ixvera.IFace.Colori
             ByteStream arguments = mConnectionHandler.Allocate(argumentsSize);
             IntMarshaller.Encode(arguments.Writer, StubId, mConnectionHandler);
             ByteMarshaller.Encode(arguments.Writer, mModuleId, mConnectionHandler);
-            IntMarshaller.Encode(arguments.Writer, 273, mConnectionHandler);
+            IntMarshaller.Encode(arguments.Writer, (int)FunctionID.COLORBARLISTENER_COLOR_BAR_CHANGED, mConnectionHandler);
             ColorBarMarshaller.Encode(arguments.Writer, changedBar, mConnectionHandler, mBrokers);
             // The call waits for the client to handle the event, so the server blocks on a slow
             // listener.
@@ -160,7 +160,7 @@ namespace Ixvera.IFace.Colori
             ByteStream arguments = mConnectionHandler.Allocate(argumentsSize);
             IntMarshaller.Encode(arguments.Writer, StubId, mConnectionHandler);
             ByteMarshaller.Encode(arguments.Writer, mModuleId, mConnectionHandler);
-            IntMarshaller.Encode(arguments.Writer, 274, mConnectionHandler);
+            IntMarshaller.Encode(arguments.Writer, (int)FunctionID.COLORBARLISTENER_COLOR_BARS_ADDED, mConnectionHandler);
             // Method 274 must match the added case in ColorBarListenerStub.Receive.
             ColorBarListMarshaller.Encode(arguments.Writer, addedBars, mConnectionHandler, mBrokers);
             ByteStream answer = mConnectionHandler.Send(arguments, true);
@@ -180,7 +180,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(arguments.Writer, StubId, mConnectionHandler);
             ByteMarshaller.Encode(arguments.Writer, mModuleId, mConnectionHandler);
             // Method 275 must match the removed case in ColorBarListenerStub.Receive.
-            IntMarshaller.Encode(arguments.Writer, 275, mConnectionHandler);
+            IntMarshaller.Encode(arguments.Writer, (int)FunctionID.COLORBARLISTENER_COLOR_BARS_REMOVED, mConnectionHandler);
             ColorBarListMarshaller.Encode(arguments.Writer, removedBars, mConnectionHandler, mBrokers);
             ByteStream answer = mConnectionHandler.Send(arguments, true);
             mConnectionHandler.Free(answer);

@@ -122,7 +122,7 @@ namespace Ixvera.IFace.Colori
                 ByteMarshaller.Encode(arguments.Writer, mModuleId, mConnectionHandler);
                 // 263 must match the remove-ref case in ColorBarsStub.Receive; the stub reads the
                 // count that follows and subtracts it.
-                IntMarshaller.Encode(arguments.Writer, 263, mConnectionHandler);
+                IntMarshaller.Encode(arguments.Writer, (int)FunctionID.COLORBARS__REMOVE_REF, mConnectionHandler);
                 // All references gathered by IncreaseReferenceCount go in one message, so the stub
                 // drops the whole amount at once, for example 3 after two extra marshals of the
                 // same proxy.
@@ -160,7 +160,7 @@ namespace Ixvera.IFace.Colori
             ByteStream arguments = mConnectionHandler.Allocate(argumentsSize);
             IntMarshaller.Encode(arguments.Writer, StubId, mConnectionHandler);
             ByteMarshaller.Encode(arguments.Writer, mModuleId, mConnectionHandler);
-            IntMarshaller.Encode(arguments.Writer, 264, mConnectionHandler);
+            IntMarshaller.Encode(arguments.Writer, (int)FunctionID.COLORBARS_GET_COLOR_BAR, mConnectionHandler);
             StringMarshaller.Encode(arguments.Writer, colorBarName, mConnectionHandler);
             ByteStream answer = mConnectionHandler.Send(arguments, true);
             // A null answer means the connection dropped; since a result must be decoded, this is
@@ -186,7 +186,7 @@ namespace Ixvera.IFace.Colori
             ByteMarshaller.Encode(arguments.Writer, mModuleId, mConnectionHandler);
             // 265 must match the parse case in ColorBarsStub.Receive; the path is sent as given
             // and read on the server side.
-            IntMarshaller.Encode(arguments.Writer, 265, mConnectionHandler);
+            IntMarshaller.Encode(arguments.Writer, (int)FunctionID.COLORBARS_PARSE_COLOR_BAR, mConnectionHandler);
             StringMarshaller.Encode(arguments.Writer, path, mConnectionHandler);
             ByteStream answer = mConnectionHandler.Send(arguments, true);
             Dus.Assert((answer != null), "The connection was lost unexpectedly during method call but 'ColorBars.ParseColorBar' has a return value or out params!");
@@ -208,7 +208,7 @@ namespace Ixvera.IFace.Colori
             ByteMarshaller.Encode(arguments.Writer, mModuleId, mConnectionHandler);
             // Method 266; the stub decodes the bar with the same marshaller, so SizeOf and Encode
             // here must agree with that Decode.
-            IntMarshaller.Encode(arguments.Writer, 266, mConnectionHandler);
+            IntMarshaller.Encode(arguments.Writer, (int)FunctionID.COLORBARS_ADD_COLOR_BAR, mConnectionHandler);
             ColorBarMarshaller.Encode(arguments.Writer, colorBar, mConnectionHandler, mBrokers);
             ByteStream answer = mConnectionHandler.Send(arguments, true);
             Dus.Assert((answer != null), "The connection was lost unexpectedly during method call but 'ColorBars.AddColorBar' has a return value or out params!");
@@ -229,7 +229,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(arguments.Writer, StubId, mConnectionHandler);
             ByteMarshaller.Encode(arguments.Writer, mModuleId, mConnectionHandler);
             // Method 267. The answer is a plain enum, so its decoder takes no brokers.
-            IntMarshaller.Encode(arguments.Writer, 267, mConnectionHandler);
+            IntMarshaller.Encode(arguments.Writer, (int)FunctionID.COLORBARS_UPDATE_COLOR_BAR, mConnectionHandler);
             ColorBarMarshaller.Encode(arguments.Writer, colorBar, mConnectionHandler, mBrokers);
             ByteStream answer = mConnectionHandler.Send(arguments, true);
             Dus.Assert((answer != null), "The connection was lost unexpectedly during method call but 'ColorBars.UpdateColorBar' has a return value or out params!");
@@ -249,7 +249,7 @@ namespace Ixvera.IFace.Colori
             ByteStream arguments = mConnectionHandler.Allocate(argumentsSize);
             IntMarshaller.Encode(arguments.Writer, StubId, mConnectionHandler);
             ByteMarshaller.Encode(arguments.Writer, mModuleId, mConnectionHandler);
-            IntMarshaller.Encode(arguments.Writer, 268, mConnectionHandler);
+            IntMarshaller.Encode(arguments.Writer, (int)FunctionID.COLORBARS_REMOVE_COLOR_BARS, mConnectionHandler);
             BarIdListMarshaller.Encode(arguments.Writer, barsToRemove, mConnectionHandler, mBrokers);
             ByteStream answer = mConnectionHandler.Send(arguments, true);
             Dus.Assert((answer != null), "The connection was lost unexpectedly during method call but 'ColorBars.RemoveColorBars' has a return value or out params!");
@@ -271,7 +271,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(arguments.Writer, StubId, mConnectionHandler);
             ByteMarshaller.Encode(arguments.Writer, mModuleId, mConnectionHandler);
             // Method 269 must match the export case in ColorBarsStub.Receive.
-            IntMarshaller.Encode(arguments.Writer, 269, mConnectionHandler);
+            IntMarshaller.Encode(arguments.Writer, (int)FunctionID.COLORBARS_EXPORT_COLOR_BAR, mConnectionHandler);
             IntMarshaller.Encode(arguments.Writer, colorBar, mConnectionHandler);
             ByteStream answer = mConnectionHandler.Send(arguments, true);
             Dus.Assert((answer != null), "The connection was lost unexpectedly during method call but 'ColorBars.ExportColorBar' has a return value or out params!");
@@ -291,7 +291,7 @@ namespace Ixvera.IFace.Colori
             ByteStream arguments = mConnectionHandler.Allocate(argumentsSize);
             IntMarshaller.Encode(arguments.Writer, StubId, mConnectionHandler);
             ByteMarshaller.Encode(arguments.Writer, mModuleId, mConnectionHandler);
-            IntMarshaller.Encode(arguments.Writer, 270, mConnectionHandler);
+            IntMarshaller.Encode(arguments.Writer, (int)FunctionID.COLORBARS_SUBSCRIBE, mConnectionHandler);
             // On the client, encoding creates or reuses a local stub for the listener, which the
             // server then calls back through.
             ColorBarListenerMarshaller.Encode(arguments.Writer, listener, mConnectionHandler, mBrokers);
@@ -315,7 +315,7 @@ namespace Ixvera.IFace.Colori
             ByteStream arguments = mConnectionHandler.Allocate(argumentsSize);
             IntMarshaller.Encode(arguments.Writer, StubId, mConnectionHandler);
             ByteMarshaller.Encode(arguments.Writer, mModuleId, mConnectionHandler);
-            IntMarshaller.Encode(arguments.Writer, 271, mConnectionHandler);
+            IntMarshaller.Encode(arguments.Writer, (int)FunctionID.COLORBARS_UNSUBSCRIBE, mConnectionHandler);
             // The listener has to be the same object that was subscribed, so that it resolves to
             // the same stub ID.
             ColorBarListenerMarshaller.Encode(arguments.Writer, listener, mConnectionHandler, mBrokers);

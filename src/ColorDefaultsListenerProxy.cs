@@ -59,7 +59,7 @@ namespace Ixvera.IFace.Colori
                 var ba = mConnectionHandler.Allocate(13);
                 IntMarshaller.Encode(ba.Writer, StubId, mConnectionHandler);
                 ByteMarshaller.Encode(ba.Writer, mModuleId, mConnectionHandler);
-                IntMarshaller.Encode(ba.Writer, 57, mConnectionHandler); // __REMOVE_REF(mReferenceCount). Method id: 57
+                IntMarshaller.Encode(ba.Writer, (int)FunctionID.COLORDEFAULTSLISTENER__REMOVE_REF, mConnectionHandler); // __REMOVE_REF(mReferenceCount). Method id: 57
                 IntMarshaller.Encode(ba.Writer, mReferenceCount, mConnectionHandler);
 
                 var replyBa = mConnectionHandler.Send(ba, true);
@@ -85,7 +85,7 @@ namespace Ixvera.IFace.Colori
             var ba = mConnectionHandler.Allocate(size);
             IntMarshaller.Encode(ba.Writer, StubId, mConnectionHandler);
             ByteMarshaller.Encode(ba.Writer, mModuleId, mConnectionHandler);
-            IntMarshaller.Encode(ba.Writer, 58, mConnectionHandler); // OnColorDefaultsChanged. Method id: 58
+            IntMarshaller.Encode(ba.Writer, (int)FunctionID.COLORDEFAULTSLISTENER_ON_COLOR_DEFAULTS_CHANGED, mConnectionHandler); // OnColorDefaultsChanged. Method id: 58
 
             var replyBa = mConnectionHandler.Send(ba, true);
             mConnectionHandler.Free(replyBa);

@@ -72,7 +72,7 @@ namespace Ixvera.IFace.Colori
 				Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(13);
 				Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 				Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-				Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,30,mConnectionHandler);
+				Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS__REMOVE_REF,mConnectionHandler);
 				Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,mReferenceCount,mConnectionHandler);
 				Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 				mConnectionHandler.Free(byteStream2);
@@ -97,7 +97,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,31,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_DEVICE_RGB_PROFILE,mConnectionHandler);
 			// The second argument asks Send to wait for a reply; a null reply means the connection
 			// dropped, which the assert below reports because a result is expected.
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
@@ -121,7 +121,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,32,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_DEVICE_RGB_INTENT,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetDeviceRGBIntent' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",112,"GetDeviceRGBIntent");
 			Ixvera.IFace.Printqualitysettings.RenderingIntent renderingIntent_result_1 = Ixvera.IFace.Printqualitysettings.RenderingIntentMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
@@ -140,7 +140,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,33,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_DEVICE_CMYK_PROFILE,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetDeviceCMYKProfile' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",131,"GetDeviceCMYKProfile");
 			System.String string_result_1 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
@@ -159,7 +159,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,34,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_DEVICE_CMYK_INTENT,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetDeviceCMYKIntent' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",150,"GetDeviceCMYKIntent");
 			Ixvera.IFace.Printqualitysettings.RenderingIntent renderingIntent_result_1 = Ixvera.IFace.Printqualitysettings.RenderingIntentMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
@@ -178,7 +178,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,35,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_BLACK_AND_WHITE,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetBlackAndWhite' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",169,"GetBlackAndWhite");
 			System.Boolean boolean_result_1 = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
@@ -197,7 +197,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,36,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_BLACK_PRESERVATION,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetBlackPreservation' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",188,"GetBlackPreservation");
 			System.Boolean boolean_result_1 = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
@@ -216,7 +216,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,37,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_CMYK_SATURATION_INTENT_ICC_COMPLIENT,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetCMYKSaturationIntentICCComplient' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",207,"GetCMYKSaturationIntentICCComplient");
 			System.Boolean boolean_result_1 = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
@@ -235,7 +235,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,38,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_IMAGE_SMOOTHING,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetImageSmoothing' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",226,"GetImageSmoothing");
 			System.Boolean boolean_result_1 = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
@@ -254,7 +254,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,39,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_IMAGE_MOIRE_REDUCTION,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetImageMoireReduction' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",245,"GetImageMoireReduction");
 			Ixvera.IFace.Printqualitysettings.ImageMoireReduction imageMoireReduction_result_1 = Ixvera.IFace.Printqualitysettings.ImageMoireReductionMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
@@ -273,7 +273,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,40,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_PDF_OVERPRINT,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetPDFOverprint' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",264,"GetPDFOverprint");
 			System.Boolean boolean_result_1 = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
@@ -292,7 +292,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,41,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_SPOTCOLOR_MATCHING,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetSpotcolorMatching' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",283,"GetSpotcolorMatching");
 			System.Boolean boolean_result_1 = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
@@ -311,7 +311,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,42,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_DEFAULT_CM_SET,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetDefaultCMSet' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",302,"GetDefaultCMSet");
 			System.String string_result_1 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
@@ -333,7 +333,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,43,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_SET_DEFAULT_CM_SET,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.StringMarshaller.Encode(byteStream.Writer,name,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 			// No result is decoded here, so the reply is freed without the null check the getters
@@ -350,7 +350,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,44,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_DEFAULT_COLOR_MODE,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetDefaultColorMode' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",339,"GetDefaultColorMode");
 			System.String string_result_1 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
@@ -369,7 +369,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,45,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_PDF_OUTPUT_INTENT,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetPdfOutputIntent' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",358,"GetPdfOutputIntent");
 			System.Boolean boolean_result_1 = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
@@ -388,7 +388,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,46,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_OVERRULE_RGB,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetOverruleRGB' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",377,"GetOverruleRGB");
 			Ixvera.IFace.Printqualitysettings.OverruleEmbeddedProfileIntent overruleEmbeddedProfileIntent_result_1 = Ixvera.IFace.Printqualitysettings.OverruleEmbeddedProfileIntentMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
@@ -407,7 +407,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,47,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_OVERRULE_CMYK,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetOverruleCMYK' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",396,"GetOverruleCMYK");
 			Ixvera.IFace.Printqualitysettings.OverruleEmbeddedProfileIntent overruleEmbeddedProfileIntent_result_1 = Ixvera.IFace.Printqualitysettings.OverruleEmbeddedProfileIntentMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
@@ -426,7 +426,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,48,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_HALFTONE_FOR_IMAGES,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetHalftoneForImages' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",415,"GetHalftoneForImages");
 			System.String string_result_1 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
@@ -445,7 +445,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,49,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_HALFTONE_FOR_TEXT,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetHalftoneForText' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",434,"GetHalftoneForText");
 			System.String string_result_1 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
@@ -464,7 +464,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,50,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_HALFTONE_FOR_GRAPHICS,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetHalftoneForGraphics' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",453,"GetHalftoneForGraphics");
 			System.String string_result_1 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
@@ -483,7 +483,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,51,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_HALFTONE_FOR_GRAPHICS_AND_IMAGES,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetHalftoneForGraphicsAndImages' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",472,"GetHalftoneForGraphicsAndImages");
 			System.String string_result_1 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
@@ -502,7 +502,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,52,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_MAXIMUM_COVERAGE_PRIORITY,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetMaximumCoveragePriority' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",491,"GetMaximumCoveragePriority");
 			MaximumCoveragePriority maximumCoveragePriority_result_1 = MaximumCoveragePriorityMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
@@ -521,7 +521,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,53,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_FORCE_BLACK_OVERPRINT,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetForceBlackOverprint' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",510,"GetForceBlackOverprint");
 			Ixvera.IFace.Printqualitysettings.ForceBlackOverprint forceBlackOverprint_result_1 = Ixvera.IFace.Printqualitysettings.ForceBlackOverprintMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
@@ -540,7 +540,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,54,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_BLACKPOINT_COMPENSATION_TYPE,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetBlackpointCompensationType' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",529,"GetBlackpointCompensationType");
 			Ixvera.IFace.Printqualitysettings.BlackpointCompensation blackpointCompensation_result_1 = Ixvera.IFace.Printqualitysettings.BlackpointCompensationMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
@@ -561,7 +561,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,55,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_SUBSCRIBE,mConnectionHandler);
 			// The brokers are passed so the listener can be marshalled as a callback object that
 			// the service can call back into.
 			ColorDefaultsListenerMarshaller.Encode(byteStream.Writer,listener,mConnectionHandler,mBrokers);
@@ -584,7 +584,7 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream = mConnectionHandler.Allocate(sizeOfRequest);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,56,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_UNSUBSCRIBE,mConnectionHandler);
 			ColorDefaultsListenerMarshaller.Encode(byteStream.Writer,listener,mConnectionHandler,mBrokers);
 			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
 			mConnectionHandler.Free(byteStream2);

@@ -74,7 +74,7 @@ namespace Ixvera.IFace.Colori
                 var byteStreamSend = mConnectionHandler.Allocate(13);
                 Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, StubId, mConnectionHandler);
                 Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStreamSend.Writer, mModuleId, mConnectionHandler);
-                Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, 245, mConnectionHandler);
+                Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, (int)FunctionID.COLORMAPPINGS__REMOVE_REF, mConnectionHandler);
                 // Sends the accumulated count rather than a single release, so one message drops
                 // every reference this proxy gathered through IncreaseReferenceCount. A proxy that
                 // was never shared sends 1.
@@ -111,7 +111,7 @@ namespace Ixvera.IFace.Colori
             Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStreamSend.Writer, mModuleId, mConnectionHandler);
             // The method number tells the remote stub which operation to run. Each method in this
             // class uses its own number, from 245 to 258, and both sides must agree on them.
-            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, 246, mConnectionHandler);
+            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, (int)FunctionID.COLORMAPPINGS_SUBSCRIBE, mConnectionHandler);
 
             Ixvera.Proglibs.Ipc2.StringMarshaller.Encode(byteStreamSend.Writer, client, mConnectionHandler);
             // The brokers are passed so that the listener can be encoded as a reference the remote
@@ -139,7 +139,7 @@ namespace Ixvera.IFace.Colori
             var byteStreamSend = mConnectionHandler.Allocate(estimatedBufferSize);
             Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, StubId, mConnectionHandler);
             Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStreamSend.Writer, mModuleId, mConnectionHandler);
-            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, 247, mConnectionHandler);
+            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, (int)FunctionID.COLORMAPPINGS_UNSUBSCRIBE, mConnectionHandler);
 
             // The listener must be encoded the same way as in Subscribe, so that the remote side
             // can match it to the earlier subscription.
@@ -159,7 +159,7 @@ namespace Ixvera.IFace.Colori
             var byteStreamSend = mConnectionHandler.Allocate(estimatedBufferSize);
             Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, StubId, mConnectionHandler);
             Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStreamSend.Writer, mModuleId, mConnectionHandler);
-            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, 248, mConnectionHandler);
+            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, (int)FunctionID.COLORMAPPINGS_GET_PREDEFINED_SPOTCOLORS, mConnectionHandler);
 
             var byteStreamReceive = mConnectionHandler.Send(byteStreamSend, true);
             // Send returns null when the connection is lost. A call that has a result cannot go
@@ -183,7 +183,7 @@ namespace Ixvera.IFace.Colori
             var byteStreamSend = mConnectionHandler.Allocate(estimatedBufferSize);
             Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, StubId, mConnectionHandler);
             Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStreamSend.Writer, mModuleId, mConnectionHandler);
-            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, 249, mConnectionHandler);
+            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, (int)FunctionID.COLORMAPPINGS_GET_COLOR_MAPPING_GROUP_BY_NAME, mConnectionHandler);
 
             Ixvera.Proglibs.Ipc2.StringMarshaller.Encode(byteStreamSend.Writer, name, mConnectionHandler);
 
@@ -211,7 +211,7 @@ namespace Ixvera.IFace.Colori
             var byteStreamSend = mConnectionHandler.Allocate(estimatedBufferSize);
             Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, StubId, mConnectionHandler);
             Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStreamSend.Writer, mModuleId, mConnectionHandler);
-            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, 250, mConnectionHandler);
+            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, (int)FunctionID.COLORMAPPINGS_ADD_COLOR_MAPPING_GROUP, mConnectionHandler);
 
             Ixvera.Proglibs.Ipc2.StringMarshaller.Encode(byteStreamSend.Writer, name, mConnectionHandler);
             Ixvera.Proglibs.Ipc2.StringMarshaller.Encode(byteStreamSend.Writer, description, mConnectionHandler);
@@ -236,7 +236,7 @@ namespace Ixvera.IFace.Colori
             var byteStreamSend = mConnectionHandler.Allocate(estimatedBufferSize);
             Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, StubId, mConnectionHandler);
             Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStreamSend.Writer, mModuleId, mConnectionHandler);
-            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, 251, mConnectionHandler);
+            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, (int)FunctionID.COLORMAPPINGS_UPDATE_COLOR_MAPPING_GROUP, mConnectionHandler);
 
             Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, groupId, mConnectionHandler);
             Ixvera.Proglibs.Ipc2.StringMarshaller.Encode(byteStreamSend.Writer, name, mConnectionHandler);
@@ -260,7 +260,7 @@ namespace Ixvera.IFace.Colori
             var byteStreamSend = mConnectionHandler.Allocate(estimatedBufferSize);
             Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, StubId, mConnectionHandler);
             Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStreamSend.Writer, mModuleId, mConnectionHandler);
-            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, 252, mConnectionHandler);
+            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, (int)FunctionID.COLORMAPPINGS_REMOVE_COLOR_MAPPING_GROUP, mConnectionHandler);
 
             Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, groupId, mConnectionHandler);
 
@@ -283,7 +283,7 @@ namespace Ixvera.IFace.Colori
             var byteStreamSend = mConnectionHandler.Allocate(estimatedBufferSize);
             Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, StubId, mConnectionHandler);
             Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStreamSend.Writer, mModuleId, mConnectionHandler);
-            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, 253, mConnectionHandler);
+            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, (int)FunctionID.COLORMAPPINGS_ADD_COLOR_MAPPING_TO_GROUP, mConnectionHandler);
 
             Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, groupId, mConnectionHandler);
             ColorMappingMarshaller.Encode(byteStreamSend.Writer, colorMapping, mConnectionHandler, mBrokers);
@@ -306,7 +306,7 @@ namespace Ixvera.IFace.Colori
             var byteStreamSend = mConnectionHandler.Allocate(estimatedBufferSize);
             Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, StubId, mConnectionHandler);
             Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStreamSend.Writer, mModuleId, mConnectionHandler);
-            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, 254, mConnectionHandler);
+            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, (int)FunctionID.COLORMAPPINGS_UPDATE_COLOR_MAPPING, mConnectionHandler);
 
             ColorMappingMarshaller.Encode(byteStreamSend.Writer, colorMapping, mConnectionHandler, mBrokers);
 
@@ -328,7 +328,7 @@ namespace Ixvera.IFace.Colori
             var byteStreamSend = mConnectionHandler.Allocate(estimatedBufferSize);
             Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, StubId, mConnectionHandler);
             Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStreamSend.Writer, mModuleId, mConnectionHandler);
-            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, 255, mConnectionHandler);
+            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, (int)FunctionID.COLORMAPPINGS_REMOVE_COLOR_MAPPINGS, mConnectionHandler);
 
             // The whole id list goes in one request, and the reply holds a list of results.
             ColorMappingIdListMarshaller.Encode(byteStreamSend.Writer, colorMappingIds, mConnectionHandler, mBrokers);
@@ -352,7 +352,7 @@ namespace Ixvera.IFace.Colori
             var byteStreamSend = mConnectionHandler.Allocate(estimatedBufferSize);
             Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, StubId, mConnectionHandler);
             Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStreamSend.Writer, mModuleId, mConnectionHandler);
-            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, 256, mConnectionHandler);
+            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, (int)FunctionID.COLORMAPPINGS_MOVE_COLOR_MAPPING, mConnectionHandler);
 
             Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, colorMappingId, mConnectionHandler);
             Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, targetColorMappingGroupId, mConnectionHandler);
@@ -376,7 +376,7 @@ namespace Ixvera.IFace.Colori
             var byteStreamSend = mConnectionHandler.Allocate(estimatedBufferSize);
             Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, StubId, mConnectionHandler);
             Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStreamSend.Writer, mModuleId, mConnectionHandler);
-            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, 257, mConnectionHandler);
+            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, (int)FunctionID.COLORMAPPINGS_COPY_COLOR_MAPPING, mConnectionHandler);
 
             Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, colorMappingId, mConnectionHandler);
             Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, targetColorMappingGroup, mConnectionHandler);
@@ -401,7 +401,7 @@ namespace Ixvera.IFace.Colori
             var byteStreamSend = mConnectionHandler.Allocate(estimatedBufferSize);
             Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, StubId, mConnectionHandler);
             Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStreamSend.Writer, mModuleId, mConnectionHandler);
-            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, 258, mConnectionHandler);
+            Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, (int)FunctionID.COLORMAPPINGS_COPY_COLOR_MAPPINGS_TO_NEW_GROUP, mConnectionHandler);
 
             Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStreamSend.Writer, sourceColorMappingGroupId, mConnectionHandler);
             Ixvera.Proglibs.Ipc2.StringMarshaller.Encode(byteStreamSend.Writer, newGroupName, mConnectionHandler);

@@ -97,7 +97,7 @@ namespace Ixvera.IFace.Colori
                 ByteMarshaller.Encode(stream.Writer, mModuleId, mConnectionHandler);
                 // Message code 175 sits just below this interface's method codes (176 to 215), so
                 // it must stay distinct from them and match what the stub side expects.
-                IntMarshaller.Encode(stream.Writer, 175, mConnectionHandler); // messageCode for proxy release
+                IntMarshaller.Encode(stream.Writer, (int)FunctionID.COLORMODE__REMOVE_REF, mConnectionHandler); // messageCode for proxy release
                 // The whole local count goes in one message, so every IncreaseReferenceCount call
                 // is paid back by this single release. Example: the constructor count of 1 plus
                 // two increments sends 3.
@@ -142,7 +142,7 @@ namespace Ixvera.IFace.Colori
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Each message code must match the stub's dispatch table. Setters use the matching
             // getter code plus 20. For example, description is 176 to get and 196 to set.
-            IntMarshaller.Encode(__sendStream.Writer, 176, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_GET_DESCRIPTION, this.mConnectionHandler);
 
             // ColorMode.GetDescription has a return value and/or out params so unreliable remote function calls are not supported!
             ByteStream __returnStream = mConnectionHandler.Send(__sendStream, true);
@@ -177,7 +177,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 177 pairs with SetForceBlackOverprint at 197.
-            IntMarshaller.Encode(__sendStream.Writer, 177, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_GET_FORCE_BLACK_OVERPRINT, this.mConnectionHandler);
 
             // ColorMode.GetForceBlackOverprint has a return value and/or out params so unreliable remote function calls are not supported!
             ByteStream __returnStream = mConnectionHandler.Send(__sendStream, true);
@@ -207,7 +207,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 178 pairs with SetBlackpointCompensationType at 198.
-            IntMarshaller.Encode(__sendStream.Writer, 178, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_GET_BLACKPOINT_COMPENSATION_TYPE, this.mConnectionHandler);
 
             // ColorMode.GetBlackpointCompensationType has a return value and/or out params so unreliable remote function calls are not supported!
             ByteStream __returnStream = mConnectionHandler.Send(__sendStream, true);
@@ -237,7 +237,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 179 pairs with SetBlackAndWhite at 199.
-            IntMarshaller.Encode(__sendStream.Writer, 179, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_GET_BLACK_AND_WHITE, this.mConnectionHandler);
 
             // ColorMode.GetBlackAndWhite has a return value and/or out params so unreliable remote function calls are not supported!
             ByteStream __returnStream = mConnectionHandler.Send(__sendStream, true);
@@ -264,7 +264,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 180 pairs with SetBlackPreservation at 200.
-            IntMarshaller.Encode(__sendStream.Writer, 180, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_GET_BLACK_PRESERVATION, this.mConnectionHandler);
 
             // ColorMode.GetBlackPreservation has a return value and/or out params so unreliable remote function calls are not supported!
             ByteStream __returnStream = mConnectionHandler.Send(__sendStream, true);
@@ -292,7 +292,7 @@ namespace Ixvera.IFace.Colori
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 181 pairs with SetCMYKSaturationIntentICCComplient at 201. The member name is
             // spelled as in the IColorMode interface.
-            IntMarshaller.Encode(__sendStream.Writer, 181, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_GET_CMYK_SATURATION_INTENT_ICC_COMPLIENT, this.mConnectionHandler);
 
             // ColorMode.GetCMYKSaturationIntentICCComplient has a return value and/or out params so unreliable remote function calls are not supported!
             ByteStream __returnStream = mConnectionHandler.Send(__sendStream, true);
@@ -322,7 +322,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 182 pairs with SetDeviceRGBProfile at 202.
-            IntMarshaller.Encode(__sendStream.Writer, 182, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_GET_DEVICE_RGB_PROFILE, this.mConnectionHandler);
 
             // ColorMode.GetDeviceRGBProfile has a return value and/or out params so unreliable remote function calls are not supported!
             ByteStream __returnStream = mConnectionHandler.Send(__sendStream, true);
@@ -349,7 +349,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 183 pairs with SetDeviceRGBIntent at 203.
-            IntMarshaller.Encode(__sendStream.Writer, 183, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_GET_DEVICE_RGB_INTENT, this.mConnectionHandler);
 
             // ColorMode.GetDeviceRGBIntent has a return value and/or out params so unreliable remote function calls are not supported!
             ByteStream __returnStream = mConnectionHandler.Send(__sendStream, true);
@@ -376,7 +376,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 184 pairs with SetDeviceCMYKProfile at 204.
-            IntMarshaller.Encode(__sendStream.Writer, 184, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_GET_DEVICE_CMYK_PROFILE, this.mConnectionHandler);
 
             // ColorMode.GetDeviceCMYKProfile has a return value and/or out params so unreliable remote function calls are not supported!
             ByteStream __returnStream = mConnectionHandler.Send(__sendStream, true);
@@ -403,7 +403,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 185 pairs with SetDeviceCMYKIntent at 205.
-            IntMarshaller.Encode(__sendStream.Writer, 185, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_GET_DEVICE_CMYK_INTENT, this.mConnectionHandler);
 
             // ColorMode.GetDeviceCMYKIntent has a return value and/or out params so unreliable remote function calls are not supported!
             ByteStream __returnStream = mConnectionHandler.Send(__sendStream, true);
@@ -430,7 +430,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 186 pairs with SetSpotcolorMatching at 206.
-            IntMarshaller.Encode(__sendStream.Writer, 186, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_GET_SPOTCOLOR_MATCHING, this.mConnectionHandler);
 
             // ColorMode.GetSpotcolorMatching has a return value and/or out params so unreliable remote function calls are not supported!
             ByteStream __returnStream = mConnectionHandler.Send(__sendStream, true);
@@ -457,7 +457,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 187 pairs with SetPDFOverprint at 207.
-            IntMarshaller.Encode(__sendStream.Writer, 187, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_GET_PDF_OVERPRINT, this.mConnectionHandler);
 
             // ColorMode.GetPDFOverprint has a return value and/or out params so unreliable remote function calls are not supported!
             ByteStream __returnStream = mConnectionHandler.Send(__sendStream, true);
@@ -488,7 +488,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 188 pairs with SetHalftoneForImages at 208.
-            IntMarshaller.Encode(__sendStream.Writer, 188, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_GET_HALFTONE_FOR_IMAGES, this.mConnectionHandler);
 
             // ColorMode.GetHalftoneForImages has a return value and/or out params so unreliable remote function calls are not supported!
             ByteStream __returnStream = mConnectionHandler.Send(__sendStream, true);
@@ -515,7 +515,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 189 pairs with SetHalftoneForText at 209.
-            IntMarshaller.Encode(__sendStream.Writer, 189, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_GET_HALFTONE_FOR_TEXT, this.mConnectionHandler);
 
             // ColorMode.GetHalftoneForText has a return value and/or out params so unreliable remote function calls are not supported!
             ByteStream __returnStream = mConnectionHandler.Send(__sendStream, true);
@@ -542,7 +542,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 190 pairs with SetHalftoneForGraphics at 210.
-            IntMarshaller.Encode(__sendStream.Writer, 190, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_GET_HALFTONE_FOR_GRAPHICS, this.mConnectionHandler);
 
             // ColorMode.GetHalftoneForGraphics has a return value and/or out params so unreliable remote function calls are not supported!
             ByteStream __returnStream = mConnectionHandler.Send(__sendStream, true);
@@ -569,7 +569,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 191 pairs with SetHalftoneForGraphicsAndImages at 211.
-            IntMarshaller.Encode(__sendStream.Writer, 191, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_GET_HALFTONE_FOR_GRAPHICS_AND_IMAGES, this.mConnectionHandler);
 
             // ColorMode.GetHalftoneForGraphicsAndImages has a return value and/or out params so unreliable remote function calls are not supported!
             ByteStream __returnStream = mConnectionHandler.Send(__sendStream, true);
@@ -600,7 +600,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 192 pairs with SetOverruleRGB at 212.
-            IntMarshaller.Encode(__sendStream.Writer, 192, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_GET_OVERRULE_RGB, this.mConnectionHandler);
 
             // ColorMode.GetOverruleRGB has a return value and/or out params so unreliable remote function calls are not supported!
             ByteStream __returnStream = mConnectionHandler.Send(__sendStream, true);
@@ -627,7 +627,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 193 pairs with SetOverruleCMYK at 213.
-            IntMarshaller.Encode(__sendStream.Writer, 193, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_GET_OVERRULE_CMYK, this.mConnectionHandler);
 
             // ColorMode.GetOverruleCMYK has a return value and/or out params so unreliable remote function calls are not supported!
             ByteStream __returnStream = mConnectionHandler.Send(__sendStream, true);
@@ -654,7 +654,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 194 pairs with SetPdfOutputIntent at 214.
-            IntMarshaller.Encode(__sendStream.Writer, 194, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_GET_PDF_OUTPUT_INTENT, this.mConnectionHandler);
 
             // ColorMode.GetPdfOutputIntent has a return value and/or out params so unreliable remote function calls are not supported!
             ByteStream __returnStream = mConnectionHandler.Send(__sendStream, true);
@@ -681,7 +681,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 195 is the last getter code. It pairs with SetColorMappingGroup at 215.
-            IntMarshaller.Encode(__sendStream.Writer, 195, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_GET_COLOR_MAPPING_GROUP, this.mConnectionHandler);
 
             // ColorMode.GetColorMappingGroup has a return value and/or out params so unreliable remote function calls are not supported!
             ByteStream __returnStream = mConnectionHandler.Send(__sendStream, true);
@@ -715,7 +715,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 196 pairs with GetDescription at 176.
-            IntMarshaller.Encode(__sendStream.Writer, 196, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_SET_DESCRIPTION, this.mConnectionHandler);
 
             // The argument follows the header directly. The stub reads it back in this position.
             StringMarshaller.Encode(__sendStream.Writer, description, this.mConnectionHandler);
@@ -742,7 +742,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 197 pairs with GetForceBlackOverprint at 177.
-            IntMarshaller.Encode(__sendStream.Writer, 197, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_SET_FORCE_BLACK_OVERPRINT, this.mConnectionHandler);
 
             Ixvera.IFace.Printqualitysettings.ForceBlackOverprintMarshaller.Encode(__sendStream.Writer, blackOverprint, this.mConnectionHandler);
             // Send stream
@@ -764,7 +764,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 198 pairs with GetBlackpointCompensationType at 178.
-            IntMarshaller.Encode(__sendStream.Writer, 198, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_SET_BLACKPOINT_COMPENSATION_TYPE, this.mConnectionHandler);
 
             Ixvera.IFace.Printqualitysettings.BlackpointCompensationMarshaller.Encode(__sendStream.Writer, blackpointCompensation, this.mConnectionHandler);
             // Send stream
@@ -788,7 +788,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 199 pairs with GetBlackAndWhite at 179.
-            IntMarshaller.Encode(__sendStream.Writer, 199, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_SET_BLACK_AND_WHITE, this.mConnectionHandler);
 
             BoolMarshaller.Encode(__sendStream.Writer, flag, this.mConnectionHandler);
             // Send stream
@@ -810,7 +810,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 200 pairs with GetBlackPreservation at 180.
-            IntMarshaller.Encode(__sendStream.Writer, 200, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_SET_BLACK_PRESERVATION, this.mConnectionHandler);
 
             BoolMarshaller.Encode(__sendStream.Writer, flag, this.mConnectionHandler);
             // Send stream
@@ -832,7 +832,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 201 pairs with GetCMYKSaturationIntentICCComplient at 181.
-            IntMarshaller.Encode(__sendStream.Writer, 201, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_SET_CMYK_SATURATION_INTENT_ICC_COMPLIENT, this.mConnectionHandler);
 
             BoolMarshaller.Encode(__sendStream.Writer, flag, this.mConnectionHandler);
             // Send stream
@@ -854,7 +854,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 202 pairs with GetDeviceRGBProfile at 182.
-            IntMarshaller.Encode(__sendStream.Writer, 202, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_SET_DEVICE_RGB_PROFILE, this.mConnectionHandler);
 
             StringMarshaller.Encode(__sendStream.Writer, deviceprofile, this.mConnectionHandler);
             // Send stream
@@ -876,7 +876,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 203 pairs with GetDeviceRGBIntent at 183.
-            IntMarshaller.Encode(__sendStream.Writer, 203, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_SET_DEVICE_RGB_INTENT, this.mConnectionHandler);
 
             Ixvera.IFace.Printqualitysettings.RenderingIntentMarshaller.Encode(__sendStream.Writer, deviceintent, this.mConnectionHandler);
             // Send stream
@@ -898,7 +898,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 204 pairs with GetDeviceCMYKProfile at 184.
-            IntMarshaller.Encode(__sendStream.Writer, 204, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_SET_DEVICE_CMYK_PROFILE, this.mConnectionHandler);
 
             StringMarshaller.Encode(__sendStream.Writer, deviceprofile, this.mConnectionHandler);
             // Send stream
@@ -920,7 +920,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 205 pairs with GetDeviceCMYKIntent at 185.
-            IntMarshaller.Encode(__sendStream.Writer, 205, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_SET_DEVICE_CMYK_INTENT, this.mConnectionHandler);
 
             Ixvera.IFace.Printqualitysettings.RenderingIntentMarshaller.Encode(__sendStream.Writer, deviceintent, this.mConnectionHandler);
             // Send stream
@@ -942,7 +942,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 206 pairs with GetSpotcolorMatching at 186.
-            IntMarshaller.Encode(__sendStream.Writer, 206, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_SET_SPOTCOLOR_MATCHING, this.mConnectionHandler);
 
             BoolMarshaller.Encode(__sendStream.Writer, flag, this.mConnectionHandler);
             // Send stream
@@ -964,7 +964,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 207 pairs with GetPDFOverprint at 187.
-            IntMarshaller.Encode(__sendStream.Writer, 207, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_SET_PDF_OVERPRINT, this.mConnectionHandler);
 
             BoolMarshaller.Encode(__sendStream.Writer, flag, this.mConnectionHandler);
             // Send stream
@@ -986,7 +986,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 208 pairs with GetHalftoneForImages at 188.
-            IntMarshaller.Encode(__sendStream.Writer, 208, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_SET_HALFTONE_FOR_IMAGES, this.mConnectionHandler);
 
             StringMarshaller.Encode(__sendStream.Writer, halftone, this.mConnectionHandler);
             // Send stream
@@ -1008,7 +1008,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 209 pairs with GetHalftoneForText at 189.
-            IntMarshaller.Encode(__sendStream.Writer, 209, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_SET_HALFTONE_FOR_TEXT, this.mConnectionHandler);
 
             StringMarshaller.Encode(__sendStream.Writer, halftone, this.mConnectionHandler);
             // Send stream
@@ -1030,7 +1030,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 210 pairs with GetHalftoneForGraphics at 190.
-            IntMarshaller.Encode(__sendStream.Writer, 210, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_SET_HALFTONE_FOR_GRAPHICS, this.mConnectionHandler);
 
             StringMarshaller.Encode(__sendStream.Writer, halftone, this.mConnectionHandler);
             // Send stream
@@ -1052,7 +1052,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 211 pairs with GetHalftoneForGraphicsAndImages at 191.
-            IntMarshaller.Encode(__sendStream.Writer, 211, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_SET_HALFTONE_FOR_GRAPHICS_AND_IMAGES, this.mConnectionHandler);
 
             StringMarshaller.Encode(__sendStream.Writer, halftone, this.mConnectionHandler);
             // Send stream
@@ -1074,7 +1074,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 212 pairs with GetOverruleRGB at 192.
-            IntMarshaller.Encode(__sendStream.Writer, 212, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_SET_OVERRULE_RGB, this.mConnectionHandler);
 
             Ixvera.IFace.Printqualitysettings.OverruleEmbeddedProfileIntentMarshaller.Encode(__sendStream.Writer, flag, this.mConnectionHandler);
             // Send stream
@@ -1096,7 +1096,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 213 pairs with GetOverruleCMYK at 193.
-            IntMarshaller.Encode(__sendStream.Writer, 213, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_SET_OVERRULE_CMYK, this.mConnectionHandler);
 
             Ixvera.IFace.Printqualitysettings.OverruleEmbeddedProfileIntentMarshaller.Encode(__sendStream.Writer, flag, this.mConnectionHandler);
             // Send stream
@@ -1118,7 +1118,7 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(__sendStream.Writer, StubId, this.mConnectionHandler);
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 214 pairs with GetPdfOutputIntent at 194.
-            IntMarshaller.Encode(__sendStream.Writer, 214, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_SET_PDF_OUTPUT_INTENT, this.mConnectionHandler);
 
             BoolMarshaller.Encode(__sendStream.Writer, flag, this.mConnectionHandler);
             // Send stream
@@ -1141,7 +1141,7 @@ namespace Ixvera.IFace.Colori
             ByteMarshaller.Encode(__sendStream.Writer, mModuleId, mConnectionHandler);
             // Code 215 is the highest code this proxy uses. It pairs with GetColorMappingGroup at
             // 195.
-            IntMarshaller.Encode(__sendStream.Writer, 215, this.mConnectionHandler);
+            IntMarshaller.Encode(__sendStream.Writer, (int)FunctionID.COLORMODE_SET_COLOR_MAPPING_GROUP, this.mConnectionHandler);
 
             StringMarshaller.Encode(__sendStream.Writer, colorMappingGroupName, this.mConnectionHandler);
             // Send stream

@@ -43,7 +43,7 @@ namespace Ixvera.IFace.Colori {
 				ByteStream b = mConnectionHandler.Allocate(13);
 				IntMarshaller.Encode(b.Writer, StubId, mConnectionHandler);
 				ByteMarshaller.Encode(b.Writer, mModuleId, mConnectionHandler);
-				IntMarshaller.Encode(b.Writer, 297, mConnectionHandler);
+				IntMarshaller.Encode(b.Writer, (int)FunctionID.COLORVALIDATIONLISTENER__REMOVE_REF, mConnectionHandler);
 				IntMarshaller.Encode(b.Writer, mReferenceCount, mConnectionHandler);
 				ByteStream bRet = mConnectionHandler.Send(b,true);
 				mConnectionHandler.Free(bRet);
@@ -61,7 +61,7 @@ namespace Ixvera.IFace.Colori {
 			ByteStream b = mConnectionHandler.Allocate(cSizeMethodParams);
 			IntMarshaller.Encode(b.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(b.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(b.Writer, 298, mConnectionHandler);
+			IntMarshaller.Encode(b.Writer, (int)FunctionID.COLORVALIDATIONLISTENER_COLOR_VALIDATION_SCENARIO_CHANGED, mConnectionHandler);
 			ColorValidationScenarioMarshaller.Encode(b.Writer, changedScenario, mConnectionHandler, mBrokers);
 			ByteStream bRet = mConnectionHandler.Send(b,true);
 			mConnectionHandler.Free(bRet);
@@ -74,7 +74,7 @@ namespace Ixvera.IFace.Colori {
 			ByteStream b = mConnectionHandler.Allocate(cSizeMethodParams);
 			IntMarshaller.Encode(b.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(b.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(b.Writer, 299, mConnectionHandler);
+			IntMarshaller.Encode(b.Writer, (int)FunctionID.COLORVALIDATIONLISTENER_COLOR_VALIDATION_SCENARIO_ADDED, mConnectionHandler);
 			ColorValidationScenarioMarshaller.Encode(b.Writer, addedScenario, mConnectionHandler, mBrokers);
 			ByteStream bRet = mConnectionHandler.Send(b,true);
 			mConnectionHandler.Free(bRet);
@@ -87,7 +87,7 @@ namespace Ixvera.IFace.Colori {
 			ByteStream b = mConnectionHandler.Allocate(cSizeMethodParams);
 			IntMarshaller.Encode(b.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(b.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(b.Writer, 300, mConnectionHandler);
+			IntMarshaller.Encode(b.Writer, (int)FunctionID.COLORVALIDATIONLISTENER_COLOR_VALIDATION_SCENARIOS_REMOVED, mConnectionHandler);
 			ColorValidationScenarioIdsMarshaller.Encode(b.Writer, ids, mConnectionHandler, mBrokers);
 			ByteStream bRet = mConnectionHandler.Send(b,true);
 			mConnectionHandler.Free(bRet);

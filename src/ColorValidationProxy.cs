@@ -43,7 +43,7 @@ namespace Ixvera.IFace.Colori {
 				ByteStream b = mConnectionHandler.Allocate(13);
 				IntMarshaller.Encode(b.Writer, StubId, mConnectionHandler);
 				ByteMarshaller.Encode(b.Writer, mModuleId, mConnectionHandler);
-				IntMarshaller.Encode(b.Writer, 301, mConnectionHandler);
+				IntMarshaller.Encode(b.Writer, (int)FunctionID.COLORVALIDATION__REMOVE_REF, mConnectionHandler);
 				IntMarshaller.Encode(b.Writer, mReferenceCount, mConnectionHandler);
 				ByteStream bRet = mConnectionHandler.Send(b,true);
 				mConnectionHandler.Free(bRet);
@@ -62,7 +62,7 @@ namespace Ixvera.IFace.Colori {
 			ByteStream b = mConnectionHandler.Allocate(cSizeMethodParams);
 			IntMarshaller.Encode(b.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(b.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(b.Writer, 302, mConnectionHandler);
+			IntMarshaller.Encode(b.Writer, (int)FunctionID.COLORVALIDATION_SUBSCRIBE, mConnectionHandler);
 			StringMarshaller.Encode(b.Writer, client, mConnectionHandler);
 			ColorValidationListenerMarshaller.Encode(b.Writer, listener, mConnectionHandler, mBrokers);
 			ByteStream bRet = mConnectionHandler.Send(b,true);
@@ -77,7 +77,7 @@ namespace Ixvera.IFace.Colori {
 			ByteStream b = mConnectionHandler.Allocate(cSizeMethodParams);
 			IntMarshaller.Encode(b.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(b.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(b.Writer, 303, mConnectionHandler);
+			IntMarshaller.Encode(b.Writer, (int)FunctionID.COLORVALIDATION_UNSUBSCRIBE, mConnectionHandler);
 			ColorValidationListenerMarshaller.Encode(b.Writer, listener, mConnectionHandler, mBrokers);
 			ByteStream bRet = mConnectionHandler.Send(b,true);
 			mConnectionHandler.Free(bRet);
@@ -91,7 +91,7 @@ namespace Ixvera.IFace.Colori {
 			ByteStream b = mConnectionHandler.Allocate(cSizeMethodParams);
 			IntMarshaller.Encode(b.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(b.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(b.Writer, 304, mConnectionHandler);
+			IntMarshaller.Encode(b.Writer, (int)FunctionID.COLORVALIDATION_GET_COLOR_VALIDATION_SCENARIO, mConnectionHandler);
 			StringMarshaller.Encode(b.Writer, name, mConnectionHandler);
 			ByteStream bRet = mConnectionHandler.Send(b,true);
 			Dus.Assert(bRet != null, "The connection was lost unexpectedly during method call but 'ColorValidation.GetColorValidationScenario' has a return value or out params!");
@@ -106,7 +106,7 @@ namespace Ixvera.IFace.Colori {
 			ByteStream b = mConnectionHandler.Allocate(cSizeMethodParams);
 			IntMarshaller.Encode(b.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(b.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(b.Writer, 305, mConnectionHandler);
+			IntMarshaller.Encode(b.Writer, (int)FunctionID.COLORVALIDATION_ADD_COLOR_VALIDATION_SCENARIO, mConnectionHandler);
 			ColorValidationScenarioMarshaller.Encode(b.Writer, colorValidationScenario, mConnectionHandler, mBrokers);
 			ByteStream bRet = mConnectionHandler.Send(b,true);
 			Dus.Assert(bRet != null, "The connection was lost unexpectedly during method call but 'ColorValidation.AddColorValidationScenario' has a return value or out params!");
@@ -121,7 +121,7 @@ namespace Ixvera.IFace.Colori {
 			ByteStream b = mConnectionHandler.Allocate(cSizeMethodParams);
 			IntMarshaller.Encode(b.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(b.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(b.Writer, 306, mConnectionHandler);
+			IntMarshaller.Encode(b.Writer, (int)FunctionID.COLORVALIDATION_UPDATE_COLOR_VALIDATION_SCENARIO, mConnectionHandler);
 			ColorValidationScenarioMarshaller.Encode(b.Writer, colorValidationScenario, mConnectionHandler, mBrokers);
 			ByteStream bRet = mConnectionHandler.Send(b,true);
 			Dus.Assert(bRet != null, "The connection was lost unexpectedly during method call but 'ColorValidation.UpdateColorValidationScenario' has a return value or out params!");
@@ -136,7 +136,7 @@ namespace Ixvera.IFace.Colori {
 			ByteStream b = mConnectionHandler.Allocate(cSizeMethodParams);
 			IntMarshaller.Encode(b.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(b.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(b.Writer, 307, mConnectionHandler);
+			IntMarshaller.Encode(b.Writer, (int)FunctionID.COLORVALIDATION_REMOVE_COLOR_VALIDATION_SCENARIOS, mConnectionHandler);
 			ColorValidationScenarioIdsMarshaller.Encode(b.Writer, ids, mConnectionHandler, mBrokers);
 			ByteStream bRet = mConnectionHandler.Send(b,true);
 			Dus.Assert(bRet != null, "The connection was lost unexpectedly during method call but 'ColorValidation.RemoveColorValidationScenarios' has a return value or out params!");
@@ -150,7 +150,7 @@ namespace Ixvera.IFace.Colori {
 			ByteStream b = mConnectionHandler.Allocate(cSizeMethodParams);
 			IntMarshaller.Encode(b.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(b.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(b.Writer, 308, mConnectionHandler);
+			IntMarshaller.Encode(b.Writer, (int)FunctionID.COLORVALIDATION_GET_COLOR_VALIDATION_CONFIGURATION, mConnectionHandler);
 			ByteStream bRet = mConnectionHandler.Send(b,true);
 			Dus.Assert(bRet != null, "The connection was lost unexpectedly during method call but 'ColorValidation.GetColorValidationConfiguration' has a return value or out params!");
 			ColorValidationConfiguration ret = ColorValidationConfigurationMarshaller.Decode(bRet.Reader, mConnectionHandler, mBrokers);
@@ -164,7 +164,7 @@ namespace Ixvera.IFace.Colori {
 			ByteStream b = mConnectionHandler.Allocate(cSizeMethodParams);
 			IntMarshaller.Encode(b.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(b.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(b.Writer, 309, mConnectionHandler);
+			IntMarshaller.Encode(b.Writer, (int)FunctionID.COLORVALIDATION_UPDATE_COLOR_VALIDATION_CONFIGURATION, mConnectionHandler);
 			ColorValidationConfigurationMarshaller.Encode(b.Writer, colorValidationConfiguration, mConnectionHandler, mBrokers);
 			ByteStream bRet = mConnectionHandler.Send(b,true);
 			mConnectionHandler.Free(bRet);

@@ -74,7 +74,7 @@ namespace Ixvera.IFace.Colori
 				var writeStream = mConnectionHandler.Allocate(13);
 				IntMarshaller.Encode(writeStream.Writer, StubId, mConnectionHandler);
 				ByteMarshaller.Encode(writeStream.Writer, mModuleId, mConnectionHandler);
-				IntMarshaller.Encode(writeStream.Writer, 10, mConnectionHandler);
+				IntMarshaller.Encode(writeStream.Writer, (int)FunctionID.CONFIGURATION__REMOVE_REF, mConnectionHandler);
 				// Sends the whole accumulated count in one message, so the remote side can drop
 				// every reference this proxy holds. For example, one initial reference plus two
 				// IncreaseReferenceCount calls sends 3.
@@ -105,7 +105,7 @@ namespace Ixvera.IFace.Colori
 			ByteMarshaller.Encode(writeStream.Writer, mModuleId, mConnectionHandler);
 			// Method numbers 11 to 29 pick the remote operation by their position in the
 			// interface. They must match the remote side exactly, and 10 is used for release.
-			IntMarshaller.Encode(writeStream.Writer, 11, mConnectionHandler);
+			IntMarshaller.Encode(writeStream.Writer, (int)FunctionID.CONFIGURATION_GET_CURVE_PRESETS, mConnectionHandler);
 			var resultStream = mConnectionHandler.Send(writeStream, true);
 			// Methods that return a value need a reply stream. A null stream means the connection
 			// dropped during the call.
@@ -129,7 +129,7 @@ namespace Ixvera.IFace.Colori
 
 			IntMarshaller.Encode(writeStream.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(writeStream.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(writeStream.Writer, 12, mConnectionHandler);
+			IntMarshaller.Encode(writeStream.Writer, (int)FunctionID.CONFIGURATION_GET_CM_SETS, mConnectionHandler);
 			var resultStream = mConnectionHandler.Send(writeStream, true);
 			Dus.Assert(resultStream != null, "The connection was lost unexpectedly during method call but 'Configuration.GetCMSets' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\ConfigurationProxy.cs",112, "GetCMSets");
 			var result = CMSetsMarshaller.Decode(resultStream.Reader, mConnectionHandler, mBrokers);
@@ -146,7 +146,7 @@ namespace Ixvera.IFace.Colori
 
 			IntMarshaller.Encode(writeStream.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(writeStream.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(writeStream.Writer, 13, mConnectionHandler);
+			IntMarshaller.Encode(writeStream.Writer, (int)FunctionID.CONFIGURATION_GET_INPUT_PROFILES, mConnectionHandler);
 			var resultStream = mConnectionHandler.Send(writeStream, true);
 			Dus.Assert(resultStream != null, "The connection was lost unexpectedly during method call but 'Configuration.GetInputProfiles' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\ConfigurationProxy.cs",131, "GetInputProfiles");
 			var result = ProfilesMarshaller.Decode(resultStream.Reader, mConnectionHandler, mBrokers);
@@ -163,7 +163,7 @@ namespace Ixvera.IFace.Colori
 
 			IntMarshaller.Encode(writeStream.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(writeStream.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(writeStream.Writer, 14, mConnectionHandler);
+			IntMarshaller.Encode(writeStream.Writer, (int)FunctionID.CONFIGURATION_GET_OUTPUT_PROFILES, mConnectionHandler);
 			var resultStream = mConnectionHandler.Send(writeStream, true);
 			Dus.Assert(resultStream != null, "The connection was lost unexpectedly during method call but 'Configuration.GetOutputProfiles' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\ConfigurationProxy.cs",150, "GetOutputProfiles");
 			var result = ProfilesMarshaller.Decode(resultStream.Reader, mConnectionHandler, mBrokers);
@@ -180,7 +180,7 @@ namespace Ixvera.IFace.Colori
 
 			IntMarshaller.Encode(writeStream.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(writeStream.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(writeStream.Writer, 15, mConnectionHandler);
+			IntMarshaller.Encode(writeStream.Writer, (int)FunctionID.CONFIGURATION_GET_COLOR_MODES, mConnectionHandler);
 			var resultStream = mConnectionHandler.Send(writeStream, true);
 			Dus.Assert(resultStream != null, "The connection was lost unexpectedly during method call but 'Configuration.GetColorModes' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\ConfigurationProxy.cs",169, "GetColorModes");
 			var result = ColorModesMarshaller.Decode(resultStream.Reader, mConnectionHandler, mBrokers);
@@ -197,7 +197,7 @@ namespace Ixvera.IFace.Colori
 
 			IntMarshaller.Encode(writeStream.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(writeStream.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(writeStream.Writer, 16, mConnectionHandler);
+			IntMarshaller.Encode(writeStream.Writer, (int)FunctionID.CONFIGURATION_GET_SPOTCOLORS, mConnectionHandler);
 			var resultStream = mConnectionHandler.Send(writeStream, true);
 			Dus.Assert(resultStream != null, "The connection was lost unexpectedly during method call but 'Configuration.GetSpotcolors' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\ConfigurationProxy.cs",188, "GetSpotcolors");
 			var result = SpotcolorsMarshaller.Decode(resultStream.Reader, mConnectionHandler, mBrokers);
@@ -214,7 +214,7 @@ namespace Ixvera.IFace.Colori
 
 			IntMarshaller.Encode(writeStream.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(writeStream.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(writeStream.Writer, 17, mConnectionHandler);
+			IntMarshaller.Encode(writeStream.Writer, (int)FunctionID.CONFIGURATION_GET_HALFTONE_NAMES, mConnectionHandler);
 			var resultStream = mConnectionHandler.Send(writeStream, true);
 			Dus.Assert(resultStream != null, "The connection was lost unexpectedly during method call but 'Configuration.GetHalftoneNames' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\ConfigurationProxy.cs",207, "GetHalftoneNames");
 			// The halftone names come back as a plain list rather than a remote interface.
@@ -232,7 +232,7 @@ namespace Ixvera.IFace.Colori
 
 			IntMarshaller.Encode(writeStream.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(writeStream.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(writeStream.Writer, 18, mConnectionHandler);
+			IntMarshaller.Encode(writeStream.Writer, (int)FunctionID.CONFIGURATION_GET_PROFILE_DIRECTORY, mConnectionHandler);
 			var resultStream = mConnectionHandler.Send(writeStream, true);
 			Dus.Assert(resultStream != null, "The connection was lost unexpectedly during method call but 'Configuration.GetProfileDirectory' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\ConfigurationProxy.cs",226, "GetProfileDirectory");
 			// A plain string result needs no brokers, so only the connection handler is passed.
@@ -254,7 +254,7 @@ namespace Ixvera.IFace.Colori
 
 			IntMarshaller.Encode(writeStream.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(writeStream.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(writeStream.Writer, 19, mConnectionHandler);
+			IntMarshaller.Encode(writeStream.Writer, (int)FunctionID.CONFIGURATION_CLOSE, mConnectionHandler);
 			var resultStream = mConnectionHandler.Send(writeStream, true);
 			mConnectionHandler.Free(resultStream);
 
@@ -271,7 +271,7 @@ namespace Ixvera.IFace.Colori
 
 			IntMarshaller.Encode(writeStream.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(writeStream.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(writeStream.Writer, 20, mConnectionHandler);
+			IntMarshaller.Encode(writeStream.Writer, (int)FunctionID.CONFIGURATION_CALIBRATION_PROCEDURE_COMPLETED, mConnectionHandler);
 			var resultStream = mConnectionHandler.Send(writeStream, true);
 			mConnectionHandler.Free(resultStream);
 
@@ -288,7 +288,7 @@ namespace Ixvera.IFace.Colori
 
 			IntMarshaller.Encode(writeStream.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(writeStream.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(writeStream.Writer, 21, mConnectionHandler);
+			IntMarshaller.Encode(writeStream.Writer, (int)FunctionID.CONFIGURATION_GET_LAST_CALIBRATION_COMPLETED_DATE, mConnectionHandler);
 			var resultStream = mConnectionHandler.Send(writeStream, true);
 			Dus.Assert(resultStream != null, "The connection was lost unexpectedly during method call but 'Configuration.GetLastCalibrationCompletedDate' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\ConfigurationProxy.cs",277, "GetLastCalibrationCompletedDate");
 			var result = Ipc2.StringMarshaller.Decode(resultStream.Reader, mConnectionHandler);
@@ -305,7 +305,7 @@ namespace Ixvera.IFace.Colori
 
 			IntMarshaller.Encode(writeStream.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(writeStream.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(writeStream.Writer, 22, mConnectionHandler);
+			IntMarshaller.Encode(writeStream.Writer, (int)FunctionID.CONFIGURATION_GET_COLOR_MAPPINGS, mConnectionHandler);
 			var resultStream = mConnectionHandler.Send(writeStream, true);
 			Dus.Assert(resultStream != null, "The connection was lost unexpectedly during method call but 'Configuration.GetColorMappings' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\ConfigurationProxy.cs",296, "GetColorMappings");
 			var result = ColorMappingsMarshaller.Decode(resultStream.Reader, mConnectionHandler, mBrokers);
@@ -322,7 +322,7 @@ namespace Ixvera.IFace.Colori
 
 			IntMarshaller.Encode(writeStream.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(writeStream.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(writeStream.Writer, 23, mConnectionHandler);
+			IntMarshaller.Encode(writeStream.Writer, (int)FunctionID.CONFIGURATION_GET_COLOR_BARS, mConnectionHandler);
 			var resultStream = mConnectionHandler.Send(writeStream, true);
 			Dus.Assert(resultStream != null, "The connection was lost unexpectedly during method call but 'Configuration.GetColorBars' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\ConfigurationProxy.cs",315, "GetColorBars");
 			var result = ColorBarsMarshaller.Decode(resultStream.Reader, mConnectionHandler, mBrokers);
@@ -339,7 +339,7 @@ namespace Ixvera.IFace.Colori
 
 			IntMarshaller.Encode(writeStream.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(writeStream.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(writeStream.Writer, 24, mConnectionHandler);
+			IntMarshaller.Encode(writeStream.Writer, (int)FunctionID.CONFIGURATION_GET_INFORMATION_BARS, mConnectionHandler);
 			var resultStream = mConnectionHandler.Send(writeStream, true);
 			Dus.Assert(resultStream != null, "The connection was lost unexpectedly during method call but 'Configuration.GetInformationBars' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\ConfigurationProxy.cs",334, "GetInformationBars");
 			var result = InformationBarsMarshaller.Decode(resultStream.Reader, mConnectionHandler, mBrokers);
@@ -356,7 +356,7 @@ namespace Ixvera.IFace.Colori
 
 			IntMarshaller.Encode(writeStream.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(writeStream.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(writeStream.Writer, 25, mConnectionHandler);
+			IntMarshaller.Encode(writeStream.Writer, (int)FunctionID.CONFIGURATION_GET_COLOR_DEFAULTS, mConnectionHandler);
 			var resultStream = mConnectionHandler.Send(writeStream, true);
 			Dus.Assert(resultStream != null, "The connection was lost unexpectedly during method call but 'Configuration.GetColorDefaults' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\ConfigurationProxy.cs",353, "GetColorDefaults");
 			var result = ColorDefaultsMarshaller.Decode(resultStream.Reader, mConnectionHandler, mBrokers);
@@ -373,7 +373,7 @@ namespace Ixvera.IFace.Colori
 
 			IntMarshaller.Encode(writeStream.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(writeStream.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(writeStream.Writer, 26, mConnectionHandler);
+			IntMarshaller.Encode(writeStream.Writer, (int)FunctionID.CONFIGURATION_GET_TRAPPING_PRESETS, mConnectionHandler);
 			var resultStream = mConnectionHandler.Send(writeStream, true);
 			Dus.Assert(resultStream != null, "The connection was lost unexpectedly during method call but 'Configuration.GetTrappingPresets' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\ConfigurationProxy.cs",372, "GetTrappingPresets");
 			var result = TrappingPresetsMarshaller.Decode(resultStream.Reader, mConnectionHandler, mBrokers);
@@ -390,7 +390,7 @@ namespace Ixvera.IFace.Colori
 
 			IntMarshaller.Encode(writeStream.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(writeStream.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(writeStream.Writer, 27, mConnectionHandler);
+			IntMarshaller.Encode(writeStream.Writer, (int)FunctionID.CONFIGURATION_GET_CONVERSION_DATA, mConnectionHandler);
 			var resultStream = mConnectionHandler.Send(writeStream, true);
 			Dus.Assert(resultStream != null, "The connection was lost unexpectedly during method call but 'Configuration.GetConversionData' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\ConfigurationProxy.cs",391, "GetConversionData");
 			var result = ConversionDataMarshaller.Decode(resultStream.Reader, mConnectionHandler, mBrokers);
@@ -407,7 +407,7 @@ namespace Ixvera.IFace.Colori
 
 			IntMarshaller.Encode(writeStream.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(writeStream.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(writeStream.Writer, 28, mConnectionHandler);
+			IntMarshaller.Encode(writeStream.Writer, (int)FunctionID.CONFIGURATION_GET_PROCEDURE_CONFIGURATION, mConnectionHandler);
 			var resultStream = mConnectionHandler.Send(writeStream, true);
 			Dus.Assert(resultStream != null, "The connection was lost unexpectedly during method call but 'Configuration.GetProcedureConfiguration' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\ConfigurationProxy.cs",410, "GetProcedureConfiguration");
 			var result = ProcedureConfigurationMarshaller.Decode(resultStream.Reader, mConnectionHandler, mBrokers);
@@ -424,7 +424,7 @@ namespace Ixvera.IFace.Colori
 
 			IntMarshaller.Encode(writeStream.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(writeStream.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(writeStream.Writer, 29, mConnectionHandler);
+			IntMarshaller.Encode(writeStream.Writer, (int)FunctionID.CONFIGURATION_GET_COLOR_VALIDATION, mConnectionHandler);
 			var resultStream = mConnectionHandler.Send(writeStream, true);
 			Dus.Assert(resultStream != null, "The connection was lost unexpectedly during method call but 'Configuration.GetColorValidation' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\ConfigurationProxy.cs",429, "GetColorValidation");
 			var result = ColorValidationMarshaller.Decode(resultStream.Reader, mConnectionHandler, mBrokers);

@@ -56,7 +56,7 @@ namespace Ixvera.IFace.Colori
                 var ba = mConnectionHandler.Allocate(13);
                 IntMarshaller.Encode(ba.Writer, StubId, mConnectionHandler);
                 ByteMarshaller.Encode(ba.Writer, mModuleId, mConnectionHandler);
-                IntMarshaller.Encode(ba.Writer, 59, mConnectionHandler); // __REMOVE_REF(mReferenceCount). Method id: 59
+                IntMarshaller.Encode(ba.Writer, (int)FunctionID.CURVEPRESETS__REMOVE_REF, mConnectionHandler); // __REMOVE_REF(mReferenceCount). Method id: 59
                 IntMarshaller.Encode(ba.Writer, mReferenceCount, mConnectionHandler);
 
                 var replyBa = mConnectionHandler.Send(ba, true);
@@ -81,7 +81,7 @@ namespace Ixvera.IFace.Colori
             var ba = mConnectionHandler.Allocate(size);
             IntMarshaller.Encode(ba.Writer, StubId, mConnectionHandler);
             ByteMarshaller.Encode(ba.Writer, mModuleId, mConnectionHandler);
-            IntMarshaller.Encode(ba.Writer, 60, mConnectionHandler); // GetNames. Method id: 60
+            IntMarshaller.Encode(ba.Writer, (int)FunctionID.CURVEPRESETS_GET_NAMES, mConnectionHandler); // GetNames. Method id: 60
 
             var replyBa = mConnectionHandler.Send(ba, true);
             // Methods with results cannot continue on a null reply, so a lost connection is
@@ -105,7 +105,7 @@ namespace Ixvera.IFace.Colori
             var ba = mConnectionHandler.Allocate(size);
             IntMarshaller.Encode(ba.Writer, StubId, mConnectionHandler);
             ByteMarshaller.Encode(ba.Writer, mModuleId, mConnectionHandler);
-            IntMarshaller.Encode(ba.Writer, 61, mConnectionHandler); // Get. Method id: 61
+            IntMarshaller.Encode(ba.Writer, (int)FunctionID.CURVEPRESETS_GET, mConnectionHandler); // Get. Method id: 61
             StringMarshaller.Encode(ba.Writer, name, mConnectionHandler);
 
             var replyBa = mConnectionHandler.Send(ba, true);
@@ -125,7 +125,7 @@ namespace Ixvera.IFace.Colori
             var ba = mConnectionHandler.Allocate(size);
             IntMarshaller.Encode(ba.Writer, StubId, mConnectionHandler);
             ByteMarshaller.Encode(ba.Writer, mModuleId, mConnectionHandler);
-            IntMarshaller.Encode(ba.Writer, 62, mConnectionHandler); // Add. Method id: 62
+            IntMarshaller.Encode(ba.Writer, (int)FunctionID.CURVEPRESETS_ADD, mConnectionHandler); // Add. Method id: 62
             CmykCurveSettingsMarshaller.Encode(ba.Writer, curvePreset, mConnectionHandler, mBrokers);
 
             var replyBa = mConnectionHandler.Send(ba, true);
@@ -139,7 +139,7 @@ namespace Ixvera.IFace.Colori
             var ba = mConnectionHandler.Allocate(size);
             IntMarshaller.Encode(ba.Writer, StubId, mConnectionHandler);
             ByteMarshaller.Encode(ba.Writer, mModuleId, mConnectionHandler);
-            IntMarshaller.Encode(ba.Writer, 63, mConnectionHandler); // Remove. Method id: 63
+            IntMarshaller.Encode(ba.Writer, (int)FunctionID.CURVEPRESETS_REMOVE, mConnectionHandler); // Remove. Method id: 63
             StringMarshaller.Encode(ba.Writer, name, mConnectionHandler);
 
             var replyBa = mConnectionHandler.Send(ba, true);

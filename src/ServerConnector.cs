@@ -109,7 +109,7 @@ public class ServerConnector : Connector
         ByteStream stream = ch.Allocate(9);
         IntMarshaller.Encode(stream.Writer, 0, ch);
         ByteMarshaller.Encode(stream.Writer, (byte) 0, ch);
-        IntMarshaller.Encode(stream.Writer, 0, ch);
+        IntMarshaller.Encode(stream.Writer, (int)FunctionID.SERVER__CONNECT, ch);
         ByteStream status = ch.Send(stream, true);
         // The reply is read in a fixed order, first the server stub id and then the version
         // string.

@@ -59,7 +59,7 @@ namespace Ixvera.IFace.Colori
                 ByteStream toSend = mConnectionHandler.Allocate(13);
                 IntMarshaller.Encode(toSend.Writer, StubId, mConnectionHandler);
                 ByteMarshaller.Encode(toSend.Writer, mModuleId, mConnectionHandler);
-                IntMarshaller.Encode(toSend.Writer, 241, mConnectionHandler);
+                IntMarshaller.Encode(toSend.Writer, (int)FunctionID.SETTINGS__REMOVE_REF, mConnectionHandler);
                 IntMarshaller.Encode(toSend.Writer, mReferenceCount, mConnectionHandler);
                 ByteStream result = mConnectionHandler.Send(toSend, true);
                 mConnectionHandler.Free(result);
@@ -83,7 +83,7 @@ namespace Ixvera.IFace.Colori
             ByteStream toSend = mConnectionHandler.Allocate(amountToRequest);
             IntMarshaller.Encode(toSend.Writer, StubId, mConnectionHandler);
             ByteMarshaller.Encode(toSend.Writer, mModuleId, mConnectionHandler);
-            IntMarshaller.Encode(toSend.Writer, 242, mConnectionHandler);
+            IntMarshaller.Encode(toSend.Writer, (int)FunctionID.SETTINGS_GET_SETTING, mConnectionHandler);
             SettingKeysMarshaller.Encode(toSend.Writer, keys, mConnectionHandler, mBrokers);
             ByteStream data = mConnectionHandler.Send(toSend, true);
             // Send can return null when the connection drops, and there is then no result to
@@ -104,7 +104,7 @@ namespace Ixvera.IFace.Colori
             ByteStream toSend = mConnectionHandler.Allocate(amountToRequest);
             IntMarshaller.Encode(toSend.Writer, StubId, mConnectionHandler);
             ByteMarshaller.Encode(toSend.Writer, mModuleId, mConnectionHandler);
-            IntMarshaller.Encode(toSend.Writer, 243, mConnectionHandler);
+            IntMarshaller.Encode(toSend.Writer, (int)FunctionID.SETTINGS_SET_SETTING, mConnectionHandler);
             SettingItemsMarshaller.Encode(toSend.Writer, items, mConnectionHandler, mBrokers);
             ByteStream data = mConnectionHandler.Send(toSend, true);
             // No result is read for a void call; the reply buffer is only returned.
@@ -119,7 +119,7 @@ namespace Ixvera.IFace.Colori
             ByteStream toSend = mConnectionHandler.Allocate(amountToRequest);
             IntMarshaller.Encode(toSend.Writer, StubId, mConnectionHandler);
             ByteMarshaller.Encode(toSend.Writer, mModuleId, mConnectionHandler);
-            IntMarshaller.Encode(toSend.Writer, 244, mConnectionHandler);
+            IntMarshaller.Encode(toSend.Writer, (int)FunctionID.SETTINGS_GET_POSSIBLE_VALUES, mConnectionHandler);
             StringMarshaller.Encode(toSend.Writer, key, mConnectionHandler);
             ByteStream data = mConnectionHandler.Send(toSend, true);
             Dus.Assert(data != null, "The connection was lost unexpectedly during method call but 'Settings.GetPossibleValues' has a return value or out params!");

@@ -59,7 +59,7 @@ namespace Ixvera.IFace.Colori
 
     IntMarshaller.Encode(sendStream.Writer, StubId, mConnectionHandler);
     ByteMarshaller.Encode(sendStream.Writer, mModuleId, mConnectionHandler);
-    IntMarshaller.Encode(sendStream.Writer, 216, mConnectionHandler);
+    IntMarshaller.Encode(sendStream.Writer, (int)FunctionID.SPOTCOLOR__REMOVE_REF, mConnectionHandler);
     // Sends the whole local count, so one message drops every reference this proxy has gathered.
     // The stub subtracts exactly this amount.
     IntMarshaller.Encode(sendStream.Writer, mReferenceCount, mConnectionHandler);
@@ -95,7 +95,7 @@ namespace Ixvera.IFace.Colori
       ByteMarshaller.Encode(sendStream.Writer, mModuleId, mConnectionHandler);
       // The method ids 216 to 229 must match the FunctionID values the stub switches on. Changing
       // one side alone sends a call to the wrong method.
-      IntMarshaller.Encode(sendStream.Writer, 217, mConnectionHandler);
+      IntMarshaller.Encode(sendStream.Writer, (int)FunctionID.SPOTCOLOR_IS_CHANGED, mConnectionHandler);
 
       ByteStream recvData = mConnectionHandler.Send(sendStream, true);
       // A call that returns a value needs a reply. A null reply means the connection was lost.
@@ -122,7 +122,7 @@ namespace Ixvera.IFace.Colori
 
       IntMarshaller.Encode(sendStream.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(sendStream.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(sendStream.Writer, 218, mConnectionHandler);
+      IntMarshaller.Encode(sendStream.Writer, (int)FunctionID.SPOTCOLOR_IS_PREDEFINED, mConnectionHandler);
 
       ByteStream recvData = mConnectionHandler.Send(sendStream, true);
       Dus.Assert(recvData != null, "The connection was lost unexpectedly during method call but 'Spotcolor.IsPredefined' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\SpotcolorProxy.cs", 112, "IsPredefined");
@@ -146,7 +146,7 @@ namespace Ixvera.IFace.Colori
 
       IntMarshaller.Encode(sendStream.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(sendStream.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(sendStream.Writer, 219, mConnectionHandler);
+      IntMarshaller.Encode(sendStream.Writer, (int)FunctionID.SPOTCOLOR_IS_IN_USE, mConnectionHandler);
 
       ByteStream recvData = mConnectionHandler.Send(sendStream, true);
       Dus.Assert(recvData != null, "The connection was lost unexpectedly during method call but 'Spotcolor.IsInUse' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\SpotcolorProxy.cs", 131, "IsInUse");
@@ -170,7 +170,7 @@ namespace Ixvera.IFace.Colori
 
       IntMarshaller.Encode(sendStream.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(sendStream.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(sendStream.Writer, 220, mConnectionHandler);
+      IntMarshaller.Encode(sendStream.Writer, (int)FunctionID.SPOTCOLOR_GET_NAME, mConnectionHandler);
 
       ByteStream recvData = mConnectionHandler.Send(sendStream, true);
       Dus.Assert(recvData != null, "The connection was lost unexpectedly during method call but 'Spotcolor.GetName' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\SpotcolorProxy.cs", 150, "GetName");
@@ -198,7 +198,7 @@ namespace Ixvera.IFace.Colori
 
       IntMarshaller.Encode(sendStream.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(sendStream.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(sendStream.Writer, 221, mConnectionHandler);
+      IntMarshaller.Encode(sendStream.Writer, (int)FunctionID.SPOTCOLOR_SET_NAME, mConnectionHandler);
       // The argument order here is the order the stub decodes in.
       StringMarshaller.Encode( sendStream.Writer, name, mConnectionHandler );
 
@@ -220,7 +220,7 @@ namespace Ixvera.IFace.Colori
 
       IntMarshaller.Encode(sendStream.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(sendStream.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(sendStream.Writer, 222, mConnectionHandler);
+      IntMarshaller.Encode(sendStream.Writer, (int)FunctionID.SPOTCOLOR_GET_LAB, mConnectionHandler);
 
       ByteStream recvData = mConnectionHandler.Send(sendStream, true);
       Dus.Assert(recvData != null, "The connection was lost unexpectedly during method call but 'Spotcolor.GetLab' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\SpotcolorProxy.cs", 187, "GetLab");
@@ -252,7 +252,7 @@ namespace Ixvera.IFace.Colori
 
       IntMarshaller.Encode(sendStream.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(sendStream.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(sendStream.Writer, 223, mConnectionHandler);
+      IntMarshaller.Encode(sendStream.Writer, (int)FunctionID.SPOTCOLOR_GET_CMYK, mConnectionHandler);
       // cmset, halftone, tint: the order must match the decode order in the stub's
       // SPOTCOLOR_GET_CMYK case.
       StringMarshaller.Encode( sendStream.Writer, cmset, mConnectionHandler );
@@ -286,7 +286,7 @@ namespace Ixvera.IFace.Colori
 
       IntMarshaller.Encode(sendStream.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(sendStream.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(sendStream.Writer, 224, mConnectionHandler);
+      IntMarshaller.Encode(sendStream.Writer, (int)FunctionID.SPOTCOLOR_SET_CMYK, mConnectionHandler);
       StringMarshaller.Encode( sendStream.Writer, cmset, mConnectionHandler );
       StringMarshaller.Encode( sendStream.Writer, halftone, mConnectionHandler );
       IntMarshaller.Encode( sendStream.Writer, tint, mConnectionHandler );
@@ -319,7 +319,7 @@ namespace Ixvera.IFace.Colori
 
       IntMarshaller.Encode(sendStream.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(sendStream.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(sendStream.Writer, 225, mConnectionHandler);
+      IntMarshaller.Encode(sendStream.Writer, (int)FunctionID.SPOTCOLOR_UNSET_CMYK, mConnectionHandler);
       StringMarshaller.Encode( sendStream.Writer, cmset, mConnectionHandler );
       StringMarshaller.Encode( sendStream.Writer, halftone, mConnectionHandler );
       IntMarshaller.Encode( sendStream.Writer, tint, mConnectionHandler );
@@ -346,7 +346,7 @@ namespace Ixvera.IFace.Colori
 
       IntMarshaller.Encode(sendStream.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(sendStream.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(sendStream.Writer, 226, mConnectionHandler);
+      IntMarshaller.Encode(sendStream.Writer, (int)FunctionID.SPOTCOLOR_GET_CUSTOM_CMYK_VALUES, mConnectionHandler);
 
       ByteStream recvData = mConnectionHandler.Send(sendStream, true);
       Dus.Assert(recvData != null, "The connection was lost unexpectedly during method call but 'Spotcolor.GetCustomCMYKValues' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\SpotcolorProxy.cs", 283, "GetCustomCMYKValues");
@@ -373,7 +373,7 @@ namespace Ixvera.IFace.Colori
 
       IntMarshaller.Encode(sendStream.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(sendStream.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(sendStream.Writer, 227, mConnectionHandler);
+      IntMarshaller.Encode(sendStream.Writer, (int)FunctionID.SPOTCOLOR_GET_CMYK_TINTS, mConnectionHandler);
       StringMarshaller.Encode( sendStream.Writer, cmset, mConnectionHandler );
       StringMarshaller.Encode( sendStream.Writer, halftone, mConnectionHandler );
 
@@ -399,7 +399,7 @@ namespace Ixvera.IFace.Colori
 
       IntMarshaller.Encode(sendStream.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(sendStream.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(sendStream.Writer, 228, mConnectionHandler);
+      IntMarshaller.Encode(sendStream.Writer, (int)FunctionID.SPOTCOLOR_IS_FACTORY_INSTALLED, mConnectionHandler);
 
       ByteStream recvData = mConnectionHandler.Send(sendStream, true);
       Dus.Assert(recvData != null, "The connection was lost unexpectedly during method call but 'Spotcolor.IsFactoryInstalled' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\SpotcolorProxy.cs", 325, "IsFactoryInstalled");
@@ -423,7 +423,7 @@ namespace Ixvera.IFace.Colori
 
       IntMarshaller.Encode(sendStream.Writer, StubId, mConnectionHandler);
       ByteMarshaller.Encode(sendStream.Writer, mModuleId, mConnectionHandler);
-      IntMarshaller.Encode(sendStream.Writer, 229, mConnectionHandler);
+      IntMarshaller.Encode(sendStream.Writer, (int)FunctionID.SPOTCOLOR_ON_CALIBRATION_COMPLETE, mConnectionHandler);
 
       ByteStream recvData = mConnectionHandler.Send(sendStream, true);
 

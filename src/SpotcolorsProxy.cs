@@ -98,7 +98,7 @@ namespace Ixvera.IFace.Colori
 				ByteStream out_ = mConnectionHandler.Allocate((int)IPCConstants.ProxyHeaderSize + 4);
 				IntMarshaller.Encode(out_.Writer, StubId, mConnectionHandler);
 				ByteMarshaller.Encode(out_.Writer, mModuleId, mConnectionHandler);
-				IntMarshaller.Encode(out_.Writer, 100, mConnectionHandler);
+				IntMarshaller.Encode(out_.Writer, (int)FunctionID.SPOTCOLORS__REMOVE_REF, mConnectionHandler);
 				// Sends the whole accumulated count in one message, so the remote side can drop
 				// every reference this proxy has taken, not just one.
 				IntMarshaller.Encode(out_.Writer, mReferenceCount, mConnectionHandler);
@@ -135,7 +135,7 @@ namespace Ixvera.IFace.Colori
 			ByteMarshaller.Encode(out_.Writer, mModuleId, mConnectionHandler);
 			// Each method has its own number, 101 to 120 in this class, and 100 is reserved for
 			// the release. Changing a number breaks dispatch on the remote side.
-			IntMarshaller.Encode(out_.Writer, 101, mConnectionHandler);
+			IntMarshaller.Encode(out_.Writer, (int)FunctionID.SPOTCOLORS_RESET_SPOTCOLOR, mConnectionHandler);
 			SpotcolorListMarshaller.Encode(out_.Writer, spotcolorList, mConnectionHandler, mBrokers);
 			ByteStream in_ = mConnectionHandler.Send(out_, true);
 			mConnectionHandler.Free(in_);
@@ -154,7 +154,7 @@ namespace Ixvera.IFace.Colori
 			ByteStream out_ = mConnectionHandler.Allocate(size);
 			IntMarshaller.Encode(out_.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(out_.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(out_.Writer, 102, mConnectionHandler);
+			IntMarshaller.Encode(out_.Writer, (int)FunctionID.SPOTCOLORS_RESET_LIBRARY, mConnectionHandler);
 			SpotcolorLibraryMarshaller.Encode(out_.Writer, spotcolorlib, mConnectionHandler, mBrokers);
 			ByteStream in_ = mConnectionHandler.Send(out_, true);
 			// A null reply means the connection dropped. There is then no return value to decode,
@@ -182,7 +182,7 @@ namespace Ixvera.IFace.Colori
 			ByteStream out_ = mConnectionHandler.Allocate(size);
 			IntMarshaller.Encode(out_.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(out_.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(out_.Writer, 103, mConnectionHandler);
+			IntMarshaller.Encode(out_.Writer, (int)FunctionID.SPOTCOLORS_EXPORT_LIBRARY, mConnectionHandler);
 			SpotcolorLibraryMarshaller.Encode(out_.Writer, spotcolorlib, mConnectionHandler, mBrokers);
 			ByteStream in_ = mConnectionHandler.Send(out_, true);
 			Dus.Assert(in_ != null, "The connection was lost unexpectedly during method call but \'Spotcolors.ExportLibrary\' has a return value or out params!", "DUS",  "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\SpotcolorsProxy.cs", 135, "ExportLibrary");
@@ -206,7 +206,7 @@ namespace Ixvera.IFace.Colori
 			ByteStream out_ = mConnectionHandler.Allocate(size);
 			IntMarshaller.Encode(out_.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(out_.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(out_.Writer, 104, mConnectionHandler);
+			IntMarshaller.Encode(out_.Writer, (int)FunctionID.SPOTCOLORS_PARSE_LIBRARY, mConnectionHandler);
 			StringMarshaller.Encode(out_.Writer, path, mConnectionHandler);
 			ByteStream in_ = mConnectionHandler.Send(out_, true);
 			Dus.Assert(in_ != null, "The connection was lost unexpectedly during method call but \'Spotcolors.ParseLibrary\' has a return value or out params!", "DUS",  "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\SpotcolorsProxy.cs", 158, "ParseLibrary");
@@ -231,7 +231,7 @@ namespace Ixvera.IFace.Colori
 			ByteStream out_ = mConnectionHandler.Allocate(size);
 			IntMarshaller.Encode(out_.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(out_.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(out_.Writer, 105, mConnectionHandler);
+			IntMarshaller.Encode(out_.Writer, (int)FunctionID.SPOTCOLORS_ADD_LIBRARY, mConnectionHandler);
 			StringMarshaller.Encode(out_.Writer, path, mConnectionHandler);
 			ByteStream in_ = mConnectionHandler.Send(out_, true);
 			Dus.Assert(in_ != null, "The connection was lost unexpectedly during method call but \'Spotcolors.AddLibrary\' has a return value or out params!", "DUS",  "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\SpotcolorsProxy.cs", 180, "AddLibrary");
@@ -252,7 +252,7 @@ namespace Ixvera.IFace.Colori
 			ByteStream out_ = mConnectionHandler.Allocate(size);
 			IntMarshaller.Encode(out_.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(out_.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(out_.Writer, 106, mConnectionHandler);
+			IntMarshaller.Encode(out_.Writer, (int)FunctionID.SPOTCOLORS_REMOVE_LIBRARY, mConnectionHandler);
 			SpotcolorLibraryMarshaller.Encode(out_.Writer, spotcolorlib, mConnectionHandler, mBrokers);
 			ByteStream in_ = mConnectionHandler.Send(out_, true);
 			Dus.Assert(in_ != null, "The connection was lost unexpectedly during method call but \'Spotcolors.RemoveLibrary\' has a return value or out params!", "DUS",  "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\SpotcolorsProxy.cs", 202, "RemoveLibrary");
@@ -275,7 +275,7 @@ namespace Ixvera.IFace.Colori
 			ByteStream out_ = mConnectionHandler.Allocate(size);
 			IntMarshaller.Encode(out_.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(out_.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(out_.Writer, 107, mConnectionHandler);
+			IntMarshaller.Encode(out_.Writer, (int)FunctionID.SPOTCOLORS_GET_NAMES, mConnectionHandler);
 			StringMarshaller.Encode(out_.Writer, library, mConnectionHandler);
 			ByteStream in_ = mConnectionHandler.Send(out_, true);
 			Dus.Assert(in_ != null, "The connection was lost unexpectedly during method call but \'Spotcolors.GetNames\' has a return value or out params!", "DUS",  "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\SpotcolorsProxy.cs", 224, "GetNames");
@@ -297,7 +297,7 @@ namespace Ixvera.IFace.Colori
 			ByteStream out_ = mConnectionHandler.Allocate(size);
 			IntMarshaller.Encode(out_.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(out_.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(out_.Writer, 108, mConnectionHandler);
+			IntMarshaller.Encode(out_.Writer, (int)FunctionID.SPOTCOLORS_GET_SPOT_COLOR_DATA, mConnectionHandler);
 			StringMarshaller.Encode(out_.Writer, library, mConnectionHandler);
 			ByteStream in_ = mConnectionHandler.Send(out_, true);
 			Dus.Assert(in_ != null, "The connection was lost unexpectedly during method call but \'Spotcolors.GetSpotColorData\' has a return value or out params!", "DUS",  "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\SpotcolorsProxy.cs", 245, "GetSpotColorData");
@@ -322,7 +322,7 @@ namespace Ixvera.IFace.Colori
 			ByteStream out_ = mConnectionHandler.Allocate(size);
 			IntMarshaller.Encode(out_.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(out_.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(out_.Writer, 109, mConnectionHandler);
+			IntMarshaller.Encode(out_.Writer, (int)FunctionID.SPOTCOLORS_FIND, mConnectionHandler);
 			StringMarshaller.Encode(out_.Writer, library, mConnectionHandler);
 			StringMarshaller.Encode(out_.Writer, filter, mConnectionHandler);
 			// The range bounds are passed through unchanged. Any check on their order or validity
@@ -347,7 +347,7 @@ namespace Ixvera.IFace.Colori
 			ByteStream out_ = mConnectionHandler.Allocate(size);
 			IntMarshaller.Encode(out_.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(out_.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(out_.Writer, 110, mConnectionHandler);
+			IntMarshaller.Encode(out_.Writer, (int)FunctionID.SPOTCOLORS_CONTAINS, mConnectionHandler);
 			StringMarshaller.Encode(out_.Writer, name, mConnectionHandler);
 			ByteStream in_ = mConnectionHandler.Send(out_, true);
 			Dus.Assert(in_ != null, "The connection was lost unexpectedly during method call but \'Spotcolors.Contains\' has a return value or out params!", "DUS",  "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\SpotcolorsProxy.cs", 293, "Contains");
@@ -367,7 +367,7 @@ namespace Ixvera.IFace.Colori
 			ByteStream out_ = mConnectionHandler.Allocate(size);
 			IntMarshaller.Encode(out_.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(out_.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(out_.Writer, 111, mConnectionHandler);
+			IntMarshaller.Encode(out_.Writer, (int)FunctionID.SPOTCOLORS_GET, mConnectionHandler);
 			StringMarshaller.Encode(out_.Writer, name, mConnectionHandler);
 			ByteStream in_ = mConnectionHandler.Send(out_, true);
 			Dus.Assert(in_ != null, "The connection was lost unexpectedly during method call but \'Spotcolors.Get\' has a return value or out params!", "DUS",  "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\SpotcolorsProxy.cs", 314, "Get");
@@ -390,7 +390,7 @@ namespace Ixvera.IFace.Colori
 			ByteStream out_ = mConnectionHandler.Allocate(size);
 			IntMarshaller.Encode(out_.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(out_.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(out_.Writer, 112, mConnectionHandler);
+			IntMarshaller.Encode(out_.Writer, (int)FunctionID.SPOTCOLORS_GET_FROM_LIBRARY, mConnectionHandler);
 			StringMarshaller.Encode(out_.Writer, name, mConnectionHandler);
 			StringMarshaller.Encode(out_.Writer, library, mConnectionHandler);
 			ByteStream in_ = mConnectionHandler.Send(out_, true);
@@ -412,7 +412,7 @@ namespace Ixvera.IFace.Colori
 			ByteStream out_ = mConnectionHandler.Allocate(size);
 			IntMarshaller.Encode(out_.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(out_.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(out_.Writer, 113, mConnectionHandler);
+			IntMarshaller.Encode(out_.Writer, (int)FunctionID.SPOTCOLORS_UPDATE, mConnectionHandler);
 			SpotcolorMarshaller.Encode(out_.Writer, spotcolor, mConnectionHandler, mBrokers);
 			ByteStream in_ = mConnectionHandler.Send(out_, true);
 			Dus.Assert(in_ != null, "The connection was lost unexpectedly during method call but \'Spotcolors.Update\' has a return value or out params!", "DUS",  "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\SpotcolorsProxy.cs", 360, "Update");
@@ -434,7 +434,7 @@ namespace Ixvera.IFace.Colori
 			ByteStream out_ = mConnectionHandler.Allocate(size);
 			IntMarshaller.Encode(out_.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(out_.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(out_.Writer, 114, mConnectionHandler);
+			IntMarshaller.Encode(out_.Writer, (int)FunctionID.SPOTCOLORS_GET_COPY, mConnectionHandler);
 			StringMarshaller.Encode(out_.Writer, name, mConnectionHandler);
 			StringMarshaller.Encode(out_.Writer, library, mConnectionHandler);
 			ByteStream in_ = mConnectionHandler.Send(out_, true);
@@ -457,7 +457,7 @@ namespace Ixvera.IFace.Colori
 			ByteStream out_ = mConnectionHandler.Allocate(size);
 			IntMarshaller.Encode(out_.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(out_.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(out_.Writer, 115, mConnectionHandler);
+			IntMarshaller.Encode(out_.Writer, (int)FunctionID.SPOTCOLORS_ADD, mConnectionHandler);
 			StringMarshaller.Encode(out_.Writer, name, mConnectionHandler);
 			LabMarshaller.Encode(out_.Writer, lab, mConnectionHandler, mBrokers);
 			ByteStream in_ = mConnectionHandler.Send(out_, true);
@@ -478,7 +478,7 @@ namespace Ixvera.IFace.Colori
 			ByteStream out_ = mConnectionHandler.Allocate(size);
 			IntMarshaller.Encode(out_.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(out_.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(out_.Writer, 116, mConnectionHandler);
+			IntMarshaller.Encode(out_.Writer, (int)FunctionID.SPOTCOLORS_REMOVE, mConnectionHandler);
 			SpotcolorListMarshaller.Encode(out_.Writer, spotcolorList, mConnectionHandler, mBrokers);
 			ByteStream in_ = mConnectionHandler.Send(out_, true);
 			Dus.Assert(in_ != null, "The connection was lost unexpectedly during method call but \'Spotcolors.Remove\' has a return value or out params!", "DUS",  "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\SpotcolorsProxy.cs", 429, "Remove");
@@ -500,7 +500,7 @@ namespace Ixvera.IFace.Colori
 			ByteStream out_ = mConnectionHandler.Allocate(size);
 			IntMarshaller.Encode(out_.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(out_.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(out_.Writer, 117, mConnectionHandler);
+			IntMarshaller.Encode(out_.Writer, (int)FunctionID.SPOTCOLORS_COPY, mConnectionHandler);
 			StringMarshaller.Encode(out_.Writer, oldname, mConnectionHandler);
 			StringMarshaller.Encode(out_.Writer, newname, mConnectionHandler);
 			ByteStream in_ = mConnectionHandler.Send(out_, true);
@@ -531,7 +531,7 @@ namespace Ixvera.IFace.Colori
 			ByteStream out_ = mConnectionHandler.Allocate(size);
 			IntMarshaller.Encode(out_.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(out_.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(out_.Writer, 118, mConnectionHandler);
+			IntMarshaller.Encode(out_.Writer, (int)FunctionID.SPOTCOLORS_CREATE_TEST_CHART, mConnectionHandler);
 			StringMarshaller.Encode(out_.Writer, file, mConnectionHandler);
 			StringMarshaller.Encode(out_.Writer, spotcolorname, mConnectionHandler);
 			StringMarshaller.Encode(out_.Writer, cmset, mConnectionHandler);
@@ -561,7 +561,7 @@ namespace Ixvera.IFace.Colori
 			ByteStream out_ = mConnectionHandler.Allocate(size);
 			IntMarshaller.Encode(out_.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(out_.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(out_.Writer, 119, mConnectionHandler);
+			IntMarshaller.Encode(out_.Writer, (int)FunctionID.SPOTCOLORS_SUBSCRIBE, mConnectionHandler);
 			// The listener is marshalled with the brokers so the remote side can call back into
 			// it. It is kept alive below until the call has completed.
 			SpotcolorLibraryListenerMarshaller.Encode(out_.Writer, listener, mConnectionHandler, mBrokers);
@@ -583,7 +583,7 @@ namespace Ixvera.IFace.Colori
 			ByteStream out_ = mConnectionHandler.Allocate(size);
 			IntMarshaller.Encode(out_.Writer, StubId, mConnectionHandler);
 			ByteMarshaller.Encode(out_.Writer, mModuleId, mConnectionHandler);
-			IntMarshaller.Encode(out_.Writer, 120, mConnectionHandler);
+			IntMarshaller.Encode(out_.Writer, (int)FunctionID.SPOTCOLORS_UNSUBSCRIBE, mConnectionHandler);
 			// The listener must be encoded the same way as in Subscribe so the remote side can
 			// match it to the earlier registration.
 			SpotcolorLibraryListenerMarshaller.Encode(out_.Writer, listener, mConnectionHandler, mBrokers);
