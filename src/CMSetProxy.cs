@@ -1,6 +1,6 @@
 namespace Ixvera.IFace.Colori
 {
-  using It = Ixvera.Proglibs.Dus.Dus;
+  using Dus = Ixvera.Proglibs.Dus.Dus;
   using Ixvera.Proglibs.Ipc2;
   using System;
 
@@ -107,7 +107,7 @@ namespace Ixvera.IFace.Colori
       ByteStream __response = mConnectionHandler.Send(__request, true);
       // A null reply means the connection dropped during the call. Calls that return a value
       // cannot continue without one. Void calls skip this check.
-      It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.IsFactoryInstalled' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 93, "IsFactoryInstalled");
+      Dus.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.IsFactoryInstalled' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 93, "IsFactoryInstalled");
       var __result = BoolMarshaller.Decode(__response.Reader, mConnectionHandler);
       mConnectionHandler.Free(__response);
       // Keeps this proxy reachable until the reply has been decoded. Otherwise the finalizer could
@@ -125,7 +125,7 @@ namespace Ixvera.IFace.Colori
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
       IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_GET_DESCRIPTION, mConnectionHandler);
       ByteStream __response = mConnectionHandler.Send(__request, true);
-      It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetDescription' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 112, "GetDescription");
+      Dus.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetDescription' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 112, "GetDescription");
       var __result = StringMarshaller.Decode(__response.Reader, mConnectionHandler);
       mConnectionHandler.Free(__response);
       System.GC.KeepAlive(this);
@@ -146,7 +146,7 @@ namespace Ixvera.IFace.Colori
       // them back in that same order.
       StringMarshaller.Encode(__request.Writer, halftone, mConnectionHandler);
       ByteStream __response = mConnectionHandler.Send(__request, true);
-      It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetProfile' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 133, "GetProfile");
+      Dus.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetProfile' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 133, "GetProfile");
       var __result = StringMarshaller.Decode(__response.Reader, mConnectionHandler);
       mConnectionHandler.Free(__response);
       System.GC.KeepAlive(this);
@@ -166,7 +166,7 @@ namespace Ixvera.IFace.Colori
       // as int, bool and string are encoded with the handler alone.
       HalftoneSheetSideMarshaller.Encode(__request.Writer, halftoneSheetSide, mConnectionHandler, mBrokers);
       ByteStream __response = mConnectionHandler.Send(__request, true);
-      It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetCalibration' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 154, "GetCalibration");
+      Dus.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetCalibration' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 154, "GetCalibration");
       var __result = CMYKCurvesMarshaller.Decode(__response.Reader, mConnectionHandler, mBrokers);
       mConnectionHandler.Free(__response);
       System.GC.KeepAlive(this);
@@ -183,7 +183,7 @@ namespace Ixvera.IFace.Colori
       IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_GET_CALIBRATION_DATE, mConnectionHandler);
       HalftoneSheetSideMarshaller.Encode(__request.Writer, halftoneSheetSide, mConnectionHandler, mBrokers);
       ByteStream __response = mConnectionHandler.Send(__request, true);
-      It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetCalibrationDate' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 175, "GetCalibrationDate");
+      Dus.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetCalibrationDate' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 175, "GetCalibrationDate");
       var __result = StringMarshaller.Decode(__response.Reader, mConnectionHandler);
       mConnectionHandler.Free(__response);
       System.GC.KeepAlive(this);
@@ -271,7 +271,7 @@ namespace Ixvera.IFace.Colori
       IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_GET_CALIBRATION_TARGET, mConnectionHandler);
       HalftoneSheetSideMarshaller.Encode(__request.Writer, halftoneSheetSide, mConnectionHandler, mBrokers);
       ByteStream __response = mConnectionHandler.Send(__request, true);
-      It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetCalibrationTarget' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 274, "GetCalibrationTarget");
+      Dus.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetCalibrationTarget' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 274, "GetCalibrationTarget");
       var __result = CalibrationTargetMarshaller.Decode(__response.Reader, mConnectionHandler, mBrokers);
       mConnectionHandler.Free(__response);
       System.GC.KeepAlive(this);
@@ -288,7 +288,7 @@ namespace Ixvera.IFace.Colori
       IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_HAS_CALIBRATION_TARGET, mConnectionHandler);
       HalftoneSheetSideMarshaller.Encode(__request.Writer, halftoneSheetSide, mConnectionHandler, mBrokers);
       ByteStream __response = mConnectionHandler.Send(__request, true);
-      It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.HasCalibrationTarget' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 295, "HasCalibrationTarget");
+      Dus.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.HasCalibrationTarget' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 295, "HasCalibrationTarget");
       var __result = BoolMarshaller.Decode(__response.Reader, mConnectionHandler);
       mConnectionHandler.Free(__response);
       System.GC.KeepAlive(this);
@@ -305,7 +305,7 @@ namespace Ixvera.IFace.Colori
       IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_HAS_CALIBRATION, mConnectionHandler);
       HalftoneSheetSideMarshaller.Encode(__request.Writer, halftoneSheetSide, mConnectionHandler, mBrokers);
       ByteStream __response = mConnectionHandler.Send(__request, true);
-      It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.HasCalibration' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 316, "HasCalibration");
+      Dus.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.HasCalibration' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 316, "HasCalibration");
       var __result = BoolMarshaller.Decode(__response.Reader, mConnectionHandler);
       mConnectionHandler.Free(__response);
       System.GC.KeepAlive(this);
@@ -350,7 +350,7 @@ namespace Ixvera.IFace.Colori
       IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_GET_ADJUSTMENT, mConnectionHandler);
       StringMarshaller.Encode(__request.Writer, halftone, mConnectionHandler);
       ByteStream __response = mConnectionHandler.Send(__request, true);
-      It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetAdjustment' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 373, "GetAdjustment");
+      Dus.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetAdjustment' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 373, "GetAdjustment");
       var __result = CmykCurveSettingsMarshaller.Decode(__response.Reader, mConnectionHandler, mBrokers);
       mConnectionHandler.Free(__response);
       System.GC.KeepAlive(this);
@@ -389,7 +389,7 @@ namespace Ixvera.IFace.Colori
       BoolMarshaller.Encode(__request.Writer, disableMediaCalibrationCurve, mConnectionHandler);
       BoolMarshaller.Encode(__request.Writer, disableMediaAdjustmentCurve, mConnectionHandler);
       ByteStream __response = mConnectionHandler.Send(__request, true);
-      It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetCombined' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 402, "GetCombined");
+      Dus.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetCombined' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 402, "GetCombined");
       var __result = CMYKCurvesMarshaller.Decode(__response.Reader, mConnectionHandler, mBrokers);
       mConnectionHandler.Free(__response);
       System.GC.KeepAlive(this);
@@ -404,7 +404,7 @@ namespace Ixvera.IFace.Colori
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
       IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_GET_CALIBRATION_INTERVAL, mConnectionHandler);
       ByteStream __response = mConnectionHandler.Send(__request, true);
-      It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetCalibrationInterval' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 421, "GetCalibrationInterval");
+      Dus.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetCalibrationInterval' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 421, "GetCalibrationInterval");
       var __result = IntMarshaller.Decode(__response.Reader, mConnectionHandler);
       mConnectionHandler.Free(__response);
       System.GC.KeepAlive(this);
@@ -466,7 +466,7 @@ namespace Ixvera.IFace.Colori
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
       IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_IS_G7, mConnectionHandler);
       ByteStream __response = mConnectionHandler.Send(__request, true);
-      It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.IsG7' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 496, "IsG7");
+      Dus.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.IsG7' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 496, "IsG7");
       var __result = BoolMarshaller.Decode(__response.Reader, mConnectionHandler);
       mConnectionHandler.Free(__response);
       System.GC.KeepAlive(this);
@@ -495,7 +495,7 @@ namespace Ixvera.IFace.Colori
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
       IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_HAS_MEDIA_FOR_CALIBRATION, mConnectionHandler);
       ByteStream __response = mConnectionHandler.Send(__request, true);
-      It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.HasMediaForCalibration' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 533, "HasMediaForCalibration");
+      Dus.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.HasMediaForCalibration' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 533, "HasMediaForCalibration");
       var __result = BoolMarshaller.Decode(__response.Reader, mConnectionHandler);
       mConnectionHandler.Free(__response);
       System.GC.KeepAlive(this);
@@ -512,7 +512,7 @@ namespace Ixvera.IFace.Colori
       ByteMarshaller.Encode(__request.Writer, mModuleId, mConnectionHandler);
       IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_GET_MEDIA_FOR_CALIBRATION, mConnectionHandler);
       ByteStream __response = mConnectionHandler.Send(__request, true);
-      It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetMediaForCalibration' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 552, "GetMediaForCalibration");
+      Dus.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetMediaForCalibration' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 552, "GetMediaForCalibration");
       var __result = MediaSpecificationMarshaller.Decode(__response.Reader, mConnectionHandler, mBrokers);
       mConnectionHandler.Free(__response);
       System.GC.KeepAlive(this);
@@ -561,7 +561,7 @@ namespace Ixvera.IFace.Colori
       IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_HAS_PURE_PAPERWHITE_CMYK, mConnectionHandler);
       HalftoneSheetSideMarshaller.Encode(__request.Writer, halftoneSheetSide, mConnectionHandler, mBrokers);
       ByteStream __response = mConnectionHandler.Send(__request, true);
-      It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.HasPurePaperwhiteCmyk' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 607, "HasPurePaperwhiteCmyk");
+      Dus.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.HasPurePaperwhiteCmyk' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 607, "HasPurePaperwhiteCmyk");
       var __result = BoolMarshaller.Decode(__response.Reader, mConnectionHandler);
       mConnectionHandler.Free(__response);
       System.GC.KeepAlive(this);
@@ -578,7 +578,7 @@ namespace Ixvera.IFace.Colori
       IntMarshaller.Encode(__request.Writer, (int)FunctionID.CMSET_GET_PURE_PAPERWHITE_CMYK, mConnectionHandler);
       HalftoneSheetSideMarshaller.Encode(__request.Writer, halftoneSheetSide, mConnectionHandler, mBrokers);
       ByteStream __response = mConnectionHandler.Send(__request, true);
-      It.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetPurePaperwhiteCmyk' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 628, "GetPurePaperwhiteCmyk");
+      Dus.Assert(__response != null, "The connection was lost unexpectedly during method call but 'CMSet.GetPurePaperwhiteCmyk' has a return value or out params!", "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\CMSetProxy.cs", 628, "GetPurePaperwhiteCmyk");
       var __result = PurePaperwhiteCmykMarshaller.Decode(__response.Reader, mConnectionHandler, mBrokers);
       mConnectionHandler.Free(__response);
       System.GC.KeepAlive(this);
