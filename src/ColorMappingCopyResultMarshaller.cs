@@ -1,5 +1,4 @@
 using Ixvera.Proglibs.Ipc2;
-using Interface = Ixvera.IFace.Colori.IInterfaceBrokers;
 namespace Ixvera.IFace.Colori
 {
     /// <summary>
@@ -13,14 +12,14 @@ namespace Ixvera.IFace.Colori
             return 0 + ColorMappingCopyResultCodeMarshaller.SizeOf(value.ResultCode) + IntMarshaller.SizeOf(value.Id);
         }
 
-        public static void Encode(System.IO.BinaryWriter toSend, ColorMappingCopyResult item, ConnectionHandler ch, Interface brokers)
+        public static void Encode(System.IO.BinaryWriter toSend, ColorMappingCopyResult item, ConnectionHandler ch, IInterfaceBrokers brokers)
         {
             ColorMappingCopyResultCodeMarshaller.Encode(toSend, item.ResultCode, ch);
             IntMarshaller.Encode(toSend, item.Id, ch);
 
         }
 
-        public static ColorMappingCopyResult Decode(System.IO.BinaryReader data, ConnectionHandler ch, Interface brokers)
+        public static ColorMappingCopyResult Decode(System.IO.BinaryReader data, ConnectionHandler ch, IInterfaceBrokers brokers)
         {
             // Initializers execute top to bottom, so swapping these two lines would misread the
             // stream.

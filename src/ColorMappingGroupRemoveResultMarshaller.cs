@@ -1,5 +1,4 @@
 using Ixvera.Proglibs.Ipc2;
-using Interface = Ixvera.IFace.Colori.IInterfaceBrokers;
 namespace Ixvera.IFace.Colori
 {
     /// <summary>
@@ -14,7 +13,7 @@ namespace Ixvera.IFace.Colori
             return 0 + ColorMappingGroupRemoveResultCodeMarshaller.SizeOf(value.ResultCode) + IntMarshaller.SizeOf(value.Id);
         }
 
-        public static void Encode(System.IO.BinaryWriter toSend, ColorMappingGroupRemoveResult item, ConnectionHandler ch, Interface brokers)
+        public static void Encode(System.IO.BinaryWriter toSend, ColorMappingGroupRemoveResult item, ConnectionHandler ch, IInterfaceBrokers brokers)
         {
             // The code goes first because Decode reads it before the identifier.
             ColorMappingGroupRemoveResultCodeMarshaller.Encode(toSend, item.ResultCode, ch);
@@ -22,7 +21,7 @@ namespace Ixvera.IFace.Colori
 
         }
 
-        public static ColorMappingGroupRemoveResult Decode(System.IO.BinaryReader data, ConnectionHandler ch, Interface brokers)
+        public static ColorMappingGroupRemoveResult Decode(System.IO.BinaryReader data, ConnectionHandler ch, IInterfaceBrokers brokers)
         {
             // Initializer order fixes the read order and must mirror Encode.
             return new ColorMappingGroupRemoveResult()

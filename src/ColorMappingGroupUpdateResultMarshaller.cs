@@ -1,5 +1,4 @@
 using Ixvera.Proglibs.Ipc2;
-using Interface = Ixvera.IFace.Colori.IInterfaceBrokers;
 namespace Ixvera.IFace.Colori
 {
     /// <summary>
@@ -13,14 +12,14 @@ namespace Ixvera.IFace.Colori
             return 0 + ColorMappingGroupUpdateResultCodeMarshaller.SizeOf(value.ResultCode) + IntMarshaller.SizeOf(value.Id);
         }
 
-        public static void Encode(System.IO.BinaryWriter toSend, ColorMappingGroupUpdateResult item, ConnectionHandler ch, Interface brokers)
+        public static void Encode(System.IO.BinaryWriter toSend, ColorMappingGroupUpdateResult item, ConnectionHandler ch, IInterfaceBrokers brokers)
         {
             ColorMappingGroupUpdateResultCodeMarshaller.Encode(toSend, item.ResultCode, ch);
             IntMarshaller.Encode(toSend, item.Id, ch);
 
         }
 
-        public static ColorMappingGroupUpdateResult Decode(System.IO.BinaryReader data, ConnectionHandler ch, Interface brokers)
+        public static ColorMappingGroupUpdateResult Decode(System.IO.BinaryReader data, ConnectionHandler ch, IInterfaceBrokers brokers)
         {
             // Reads in the same order Encode writes, because object initializers assign in textual
             // order.

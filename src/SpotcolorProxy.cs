@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Ixvera.Proglibs.Dus;
 using Ixvera.Proglibs.Ipc2;
-using ProcessType = System.Int32;
 
 namespace Ixvera.IFace.Colori
 {
