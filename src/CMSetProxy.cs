@@ -65,8 +65,8 @@ namespace Ixvera.IFace.Colori
       if (mConnectionHandler.IsConnected)
       {
         // 13 = 9-byte header + 4 bytes for the reference count encoded below.
-        var fn = 13; // total size: 13(+ variable payload)
-        ByteStream request = mConnectionHandler.Allocate(fn);
+        var size = 13; // total size: 13(+ variable payload)
+        ByteStream request = mConnectionHandler.Allocate(size);
         IntMarshaller.Encode(request.Writer, StubId, mConnectionHandler);
         ByteMarshaller.Encode(request.Writer, mModuleId, mConnectionHandler);
         // Method 131 is the release call. The numbers 131 to 160 identify each call on the remote

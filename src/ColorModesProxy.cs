@@ -92,12 +92,12 @@ namespace Ixvera.IFace.Colori
             Ixvera.Proglibs.Dus.Dus.Assert(returnstream != null,
 		    "The connection was lost unexpectedly during method call but 'ColorModes.GetNames' has a return value or out params!");
 
-            List<String>		st0 = NameListMarshaller.Decode(returnstream.Reader, mConnectionHandler, mBrokers);
+            List<String>		names = NameListMarshaller.Decode(returnstream.Reader, mConnectionHandler, mBrokers);
 
             mConnectionHandler.Free(returnstream);
 
             GC.KeepAlive(this);
-            return st0;
+            return names;
         }
 
         public List<String> Find(String filter)
@@ -120,12 +120,12 @@ namespace Ixvera.IFace.Colori
 		    "The connection was lost unexpectedly during method call but 'ColorModes.Find' has a return value or out params!");
 
             // Decoded before the reply buffer is freed, since the reader points into it.
-            List<String>		st1 = NameListMarshaller.Decode(returnstream.Reader, mConnectionHandler, mBrokers);
+            List<String>		names = NameListMarshaller.Decode(returnstream.Reader, mConnectionHandler, mBrokers);
 
             mConnectionHandler.Free(returnstream);
 
             GC.KeepAlive(this);
-            return st1;
+            return names;
         }
 
         public Boolean Contains(String name)
@@ -145,12 +145,12 @@ namespace Ixvera.IFace.Colori
             Ixvera.Proglibs.Dus.Dus.Assert(returnstream != null,
 		    "The connection was lost unexpectedly during method call but 'ColorModes.Contains' has a return value or out params!");
 
-            Boolean		bo2 = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(returnstream.Reader, mConnectionHandler);
+            Boolean		contains = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(returnstream.Reader, mConnectionHandler);
 
             mConnectionHandler.Free(returnstream);
 
             GC.KeepAlive(this);
-            return bo2;
+            return contains;
         }
 
         public IColorMode Get(String name)
@@ -171,12 +171,12 @@ namespace Ixvera.IFace.Colori
 		    "The connection was lost unexpectedly during method call but 'ColorModes.Get' has a return value or out params!");
 
             // The returned colour mode arrives as a stub id and becomes a proxy on this side.
-            IColorMode		ir4 = Ixvera.IFace.Colori.ColorModeMarshaller.Decode(returnstream.Reader, mConnectionHandler, mBrokers);
+            IColorMode		colorMode = Ixvera.IFace.Colori.ColorModeMarshaller.Decode(returnstream.Reader, mConnectionHandler, mBrokers);
 
             mConnectionHandler.Free(returnstream);
 
             GC.KeepAlive(this);
-            return ir4;
+            return colorMode;
         }
 
         public Boolean Add(String name, String devicergbprofile, String devicecmykprofile)
@@ -202,12 +202,12 @@ namespace Ixvera.IFace.Colori
             Ixvera.Proglibs.Dus.Dus.Assert(returnstream != null,
 		    "The connection was lost unexpectedly during method call but 'ColorModes.Add' has a return value or out params!");
 
-            Boolean		bo5 = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(returnstream.Reader, mConnectionHandler);
+            Boolean		added = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(returnstream.Reader, mConnectionHandler);
 
             mConnectionHandler.Free(returnstream);
 
             GC.KeepAlive(this);
-            return bo5;
+            return added;
         }
 
         public Boolean Remove(String name)
@@ -227,12 +227,12 @@ namespace Ixvera.IFace.Colori
             Ixvera.Proglibs.Dus.Dus.Assert(returnstream != null,
 		    "The connection was lost unexpectedly during method call but 'ColorModes.Remove' has a return value or out params!");
 
-            Boolean		bo6 = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(returnstream.Reader, mConnectionHandler);
+            Boolean		removed = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(returnstream.Reader, mConnectionHandler);
 
             mConnectionHandler.Free(returnstream);
 
             GC.KeepAlive(this);
-            return bo6;
+            return removed;
         }
 
         public Boolean Rename(String oldname, String newname)
@@ -256,14 +256,14 @@ namespace Ixvera.IFace.Colori
             Ixvera.Proglibs.Dus.Dus.Assert(returnstream != null,
 		    "The connection was lost unexpectedly during method call but 'ColorModes.Rename' has a return value or out params!");
 
-            Boolean		bo7 = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(returnstream.Reader, mConnectionHandler);
+            Boolean		renamed = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(returnstream.Reader, mConnectionHandler);
 
             mConnectionHandler.Free(returnstream);
 
             // Keeps the proxy alive until the reply is handled, so its finalizer cannot release
             // the remote stub mid call.
             GC.KeepAlive(this);
-            return bo7;
+            return renamed;
         }
     }
 }

@@ -46,96 +46,96 @@ namespace Ixvera.IFace.Colori
             {
                 case Ixvera.IFace.Colori.FunctionID.COLORMODES__REMOVE_REF:
                     // Method: ReleaseReferences
-                    var releaseReferencesarg6 = IntMarshaller.Decode(data.Reader, ch);
+                    var amount = IntMarshaller.Decode(data.Reader, ch);
                     // Drops as many references as the proxy reports having accumulated.
-                    DecreaseReferenceCountLocked(releaseReferencesarg6);
+                    DecreaseReferenceCountLocked(amount);
                     result = ch.Allocate(0);
                     ch.Free(data);
                     break;
                 case  Ixvera.IFace.Colori.FunctionID.COLORMODES_GET_NAMES:
                     // Method: GetNames
                     ch.Free(data);
-                    List<String> getnamesreturnvalue7 = Instance.GetNames();
-                    int getnamessize8 = 0;
+                    List<String> names = Instance.GetNames();
+                    int getNamesSize = 0;
 
                     // The reply size is computed from the actual result before allocating, then
                     // encoded into exactly that buffer.
-                    getnamessize8 += NameListMarshaller.SizeOf(getnamesreturnvalue7);
-                    result = ch.Allocate(getnamessize8);
-                    NameListMarshaller.Encode(result.Writer, getnamesreturnvalue7, ch, mBrokers);
+                    getNamesSize += NameListMarshaller.SizeOf(names);
+                    result = ch.Allocate(getNamesSize);
+                    NameListMarshaller.Encode(result.Writer, names, ch, mBrokers);
                     break;
                 case  Ixvera.IFace.Colori.FunctionID.COLORMODES_FIND:
                     // Method: Find
-                    String findarg9 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(data.Reader, ch);
+                    String filter = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(data.Reader, ch);
                     // Arguments are decoded before freeing the request, since the reader points
                     // into its buffer.
                     ch.Free(data);
-                    List<String> findreturnvalue10 = Instance.Find( findarg9);
-                    int findsize11 = 0;
+                    List<String> foundNames = Instance.Find( filter);
+                    int findSize = 0;
 
-                    findsize11 += NameListMarshaller.SizeOf(findreturnvalue10);
-                    result = ch.Allocate(findsize11);
-                    NameListMarshaller.Encode(result.Writer, findreturnvalue10, ch, mBrokers);
+                    findSize += NameListMarshaller.SizeOf(foundNames);
+                    result = ch.Allocate(findSize);
+                    NameListMarshaller.Encode(result.Writer, foundNames, ch, mBrokers);
                     break;
                 case  Ixvera.IFace.Colori.FunctionID.COLORMODES_CONTAINS:
                     // Method: Contains
-                    String  containsarg12 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(data.Reader, ch);
+                    String  containsName = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(data.Reader, ch);
                     ch.Free(data);
-                    Boolean containsreturnvalue13 = Instance.Contains( containsarg12);
-                    int containssize14 = 0;
+                    Boolean contains = Instance.Contains( containsName);
+                    int containsSize = 0;
 
-                    containssize14 += Ixvera.Proglibs.Ipc2.BoolMarshaller.SizeOf(containsreturnvalue13);
-                    result = ch.Allocate(containssize14);
-                    Ixvera.Proglibs.Ipc2.BoolMarshaller.Encode(result.Writer, containsreturnvalue13, ch);
+                    containsSize += Ixvera.Proglibs.Ipc2.BoolMarshaller.SizeOf(contains);
+                    result = ch.Allocate(containsSize);
+                    Ixvera.Proglibs.Ipc2.BoolMarshaller.Encode(result.Writer, contains, ch);
                     break;
                 case  Ixvera.IFace.Colori.FunctionID.COLORMODES_GET:
                     // Method: Get
-                    String  getarg15 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(data.Reader, ch);
+                    String  getName = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(data.Reader, ch);
                     ch.Free(data);
-                    IColorMode getreturnvalue16 = Instance.Get( getarg15);
-                    int getsize17 = 0;
+                    IColorMode colorMode = Instance.Get( getName);
+                    int getSize = 0;
 
                     // A colour mode result is written as a stub id, creating a stub for it on this
                     // side if needed.
-                    getsize17 += Ixvera.IFace.Colori.ColorModeMarshaller.SizeOf(getreturnvalue16);
-                    result = ch.Allocate(getsize17);
-                    Ixvera.IFace.Colori.ColorModeMarshaller.Encode(result.Writer, getreturnvalue16, ch, mBrokers);
+                    getSize += Ixvera.IFace.Colori.ColorModeMarshaller.SizeOf(colorMode);
+                    result = ch.Allocate(getSize);
+                    Ixvera.IFace.Colori.ColorModeMarshaller.Encode(result.Writer, colorMode, ch, mBrokers);
                     break;
                 case  Ixvera.IFace.Colori.FunctionID.COLORMODES_ADD:
                     // Method: Add
-                    String  addarg18 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(data.Reader, ch);
-                    String  addarg19 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(data.Reader, ch);
-                    String  addarg20 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(data.Reader, ch);
+                    String  addName = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(data.Reader, ch);
+                    String  deviceRgbProfile = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(data.Reader, ch);
+                    String  deviceCmykProfile = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(data.Reader, ch);
                     ch.Free(data);
-                    Boolean addreturnvalue21 = Instance.Add( addarg18,  addarg19,  addarg20);
-                    int addsize22 = 0;
+                    Boolean added = Instance.Add( addName,  deviceRgbProfile,  deviceCmykProfile);
+                    int addSize = 0;
 
-                    addsize22 += Ixvera.Proglibs.Ipc2.BoolMarshaller.SizeOf(addreturnvalue21);
-                    result = ch.Allocate(addsize22);
-                    Ixvera.Proglibs.Ipc2.BoolMarshaller.Encode(result.Writer, addreturnvalue21, ch);
+                    addSize += Ixvera.Proglibs.Ipc2.BoolMarshaller.SizeOf(added);
+                    result = ch.Allocate(addSize);
+                    Ixvera.Proglibs.Ipc2.BoolMarshaller.Encode(result.Writer, added, ch);
                     break;
                 case  Ixvera.IFace.Colori.FunctionID.COLORMODES_REMOVE:
                     // Method: Remove
-                    String  removearg23 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(data.Reader, ch);
+                    String  removeName = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(data.Reader, ch);
                     ch.Free(data);
-                    Boolean removereturnvalue24 = Instance.Remove( removearg23);
-                    int removesize25 = 0;
+                    Boolean removed = Instance.Remove( removeName);
+                    int removeSize = 0;
 
-                    removesize25 += Ixvera.Proglibs.Ipc2.BoolMarshaller.SizeOf(removereturnvalue24);
-                    result = ch.Allocate(removesize25);
-                    Ixvera.Proglibs.Ipc2.BoolMarshaller.Encode(result.Writer, removereturnvalue24, ch);
+                    removeSize += Ixvera.Proglibs.Ipc2.BoolMarshaller.SizeOf(removed);
+                    result = ch.Allocate(removeSize);
+                    Ixvera.Proglibs.Ipc2.BoolMarshaller.Encode(result.Writer, removed, ch);
                     break;
                 case  Ixvera.IFace.Colori.FunctionID.COLORMODES_RENAME:
                     // Method: Rename
-                    String  renamearg26 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(data.Reader, ch);
-                    String  renamearg27 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(data.Reader, ch);
+                    String  oldName = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(data.Reader, ch);
+                    String  newName = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(data.Reader, ch);
                     ch.Free(data);
-                    Boolean renamereturnvalue28 = Instance.Rename( renamearg26,  renamearg27);
-                    int renamesize29 = 0;
+                    Boolean renamed = Instance.Rename( oldName,  newName);
+                    int renameSize = 0;
 
-                    renamesize29 += Ixvera.Proglibs.Ipc2.BoolMarshaller.SizeOf(renamereturnvalue28);
-                    result = ch.Allocate(renamesize29);
-                    Ixvera.Proglibs.Ipc2.BoolMarshaller.Encode(result.Writer, renamereturnvalue28, ch);
+                    renameSize += Ixvera.Proglibs.Ipc2.BoolMarshaller.SizeOf(renamed);
+                    result = ch.Allocate(renameSize);
+                    Ixvera.Proglibs.Ipc2.BoolMarshaller.Encode(result.Writer, renamed, ch);
                     break;
                 default:
                     // An unknown id means the two ends disagree on the function table; nothing is

@@ -107,10 +107,9 @@ namespace Ixvera.IFace.Colori
           StringMarshaller.Encode(result.Writer, getName, ch);
           break;
         case FunctionID.PROFILE_SET_NAME:
-          // The decoded string is the new name, despite being called description.
-          string description = StringMarshaller.Decode(data.Reader, ch);
+          string name = StringMarshaller.Decode(data.Reader, ch);
           ch.Free(data);
-          Instance.SetName(description);
+          Instance.SetName(name);
           int setNameSize = 0;
           result = ch.Allocate(setNameSize);
           break;
@@ -123,9 +122,9 @@ namespace Ixvera.IFace.Colori
           StringMarshaller.Encode(result.Writer, getDescription, ch);
           break;
         case FunctionID.PROFILE_SET_DESCRIPTION:
-          string description0 = StringMarshaller.Decode(data.Reader, ch);
+          string description = StringMarshaller.Decode(data.Reader, ch);
           ch.Free(data);
-          Instance.SetDescription(description0);
+          Instance.SetDescription(description);
           int setDescriptionSize = 0;
           result = ch.Allocate(setDescriptionSize);
           break;
@@ -150,9 +149,9 @@ namespace Ixvera.IFace.Colori
           break;
         case FunctionID.PROFILE_CALCULATE_LAB:
           List<int> deviceColor = DeviceColorMarshaller.Decode(data.Reader, ch, mBrokers);
-          RenderingIntent intent0 = RenderingIntentMarshaller.Decode(data.Reader, ch);
+          RenderingIntent calculateLabIntent = RenderingIntentMarshaller.Decode(data.Reader, ch);
           ch.Free(data);
-          Lab calculateLab = Instance.CalculateLab(deviceColor, intent0); 
+          Lab calculateLab = Instance.CalculateLab(deviceColor, calculateLabIntent); 
           int calculateLabSize = 0;
           calculateLabSize += LabMarshaller.SizeOf(calculateLab);
           result = ch.Allocate(calculateLabSize);

@@ -50,11 +50,11 @@ namespace Ixvera.IFace.Colori
             {
                 case Ixvera.IFace.Colori.FunctionID.PROFILESLISTENER__REMOVE_REF:
                     // Method: ReleaseReferences
-                    var releaseReferencesarg15 = IntMarshaller.Decode(data.Reader, ch);
+                    var amount = IntMarshaller.Decode(data.Reader, ch);
                     // The amount is the count the proxy accumulated, so one message can drop
                     // several references; the handler may discard the stub when the count reaches
                     // zero.
-                    DecreaseReferenceCountLocked(releaseReferencesarg15);
+                    DecreaseReferenceCountLocked(amount);
                     // An empty reply is still allocated so the sender's blocking Send gets an
                     // answer.
                     result = ch.Allocate(0);
@@ -62,31 +62,31 @@ namespace Ixvera.IFace.Colori
                     break;
                 case  Ixvera.IFace.Colori.FunctionID.PROFILESLISTENER_PROFILES_CHANGED:
                     // Method: ProfilesChanged
-                    var profileschangedarg16 = ProfileListMarshaller.Decode(data.Reader, ch, mBrokers);
+                    var changedProfiles = ProfileListMarshaller.Decode(data.Reader, ch, mBrokers);
                     // The request buffer is freed before the listener runs, so it is not held
                     // during a possibly long callback.
                     ch.Free(data);
-                    Instance.ProfilesChanged( profileschangedarg16);
-                    int profileschangedsize14 = 0;
+                    Instance.ProfilesChanged( changedProfiles);
+                    int changedSize = 0;
                     // The listener methods return nothing; the zero length reply only acknowledges
                     // the call.
-                    result = ch.Allocate(profileschangedsize14);
+                    result = ch.Allocate(changedSize);
                     break;
                 case  Ixvera.IFace.Colori.FunctionID.PROFILESLISTENER_PROFILES_ADDED:
                     // Method: ProfilesAdded
-                    var profilesaddedarg17 = ProfileListMarshaller.Decode(data.Reader, ch, mBrokers);
+                    var addedProfiles = ProfileListMarshaller.Decode(data.Reader, ch, mBrokers);
                     ch.Free(data);
-                    Instance.ProfilesAdded( profilesaddedarg17);
-                    int profilesaddedsize15 = 0;
-                    result = ch.Allocate(profilesaddedsize15);
+                    Instance.ProfilesAdded( addedProfiles);
+                    int addedSize = 0;
+                    result = ch.Allocate(addedSize);
                     break;
                 case  Ixvera.IFace.Colori.FunctionID.PROFILESLISTENER_PROFILES_REMOVED:
                     // Method: ProfilesRemoved
-                    var profilesremovedarg18 = ProfileListMarshaller.Decode(data.Reader, ch, mBrokers);
+                    var removedProfiles = ProfileListMarshaller.Decode(data.Reader, ch, mBrokers);
                     ch.Free(data);
-                    Instance.ProfilesRemoved( profilesremovedarg18);
-                    int profilesremovedsize16 = 0;
-                    result = ch.Allocate(profilesremovedsize16);
+                    Instance.ProfilesRemoved( removedProfiles);
+                    int removedSize = 0;
+                    result = ch.Allocate(removedSize);
                     break;
                 default:
                     // An id outside this interface means the two ends disagree on the function
