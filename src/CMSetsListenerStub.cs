@@ -53,11 +53,11 @@ namespace Ixvera.IFace.Colori
                 {
                     // The amount is the caller's accumulated reference count, so one message can
                     // drop many references at once.
-                    int arrayAmountLeftIntoStream = IntMarshaller.Decode(data.Reader, ch);
+                    int amount = IntMarshaller.Decode(data.Reader, ch);
                     // Goes through the connection rather than DecreaseReferenceCount directly,
                     // letting the connection update the count and drop the stub when it reaches
                     // zero.
-                    DecreaseReferenceCountLocked(arrayAmountLeftIntoStream);
+                    DecreaseReferenceCountLocked(amount);
                     returnValue = ch.Allocate(0);
                     ch.Free(data);
                     break;

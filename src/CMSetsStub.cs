@@ -144,12 +144,12 @@ namespace Ixvera.IFace.Colori
 											
 						// A returned set is registered as its own stub so the client receives an
 						// id rather than a copy.
-						var result_set = this.Instance.Get(name);
+						var cmSet = this.Instance.Get(name);
 						int sendBufferSize = 0;
-						sendBufferSize += CMSetMarshaller.SizeOf(result_set);
+						sendBufferSize += CMSetMarshaller.SizeOf(cmSet);
 						result = ch.Allocate(sendBufferSize);
 						
-						CMSetMarshaller.Encode(result.Writer, result_set, ch, mBrokers);
+						CMSetMarshaller.Encode(result.Writer, cmSet, ch, mBrokers);
 				}
 				break;
 

@@ -166,12 +166,12 @@ namespace Ixvera.IFace.Colori
             // A null answer means the connection dropped; since a result must be decoded, this is
             // treated as an assertion failure and not as an empty result.
             Dus.Assert((answer != null), "The connection was lost unexpectedly during method call but 'ColorBars.GetColorBar' has a return value or out params!");
-            GetColorBarResult mValueGetColorBar = GetColorBarResultMarshaller.Decode(answer.Reader, mConnectionHandler, mBrokers);
+            GetColorBarResult result = GetColorBarResultMarshaller.Decode(answer.Reader, mConnectionHandler, mBrokers);
             mConnectionHandler.Free(answer);
             // Keeps the proxy reachable until the answer is decoded, so the finalizer cannot
             // release the remote object during the call.
             GC.KeepAlive(this);
-            return mValueGetColorBar;
+            return result;
         } // GetColorBar
 
         /// <summary>
@@ -190,10 +190,10 @@ namespace Ixvera.IFace.Colori
             StringMarshaller.Encode(arguments.Writer, path, mConnectionHandler);
             ByteStream answer = mConnectionHandler.Send(arguments, true);
             Dus.Assert((answer != null), "The connection was lost unexpectedly during method call but 'ColorBars.ParseColorBar' has a return value or out params!");
-            ParseColorBarResult mValueParseColorBar = ParseColorBarResultMarshaller.Decode(answer.Reader, mConnectionHandler, mBrokers);
+            ParseColorBarResult result = ParseColorBarResultMarshaller.Decode(answer.Reader, mConnectionHandler, mBrokers);
             mConnectionHandler.Free(answer);
             GC.KeepAlive(this);
-            return mValueParseColorBar;
+            return result;
         } // ParseColorBar
 
         /// <summary>
@@ -212,10 +212,10 @@ namespace Ixvera.IFace.Colori
             ColorBarMarshaller.Encode(arguments.Writer, colorBar, mConnectionHandler, mBrokers);
             ByteStream answer = mConnectionHandler.Send(arguments, true);
             Dus.Assert((answer != null), "The connection was lost unexpectedly during method call but 'ColorBars.AddColorBar' has a return value or out params!");
-            AddBarResult mValueAddColorBar = AddBarResultMarshaller.Decode(answer.Reader, mConnectionHandler, mBrokers);
+            AddBarResult result = AddBarResultMarshaller.Decode(answer.Reader, mConnectionHandler, mBrokers);
             mConnectionHandler.Free(answer);
             GC.KeepAlive(this);
-            return mValueAddColorBar;
+            return result;
         } // AddColorBar
 
         /// <summary>
@@ -233,10 +233,10 @@ namespace Ixvera.IFace.Colori
             ColorBarMarshaller.Encode(arguments.Writer, colorBar, mConnectionHandler, mBrokers);
             ByteStream answer = mConnectionHandler.Send(arguments, true);
             Dus.Assert((answer != null), "The connection was lost unexpectedly during method call but 'ColorBars.UpdateColorBar' has a return value or out params!");
-            BarResultType mValueUpdateColorBar = BarResultTypeMarshaller.Decode(answer.Reader, mConnectionHandler);
+            BarResultType result = BarResultTypeMarshaller.Decode(answer.Reader, mConnectionHandler);
             mConnectionHandler.Free(answer);
             GC.KeepAlive(this);
-            return mValueUpdateColorBar;
+            return result;
         } // UpdateColorBar
 
         /// <summary>
@@ -254,10 +254,10 @@ namespace Ixvera.IFace.Colori
             ByteStream answer = mConnectionHandler.Send(arguments, true);
             Dus.Assert((answer != null), "The connection was lost unexpectedly during method call but 'ColorBars.RemoveColorBars' has a return value or out params!");
             // The list comes back in the order of barsToRemove, one result per requested ID.
-            List<BarResultType> mValueRemoveColorBars = BarResultTypeListMarshaller.Decode(answer.Reader, mConnectionHandler, mBrokers);
+            List<BarResultType> result = BarResultTypeListMarshaller.Decode(answer.Reader, mConnectionHandler, mBrokers);
             mConnectionHandler.Free(answer);
             GC.KeepAlive(this);
-            return mValueRemoveColorBars;
+            return result;
         } // RemoveColorBars
 
         /// <summary>
@@ -275,10 +275,10 @@ namespace Ixvera.IFace.Colori
             IntMarshaller.Encode(arguments.Writer, colorBar, mConnectionHandler);
             ByteStream answer = mConnectionHandler.Send(arguments, true);
             Dus.Assert((answer != null), "The connection was lost unexpectedly during method call but 'ColorBars.ExportColorBar' has a return value or out params!");
-            ExportColorBarResult mValueExportColorBar = ExportColorBarResultMarshaller.Decode(answer.Reader, mConnectionHandler, mBrokers);
+            ExportColorBarResult result = ExportColorBarResultMarshaller.Decode(answer.Reader, mConnectionHandler, mBrokers);
             mConnectionHandler.Free(answer);
             GC.KeepAlive(this);
-            return mValueExportColorBar;
+            return result;
         } // ExportColorBar
 
         /// <summary>

@@ -109,13 +109,13 @@ namespace Ixvera.IFace.Colori
                     // Freed before calling Instance, so the request buffer is not held during a
                     // possibly long call.
                     ch.Free(data);
-                    GetColorBarResult mGetColorBarResult = Instance.GetColorBar(colorBarName);
+                    GetColorBarResult getColorBarResult = Instance.GetColorBar(colorBarName);
 
                     // Results have no header; the reply holds only the encoded value.
                     int answerSize = 0;
-                    answerSize += GetColorBarResultMarshaller.SizeOf(mGetColorBarResult);
+                    answerSize += GetColorBarResultMarshaller.SizeOf(getColorBarResult);
                     answer = ch.Allocate(answerSize);
-                    GetColorBarResultMarshaller.Encode(answer.Writer, mGetColorBarResult, ch, mBrokers);
+                    GetColorBarResultMarshaller.Encode(answer.Writer, getColorBarResult, ch, mBrokers);
                     break;
                 } // case COLORBARS_GET_COLOR_BAR
 
@@ -123,12 +123,12 @@ namespace Ixvera.IFace.Colori
                 {
                     string path = StringMarshaller.Decode(data.Reader, ch);
                     ch.Free(data);
-                    ParseColorBarResult mParseColorBarResult = Instance.ParseColorBar(path);
+                    ParseColorBarResult parseColorBarResult = Instance.ParseColorBar(path);
 
                     int answerSize = 0;
-                    answerSize += ParseColorBarResultMarshaller.SizeOf(mParseColorBarResult);
+                    answerSize += ParseColorBarResultMarshaller.SizeOf(parseColorBarResult);
                     answer = ch.Allocate(answerSize);
-                    ParseColorBarResultMarshaller.Encode(answer.Writer, mParseColorBarResult, ch, mBrokers);
+                    ParseColorBarResultMarshaller.Encode(answer.Writer, parseColorBarResult, ch, mBrokers);
                     break;
                 } // case COLORBARS_PARSE_COLOR_BAR
 
@@ -137,12 +137,12 @@ namespace Ixvera.IFace.Colori
                     // Decoded fully before data is freed.
                     ColorBar colorBar = ColorBarMarshaller.Decode(data.Reader, ch, mBrokers);
                     ch.Free(data);
-                    AddBarResult mAddBarResult = Instance.AddColorBar(colorBar);
+                    AddBarResult addBarResult = Instance.AddColorBar(colorBar);
 
                     int answerSize = 0;
-                    answerSize += AddBarResultMarshaller.SizeOf(mAddBarResult);
+                    answerSize += AddBarResultMarshaller.SizeOf(addBarResult);
                     answer = ch.Allocate(answerSize);
-                    AddBarResultMarshaller.Encode(answer.Writer, mAddBarResult, ch, mBrokers);
+                    AddBarResultMarshaller.Encode(answer.Writer, addBarResult, ch, mBrokers);
                     break;
                 } // case COLORBARS_ADD_COLOR_BAR
 
@@ -150,12 +150,12 @@ namespace Ixvera.IFace.Colori
                 {
                     ColorBar colorBar = ColorBarMarshaller.Decode(data.Reader, ch, mBrokers);
                     ch.Free(data);
-                    BarResultType mBarResultType = Instance.UpdateColorBar(colorBar);
+                    BarResultType barResultType = Instance.UpdateColorBar(colorBar);
 
                     int answerSize = 0;
-                    answerSize += BarResultTypeMarshaller.SizeOf(mBarResultType);
+                    answerSize += BarResultTypeMarshaller.SizeOf(barResultType);
                     answer = ch.Allocate(answerSize);
-                    BarResultTypeMarshaller.Encode(answer.Writer, mBarResultType, ch);
+                    BarResultTypeMarshaller.Encode(answer.Writer, barResultType, ch);
                     break;
                 } // case COLORBARS_UPDATE_COLOR_BAR
 
@@ -164,12 +164,12 @@ namespace Ixvera.IFace.Colori
                     // Passed through unchecked; an empty list gives an empty result list.
                     List<int> barsToRemove = BarIdListMarshaller.Decode(data.Reader, ch, mBrokers);
                     ch.Free(data);
-                    List<BarResultType> mBarResultTypeList = Instance.RemoveColorBars(barsToRemove);
+                    List<BarResultType> barResultTypeList = Instance.RemoveColorBars(barsToRemove);
 
                     int answerSize = 0;
-                    answerSize += BarResultTypeListMarshaller.SizeOf(mBarResultTypeList);
+                    answerSize += BarResultTypeListMarshaller.SizeOf(barResultTypeList);
                     answer = ch.Allocate(answerSize);
-                    BarResultTypeListMarshaller.Encode(answer.Writer, mBarResultTypeList, ch, mBrokers);
+                    BarResultTypeListMarshaller.Encode(answer.Writer, barResultTypeList, ch, mBrokers);
                     break;
                 } // case COLORBARS_REMOVE_COLOR_BARS
 
@@ -177,12 +177,12 @@ namespace Ixvera.IFace.Colori
                 {
                     int colorBar = IntMarshaller.Decode(data.Reader, ch);
                     ch.Free(data);
-                    ExportColorBarResult mExportColorBarResult = Instance.ExportColorBar(colorBar);
+                    ExportColorBarResult exportColorBarResult = Instance.ExportColorBar(colorBar);
 
                     int answerSize = 0;
-                    answerSize += ExportColorBarResultMarshaller.SizeOf(mExportColorBarResult);
+                    answerSize += ExportColorBarResultMarshaller.SizeOf(exportColorBarResult);
                     answer = ch.Allocate(answerSize);
-                    ExportColorBarResultMarshaller.Encode(answer.Writer, mExportColorBarResult, ch, mBrokers);
+                    ExportColorBarResultMarshaller.Encode(answer.Writer, exportColorBarResult, ch, mBrokers);
                     break;
                 } // case COLORBARS_EXPORT_COLOR_BAR
 

@@ -240,19 +240,16 @@ namespace Ixvera.IFace.Colori
         }
 
       
-        /// <summary>
-        /// The argument is named description but is sent as the new name with PROFILE_SET_NAME.
-        /// </summary>
-        public void SetName(string description) 
+        public void SetName(string name) 
         {
           int totalSize = 9;
-          totalSize += StringMarshaller.SizeOf(description);
+          totalSize += StringMarshaller.SizeOf(name);
           ByteStream  data   = mConnectionHandler.Allocate(totalSize);
           BinaryWriter toSend = data.Writer;
           IntMarshaller.Encode(toSend, StubId, mConnectionHandler);
           ByteMarshaller.Encode(toSend, mModuleId, mConnectionHandler);
           IntMarshaller.Encode(toSend, (int) FunctionID.PROFILE_SET_NAME, mConnectionHandler);
-          StringMarshaller.Encode(toSend, description, mConnectionHandler);
+          StringMarshaller.Encode(toSend, name, mConnectionHandler);
           ByteStream reply = mConnectionHandler.Send(data, true);
           // No result is expected, so there is no null check; the reply is freed, whether or not
           // it is null.

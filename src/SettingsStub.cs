@@ -52,10 +52,10 @@ namespace Ixvera.IFace.Colori
                 {
                     // The proxy sends its whole accumulated count, so one message can release
                     // several references.
-                    int arrayAmountLeftIntoStream = IntMarshaller.Decode(data.Reader, ch);
+                    int amount = IntMarshaller.Decode(data.Reader, ch);
                     // Routed through the connection so it can drop the stub once the count reaches
                     // zero.
-                    DecreaseReferenceCountLocked(arrayAmountLeftIntoStream);
+                    DecreaseReferenceCountLocked(amount);
                     returnValue = ch.Allocate(0);
                     ch.Free(data);
                     break;

@@ -49,8 +49,8 @@ namespace Ixvera.IFace.Colori
         // Sent by the proxy's ReleaseReferences with its whole reference count. The reply is an
         // empty buffer.
         case FunctionID.SPOTCOLOR__REMOVE_REF:
-            int removeAmout = IntMarshaller.Decode(data.Reader, ch);
-            DecreaseReferenceCountLocked(removeAmout);
+            int amount = IntMarshaller.Decode(data.Reader, ch);
+            DecreaseReferenceCountLocked(amount);
             returnValue = ch.Allocate(0);
         // Every case frees the request only after decoding all its arguments. Freeing earlier
         // would leave the reader on released data.
