@@ -117,9 +117,7 @@ public class ServerConnector : Connector
         string version = StringMarshaller.Decode(status.Reader, ch);
         // The buffer is freed before the version check, so a mismatch still releases it.
         ch.Free(status);
-        // The message spells out 12.0.0 instead of using CLIENT_VERSION, so update both when the
-        // version changes.
-        Dus.Assert(version == CLIENT_VERSION, string.Concat("Server version differs from client version (", version, " != 12.0.0)"), "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\IServer.cs", 111, "ConnectUsingBrokers");
+        Dus.Assert(version == CLIENT_VERSION, string.Concat("Server version differs from client version (", version, " != ", CLIENT_VERSION, ")"), "DUS", "C:\\agent01\\_work\\5\\b\\Release_Win32\\interfaces\\InterMediates\\colori.ifcodegen\\generated\\cs2\\colori\\csharp2\\src\\IServer.cs", 111, "ConnectUsingBrokers");
         return returnValue;
     }
 
