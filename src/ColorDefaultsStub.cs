@@ -56,135 +56,123 @@ namespace Ixvera.IFace.Colori
                         // Getters take no arguments, so the request buffer can be released before
                         // calling the instance.
                         ch.Free(data);
-                        var retVal2 = Instance.GetDeviceRGBProfile();
+                        var result = Instance.GetDeviceRGBProfile();
                         var sendSize = 0;
                         // Reply size must be computed before Allocate; encoding more bytes than
                         // SizeOf reports would overrun the buffer.
-                        sendSize += StringMarshaller.SizeOf(retVal2);
+                        sendSize += StringMarshaller.SizeOf(result);
                         retVal = ch.Allocate(sendSize);
-                        var rval = retVal;
-                        StringMarshaller.Encode(rval.Writer, retVal2, ch);
+                        StringMarshaller.Encode(retVal.Writer, result, ch);
                         break;
                     }
                 case FunctionID.COLORDEFAULTS_GET_DEVICE_RGB_INTENT:
                     {
                         ch.Free(data);
-                        var retVal2 = Instance.GetDeviceRGBIntent();
+                        var result = Instance.GetDeviceRGBIntent();
                         var sendSize = 0;
-                        sendSize += RenderingIntentMarshaller.SizeOf(retVal2);
+                        sendSize += RenderingIntentMarshaller.SizeOf(result);
                         retVal = ch.Allocate(sendSize);
-                        var rval = retVal;
-                        RenderingIntentMarshaller.Encode(rval.Writer, retVal2, ch);
+                        RenderingIntentMarshaller.Encode(retVal.Writer, result, ch);
                         break;
                     }
                 case FunctionID.COLORDEFAULTS_GET_DEVICE_CMYK_PROFILE:
                     {
                         ch.Free(data);
-                        var retVal2 = Instance.GetDeviceCMYKProfile();
+                        var result = Instance.GetDeviceCMYKProfile();
                         var sendSize = 0;
-                        sendSize += StringMarshaller.SizeOf(retVal2);
+                        sendSize += StringMarshaller.SizeOf(result);
                         retVal = ch.Allocate(sendSize);
-                        var rval = retVal;
-                        StringMarshaller.Encode(rval.Writer, retVal2, ch);
+                        StringMarshaller.Encode(retVal.Writer, result, ch);
                         break;
                     }
                 case FunctionID.COLORDEFAULTS_GET_DEVICE_CMYK_INTENT:
                     {
                         ch.Free(data);
-                        var retVal2 = Instance.GetDeviceCMYKIntent();
+                        var result = Instance.GetDeviceCMYKIntent();
                         var sendSize = 0;
-                        sendSize += RenderingIntentMarshaller.SizeOf(retVal2);
+                        sendSize += RenderingIntentMarshaller.SizeOf(result);
                         retVal = ch.Allocate(sendSize);
-                        var rval = retVal;
-                        RenderingIntentMarshaller.Encode(rval.Writer, retVal2, ch);
+                        RenderingIntentMarshaller.Encode(retVal.Writer, result, ch);
                         break;
                     }
                 case FunctionID.COLORDEFAULTS_GET_BLACK_AND_WHITE:
                     {
                         ch.Free(data);
-                        var retVal2 = Instance.GetBlackAndWhite();
+                        var result = Instance.GetBlackAndWhite();
                         var sendSize = 0;
-                        sendSize += BoolMarshaller.SizeOf(retVal2);
+                        sendSize += BoolMarshaller.SizeOf(result);
                         retVal = ch.Allocate(sendSize);
-                        var rval = retVal;
-                        BoolMarshaller.Encode(rval.Writer, retVal2, ch);
+                        BoolMarshaller.Encode(retVal.Writer, result, ch);
                         break;
                     }
                 case FunctionID.COLORDEFAULTS_GET_BLACK_PRESERVATION:
                     {
                         ch.Free(data);
-                        var retVal2 = Instance.GetBlackPreservation();
+                        var result = Instance.GetBlackPreservation();
                         var sendSize = 0;
-                        sendSize += BoolMarshaller.SizeOf(retVal2);
+                        sendSize += BoolMarshaller.SizeOf(result);
                         retVal = ch.Allocate(sendSize);
-                        var rval = retVal;
-                        BoolMarshaller.Encode(rval.Writer, retVal2, ch);
+                        BoolMarshaller.Encode(retVal.Writer, result, ch);
                         break;
                     }
                 case FunctionID.COLORDEFAULTS_GET_CMYK_SATURATION_INTENT_ICC_COMPLIENT:
                     {
                         ch.Free(data);
-                        var retVal2 = Instance.GetCMYKSaturationIntentICCComplient();
+                        var result = Instance.GetCMYKSaturationIntentICCComplient();
                         var sendSize = 0;
-                        sendSize += BoolMarshaller.SizeOf(retVal2);
+                        sendSize += BoolMarshaller.SizeOf(result);
                         retVal = ch.Allocate(sendSize);
-                        var rval = retVal;
-                        BoolMarshaller.Encode(rval.Writer, retVal2, ch);
+                        BoolMarshaller.Encode(retVal.Writer, result, ch);
                         break;
                     }
                 case FunctionID.COLORDEFAULTS_GET_IMAGE_SMOOTHING:
                     {
                         ch.Free(data);
-                        var retVal2 = Instance.GetImageSmoothing();
+                        var result = Instance.GetImageSmoothing();
                         var sendSize = 0;
-                        sendSize += BoolMarshaller.SizeOf(retVal2);
+                        sendSize += BoolMarshaller.SizeOf(result);
                         retVal = ch.Allocate(sendSize);
-                        var rval = retVal;
-                        BoolMarshaller.Encode(rval.Writer, retVal2, ch);
+                        BoolMarshaller.Encode(retVal.Writer, result, ch);
                         break;
                     }
                 case FunctionID.COLORDEFAULTS_GET_IMAGE_MOIRE_REDUCTION:
                     {
                         ch.Free(data);
-                        var retVal2 = Instance.GetImageMoireReduction();
+                        var result = Instance.GetImageMoireReduction();
                         var sendSize = 0;
-                        sendSize += ImageMoireReductionMarshaller.SizeOf(retVal2);
+                        sendSize += ImageMoireReductionMarshaller.SizeOf(result);
                         retVal = ch.Allocate(sendSize);
-                        var rval = retVal;
-                        ImageMoireReductionMarshaller.Encode(rval.Writer, retVal2, ch);
+                        ImageMoireReductionMarshaller.Encode(retVal.Writer, result, ch);
                         break;
                     }
                 case FunctionID.COLORDEFAULTS_GET_PDF_OVERPRINT:
                     {
                         ch.Free(data);
-                        var retVal2 = Instance.GetPDFOverprint();
+                        var result = Instance.GetPDFOverprint();
                         var sendSize = 0;
-                        sendSize += BoolMarshaller.SizeOf(retVal2);
+                        sendSize += BoolMarshaller.SizeOf(result);
                         retVal = ch.Allocate(sendSize);
-                        var rval = retVal;
-                        BoolMarshaller.Encode(rval.Writer, retVal2, ch);
+                        BoolMarshaller.Encode(retVal.Writer, result, ch);
                         break;
                     }
                 case FunctionID.COLORDEFAULTS_GET_SPOTCOLOR_MATCHING:
                     {
                         ch.Free(data);
-                        var retVal2 = Instance.GetSpotcolorMatching();
+                        var result = Instance.GetSpotcolorMatching();
                         var sendSize = 0;
-                        sendSize += BoolMarshaller.SizeOf(retVal2);
+                        sendSize += BoolMarshaller.SizeOf(result);
                         retVal = ch.Allocate(sendSize);
-                        var rval = retVal;
-                        BoolMarshaller.Encode(rval.Writer, retVal2, ch);
+                        BoolMarshaller.Encode(retVal.Writer, result, ch);
                         break;
                     }
                 case FunctionID.COLORDEFAULTS_GET_DEFAULT_CM_SET:
                     {
                         ch.Free(data);
-                        var retVal2 = Instance.GetDefaultCMSet();
+                        var result = Instance.GetDefaultCMSet();
                         var sendSize = 0;
-                        sendSize += StringMarshaller.SizeOf(retVal2);
+                        sendSize += StringMarshaller.SizeOf(result);
                         retVal = ch.Allocate(sendSize);
-                        var rval = retVal;
-                        StringMarshaller.Encode(rval.Writer, retVal2, ch);
+                        StringMarshaller.Encode(retVal.Writer, result, ch);
                         break;
                     }
                 // The value must be decoded before ch.Free(data); reversing these two lines would
@@ -201,122 +189,111 @@ namespace Ixvera.IFace.Colori
                 case FunctionID.COLORDEFAULTS_GET_DEFAULT_COLOR_MODE:
                     {
                         ch.Free(data);
-                        var retVal2 = Instance.GetDefaultColorMode();
+                        var result = Instance.GetDefaultColorMode();
                         var sendSize = 0;
-                        sendSize += StringMarshaller.SizeOf(retVal2);
+                        sendSize += StringMarshaller.SizeOf(result);
                         retVal = ch.Allocate(sendSize);
-                        var rval = retVal;
-                        StringMarshaller.Encode(rval.Writer, retVal2, ch);
+                        StringMarshaller.Encode(retVal.Writer, result, ch);
                         break;
                     }
                 case FunctionID.COLORDEFAULTS_GET_PDF_OUTPUT_INTENT:
                     {
                         ch.Free(data);
-                        var retVal2 = Instance.GetPdfOutputIntent();
+                        var result = Instance.GetPdfOutputIntent();
                         var sendSize = 0;
-                        sendSize += BoolMarshaller.SizeOf(retVal2);
+                        sendSize += BoolMarshaller.SizeOf(result);
                         retVal = ch.Allocate(sendSize);
-                        var rval = retVal;
-                        BoolMarshaller.Encode(rval.Writer, retVal2, ch);
+                        BoolMarshaller.Encode(retVal.Writer, result, ch);
                         break;
                     }
                 case FunctionID.COLORDEFAULTS_GET_OVERRULE_RGB:
                     {
                         ch.Free(data);
-                        var retVal2 = Instance.GetOverruleRGB();
+                        var result = Instance.GetOverruleRGB();
                         var sendSize = 0;
-                        sendSize += OverruleEmbeddedProfileIntentMarshaller.SizeOf(retVal2);
+                        sendSize += OverruleEmbeddedProfileIntentMarshaller.SizeOf(result);
                         retVal = ch.Allocate(sendSize);
-                        var rval = retVal;
-                        OverruleEmbeddedProfileIntentMarshaller.Encode(rval.Writer, retVal2, ch);
+                        OverruleEmbeddedProfileIntentMarshaller.Encode(retVal.Writer, result, ch);
                         break;
                     }
                 case FunctionID.COLORDEFAULTS_GET_OVERRULE_CMYK:
                     {
                         ch.Free(data);
-                        var retVal2 = Instance.GetOverruleCMYK();
+                        var result = Instance.GetOverruleCMYK();
                         var sendSize = 0;
-                        sendSize += OverruleEmbeddedProfileIntentMarshaller.SizeOf(retVal2);
+                        sendSize += OverruleEmbeddedProfileIntentMarshaller.SizeOf(result);
                         retVal = ch.Allocate(sendSize);
-                        var rval = retVal;
-                        OverruleEmbeddedProfileIntentMarshaller.Encode(rval.Writer, retVal2, ch);
+                        OverruleEmbeddedProfileIntentMarshaller.Encode(retVal.Writer, result, ch);
                         break;
                     }
                 case FunctionID.COLORDEFAULTS_GET_HALFTONE_FOR_IMAGES:
                     {
                         ch.Free(data);
-                        var retVal2 = Instance.GetHalftoneForImages();
+                        var result = Instance.GetHalftoneForImages();
                         var sendSize = 0;
-                        sendSize += StringMarshaller.SizeOf(retVal2);
+                        sendSize += StringMarshaller.SizeOf(result);
                         retVal = ch.Allocate(sendSize);
-                        var rval = retVal;
-                        StringMarshaller.Encode(rval.Writer, retVal2, ch);
+                        StringMarshaller.Encode(retVal.Writer, result, ch);
                         break;
                     }
                 case FunctionID.COLORDEFAULTS_GET_HALFTONE_FOR_TEXT:
                     {
                         ch.Free(data);
-                        var retVal2 = Instance.GetHalftoneForText();
+                        var result = Instance.GetHalftoneForText();
                         var sendSize = 0;
-                        sendSize += StringMarshaller.SizeOf(retVal2);
+                        sendSize += StringMarshaller.SizeOf(result);
                         retVal = ch.Allocate(sendSize);
-                        var rval = retVal;
-                        StringMarshaller.Encode(rval.Writer, retVal2, ch);
+                        StringMarshaller.Encode(retVal.Writer, result, ch);
                         break;
                     }
                 case FunctionID.COLORDEFAULTS_GET_HALFTONE_FOR_GRAPHICS:
                     {
                         ch.Free(data);
-                        var retVal2 = Instance.GetHalftoneForGraphics();
+                        var result = Instance.GetHalftoneForGraphics();
                         var sendSize = 0;
-                        sendSize += StringMarshaller.SizeOf(retVal2);
+                        sendSize += StringMarshaller.SizeOf(result);
                         retVal = ch.Allocate(sendSize);
-                        var rval = retVal;
-                        StringMarshaller.Encode(rval.Writer, retVal2, ch);
+                        StringMarshaller.Encode(retVal.Writer, result, ch);
                         break;
                     }
                 case FunctionID.COLORDEFAULTS_GET_HALFTONE_FOR_GRAPHICS_AND_IMAGES:
                     {
                         ch.Free(data);
-                        var retVal2 = Instance.GetHalftoneForGraphicsAndImages();
+                        var result = Instance.GetHalftoneForGraphicsAndImages();
                         var sendSize = 0;
-                        sendSize += StringMarshaller.SizeOf(retVal2);
+                        sendSize += StringMarshaller.SizeOf(result);
                         retVal = ch.Allocate(sendSize);
-                        var rval = retVal;
-                        StringMarshaller.Encode(rval.Writer, retVal2, ch);
+                        StringMarshaller.Encode(retVal.Writer, result, ch);
                         break;
                     }
                 case FunctionID.COLORDEFAULTS_GET_MAXIMUM_COVERAGE_PRIORITY:
                     {
                         ch.Free(data);
-                        var retVal2 = Instance.GetMaximumCoveragePriority();
+                        var result = Instance.GetMaximumCoveragePriority();
                         var sendSize = 0;
-                        sendSize += MaximumCoveragePriorityMarshaller.SizeOf(retVal2);
+                        sendSize += MaximumCoveragePriorityMarshaller.SizeOf(result);
                         retVal = ch.Allocate(sendSize);
-                        var rval = retVal;
-                        MaximumCoveragePriorityMarshaller.Encode(rval.Writer, retVal2, ch);
+                        MaximumCoveragePriorityMarshaller.Encode(retVal.Writer, result, ch);
                         break;
                     }
                 case FunctionID.COLORDEFAULTS_GET_FORCE_BLACK_OVERPRINT:
                     {
                         ch.Free(data);
-                        var retVal2 = Instance.GetForceBlackOverprint();
+                        var result = Instance.GetForceBlackOverprint();
                         var sendSize = 0;
-                        sendSize += ForceBlackOverprintMarshaller.SizeOf(retVal2);
+                        sendSize += ForceBlackOverprintMarshaller.SizeOf(result);
                         retVal = ch.Allocate(sendSize);
-                        var rval = retVal;
-                        ForceBlackOverprintMarshaller.Encode(rval.Writer, retVal2, ch);
+                        ForceBlackOverprintMarshaller.Encode(retVal.Writer, result, ch);
                         break;
                     }
                 case FunctionID.COLORDEFAULTS_GET_BLACKPOINT_COMPENSATION_TYPE:
                     {
                         ch.Free(data);
-                        var retVal2 = Instance.GetBlackpointCompensationType();
+                        var result = Instance.GetBlackpointCompensationType();
                         var sendSize = 0;
-                        sendSize += BlackpointCompensationMarshaller.SizeOf(retVal2);
+                        sendSize += BlackpointCompensationMarshaller.SizeOf(result);
                         retVal = ch.Allocate(sendSize);
-                        var rval = retVal;
-                        BlackpointCompensationMarshaller.Encode(rval.Writer, retVal2, ch);
+                        BlackpointCompensationMarshaller.Encode(retVal.Writer, result, ch);
                         break;
                     }
                 // The listener id is resolved through mBrokers into a proxy, so later change

@@ -286,9 +286,9 @@ namespace Ixvera.IFace.Colori
 		
 					// For setters the argument must be decoded before the stream is freed, because
 					// decoding reads from that stream.
-					string p0 = StringMarshaller.Decode(data.Reader, ch);
+					string value = StringMarshaller.Decode(data.Reader, ch);
 					ch.Free(data);
-					Instance.SetDescription(p0);
+					Instance.SetDescription(value);
 					int resultSize = 0;
 					// A zero-size reply tells the caller the setter has finished.
 					result = ch.Allocate(resultSize);
@@ -299,9 +299,9 @@ namespace Ixvera.IFace.Colori
 				case FunctionID.COLORMODE_SET_FORCE_BLACK_OVERPRINT:
 				{
 		
-					ForceBlackOverprint p0 = ForceBlackOverprintMarshaller.Decode(data.Reader, ch);
+					ForceBlackOverprint value = ForceBlackOverprintMarshaller.Decode(data.Reader, ch);
 					ch.Free(data);
-					Instance.SetForceBlackOverprint(p0);
+					Instance.SetForceBlackOverprint(value);
 					int resultSize = 0;
 					result = ch.Allocate(resultSize);
 		
@@ -311,9 +311,9 @@ namespace Ixvera.IFace.Colori
 				case FunctionID.COLORMODE_SET_BLACKPOINT_COMPENSATION_TYPE:
 				{
 		
-					BlackpointCompensation p0 = BlackpointCompensationMarshaller.Decode(data.Reader, ch);
+					BlackpointCompensation value = BlackpointCompensationMarshaller.Decode(data.Reader, ch);
 					ch.Free(data);
-					Instance.SetBlackpointCompensationType(p0);
+					Instance.SetBlackpointCompensationType(value);
 					int resultSize = 0;
 					result = ch.Allocate(resultSize);
 		
@@ -323,9 +323,9 @@ namespace Ixvera.IFace.Colori
 				case FunctionID.COLORMODE_SET_BLACK_AND_WHITE:
 				{
 		
-					bool p0 = BoolMarshaller.Decode(data.Reader, ch);
+					bool value = BoolMarshaller.Decode(data.Reader, ch);
 					ch.Free(data);
-					Instance.SetBlackAndWhite(p0);
+					Instance.SetBlackAndWhite(value);
 					int resultSize = 0;
 					result = ch.Allocate(resultSize);
 		
@@ -335,9 +335,9 @@ namespace Ixvera.IFace.Colori
 				case FunctionID.COLORMODE_SET_BLACK_PRESERVATION:
 				{
 		
-					bool p0 = BoolMarshaller.Decode(data.Reader, ch);
+					bool value = BoolMarshaller.Decode(data.Reader, ch);
 					ch.Free(data);
-					Instance.SetBlackPreservation(p0);
+					Instance.SetBlackPreservation(value);
 					int resultSize = 0;
 					result = ch.Allocate(resultSize);
 		
@@ -347,9 +347,9 @@ namespace Ixvera.IFace.Colori
 				case FunctionID.COLORMODE_SET_CMYK_SATURATION_INTENT_ICC_COMPLIENT:
 				{
 		
-					bool p0 = BoolMarshaller.Decode(data.Reader, ch);
+					bool value = BoolMarshaller.Decode(data.Reader, ch);
 					ch.Free(data);
-					Instance.SetCMYKSaturationIntentICCComplient(p0);
+					Instance.SetCMYKSaturationIntentICCComplient(value);
 					int resultSize = 0;
 					result = ch.Allocate(resultSize);
 		
@@ -359,9 +359,9 @@ namespace Ixvera.IFace.Colori
 				case FunctionID.COLORMODE_SET_DEVICE_RGB_PROFILE:
 				{
 		
-					string p0 = StringMarshaller.Decode(data.Reader, ch);
+					string value = StringMarshaller.Decode(data.Reader, ch);
 					ch.Free(data);
-					Instance.SetDeviceRGBProfile(p0);
+					Instance.SetDeviceRGBProfile(value);
 					int resultSize = 0;
 					result = ch.Allocate(resultSize);
 		
@@ -371,9 +371,9 @@ namespace Ixvera.IFace.Colori
 				case FunctionID.COLORMODE_SET_DEVICE_RGB_INTENT:
 				{
 		
-					RenderingIntent p0 = RenderingIntentMarshaller.Decode(data.Reader, ch);
+					RenderingIntent value = RenderingIntentMarshaller.Decode(data.Reader, ch);
 					ch.Free(data);
-					Instance.SetDeviceRGBIntent(p0);
+					Instance.SetDeviceRGBIntent(value);
 					int resultSize = 0;
 					result = ch.Allocate(resultSize);
 		
@@ -383,9 +383,9 @@ namespace Ixvera.IFace.Colori
 				case FunctionID.COLORMODE_SET_DEVICE_CMYK_PROFILE:
 				{
 		
-					string p0 = StringMarshaller.Decode(data.Reader, ch);
+					string value = StringMarshaller.Decode(data.Reader, ch);
 					ch.Free(data);
-					Instance.SetDeviceCMYKProfile(p0);
+					Instance.SetDeviceCMYKProfile(value);
 					int resultSize = 0;
 					result = ch.Allocate(resultSize);
 		
@@ -395,9 +395,9 @@ namespace Ixvera.IFace.Colori
 				case FunctionID.COLORMODE_SET_DEVICE_CMYK_INTENT:
 				{
 		
-					RenderingIntent p0 = RenderingIntentMarshaller.Decode(data.Reader, ch);
+					RenderingIntent value = RenderingIntentMarshaller.Decode(data.Reader, ch);
 					ch.Free(data);
-					Instance.SetDeviceCMYKIntent(p0);
+					Instance.SetDeviceCMYKIntent(value);
 					int resultSize = 0;
 					result = ch.Allocate(resultSize);
 		
@@ -407,9 +407,9 @@ namespace Ixvera.IFace.Colori
 				case FunctionID.COLORMODE_SET_SPOTCOLOR_MATCHING:
 				{
 		
-					bool p0 = BoolMarshaller.Decode(data.Reader, ch);
+					bool value = BoolMarshaller.Decode(data.Reader, ch);
 					ch.Free(data);
-					Instance.SetSpotcolorMatching(p0);
+					Instance.SetSpotcolorMatching(value);
 					int resultSize = 0;
 					result = ch.Allocate(resultSize);
 		
@@ -419,9 +419,9 @@ namespace Ixvera.IFace.Colori
 				case FunctionID.COLORMODE_SET_PDF_OVERPRINT:
 				{
 		
-					bool p0 = BoolMarshaller.Decode(data.Reader, ch);
+					bool value = BoolMarshaller.Decode(data.Reader, ch);
 					ch.Free(data);
-					Instance.SetPDFOverprint(p0);
+					Instance.SetPDFOverprint(value);
 					int resultSize = 0;
 					result = ch.Allocate(resultSize);
 		
@@ -431,9 +431,9 @@ namespace Ixvera.IFace.Colori
 				case FunctionID.COLORMODE_SET_HALFTONE_FOR_IMAGES:
 				{
 		
-					string p0 = StringMarshaller.Decode(data.Reader, ch);
+					string value = StringMarshaller.Decode(data.Reader, ch);
 					ch.Free(data);
-					Instance.SetHalftoneForImages(p0);
+					Instance.SetHalftoneForImages(value);
 					int resultSize = 0;
 					result = ch.Allocate(resultSize);
 		
@@ -443,9 +443,9 @@ namespace Ixvera.IFace.Colori
 				case FunctionID.COLORMODE_SET_HALFTONE_FOR_TEXT:
 				{
 		
-					string p0 = StringMarshaller.Decode(data.Reader, ch);
+					string value = StringMarshaller.Decode(data.Reader, ch);
 					ch.Free(data);
-					Instance.SetHalftoneForText(p0);
+					Instance.SetHalftoneForText(value);
 					int resultSize = 0;
 					result = ch.Allocate(resultSize);
 		
@@ -455,9 +455,9 @@ namespace Ixvera.IFace.Colori
 				case FunctionID.COLORMODE_SET_HALFTONE_FOR_GRAPHICS:
 				{
 		
-					string p0 = StringMarshaller.Decode(data.Reader, ch);
+					string value = StringMarshaller.Decode(data.Reader, ch);
 					ch.Free(data);
-					Instance.SetHalftoneForGraphics(p0);
+					Instance.SetHalftoneForGraphics(value);
 					int resultSize = 0;
 					result = ch.Allocate(resultSize);
 		
@@ -467,9 +467,9 @@ namespace Ixvera.IFace.Colori
 				case FunctionID.COLORMODE_SET_HALFTONE_FOR_GRAPHICS_AND_IMAGES:
 				{
 		
-					string p0 = StringMarshaller.Decode(data.Reader, ch);
+					string value = StringMarshaller.Decode(data.Reader, ch);
 					ch.Free(data);
-					Instance.SetHalftoneForGraphicsAndImages(p0);
+					Instance.SetHalftoneForGraphicsAndImages(value);
 					int resultSize = 0;
 					result = ch.Allocate(resultSize);
 		
@@ -479,9 +479,9 @@ namespace Ixvera.IFace.Colori
 				case FunctionID.COLORMODE_SET_OVERRULE_RGB:
 				{
 		
-					OverruleEmbeddedProfileIntent p0 = OverruleEmbeddedProfileIntentMarshaller.Decode(data.Reader, ch);
+					OverruleEmbeddedProfileIntent value = OverruleEmbeddedProfileIntentMarshaller.Decode(data.Reader, ch);
 					ch.Free(data);
-					Instance.SetOverruleRGB(p0);
+					Instance.SetOverruleRGB(value);
 					int resultSize = 0;
 					result = ch.Allocate(resultSize);
 		
@@ -491,9 +491,9 @@ namespace Ixvera.IFace.Colori
 				case FunctionID.COLORMODE_SET_OVERRULE_CMYK:
 				{
 		
-					OverruleEmbeddedProfileIntent p0 = OverruleEmbeddedProfileIntentMarshaller.Decode(data.Reader, ch);
+					OverruleEmbeddedProfileIntent value = OverruleEmbeddedProfileIntentMarshaller.Decode(data.Reader, ch);
 					ch.Free(data);
-					Instance.SetOverruleCMYK(p0);
+					Instance.SetOverruleCMYK(value);
 					int resultSize = 0;
 					result = ch.Allocate(resultSize);
 		
@@ -503,9 +503,9 @@ namespace Ixvera.IFace.Colori
 				case FunctionID.COLORMODE_SET_PDF_OUTPUT_INTENT:
 				{
 		
-					bool p0 = BoolMarshaller.Decode(data.Reader, ch);
+					bool value = BoolMarshaller.Decode(data.Reader, ch);
 					ch.Free(data);
-					Instance.SetPdfOutputIntent(p0);
+					Instance.SetPdfOutputIntent(value);
 					int resultSize = 0;
 					result = ch.Allocate(resultSize);
 		
@@ -515,9 +515,9 @@ namespace Ixvera.IFace.Colori
 				case FunctionID.COLORMODE_SET_COLOR_MAPPING_GROUP:
 				{
 		
-					string p0 = StringMarshaller.Decode(data.Reader, ch);
+					string value = StringMarshaller.Decode(data.Reader, ch);
 					ch.Free(data);
-					Instance.SetColorMappingGroup(p0);
+					Instance.SetColorMappingGroup(value);
 					int resultSize = 0;
 					result = ch.Allocate(resultSize);
 		

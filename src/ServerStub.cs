@@ -103,15 +103,15 @@ namespace Ixvera.IFace.Colori
 
                         // The result is sized and encoded after the call, because the reply size
                         // depends on it.
-                        ISettings _0 = this.Instance.GetSettingsServer( name );
+                        ISettings result = this.Instance.GetSettingsServer( name );
 
                         int size = 0;
 
-                        size += SettingsMarshaller.SizeOf( _0 );
+                        size += SettingsMarshaller.SizeOf( result );
 
                         replyData = ch.Allocate( size );
 
-                        SettingsMarshaller.Encode( replyData.Writer, _0, ch, this.mBrokers );
+                        SettingsMarshaller.Encode( replyData.Writer, result, ch, this.mBrokers );
 
                   }
                   break;
@@ -124,15 +124,15 @@ namespace Ixvera.IFace.Colori
 
                         ch.Free( data );
 
-                        IConfiguration _0 = this.Instance.OpenConfiguration( name, readOnly, transactional );
+                        IConfiguration result = this.Instance.OpenConfiguration( name, readOnly, transactional );
 
                         int size = 0;
 
-                        size += ConfigurationMarshaller.SizeOf( _0 );
+                        size += ConfigurationMarshaller.SizeOf( result );
 
                         replyData = ch.Allocate( size );
 
-                        ConfigurationMarshaller.Encode( replyData.Writer, _0, ch, this.mBrokers );
+                        ConfigurationMarshaller.Encode( replyData.Writer, result, ch, this.mBrokers );
 
                   }
                   break;
@@ -222,15 +222,15 @@ namespace Ixvera.IFace.Colori
 
                         ch.Free( data );
 
-                        bool _0 = this.Instance.CreateReport( file, cmSetNameMappings );
+                        bool result = this.Instance.CreateReport( file, cmSetNameMappings );
 
                         int size = 0;
 
-                        size += Ixvera.Proglibs.Ipc2.BoolMarshaller.SizeOf( _0 );
+                        size += Ixvera.Proglibs.Ipc2.BoolMarshaller.SizeOf( result );
 
                         replyData = ch.Allocate( size );
 
-                        Ixvera.Proglibs.Ipc2.BoolMarshaller.Encode( replyData.Writer, _0, ch );
+                        Ixvera.Proglibs.Ipc2.BoolMarshaller.Encode( replyData.Writer, result, ch );
 
                   }
                   break;

@@ -66,14 +66,14 @@ namespace Ixvera.IFace.Colori
                     // The request buffer is freed before calling Instance, since every argument is
                     // already decoded.
                     ch.Free(data);
-                    List<SettingItem> returnValue1 = Instance.GetSetting(keys);
+                    List<SettingItem> result = Instance.GetSetting(keys);
 
                     int returnStreamSize = 0;
-                    returnStreamSize += SettingItemsMarshaller.SizeOf(returnValue1);
+                    returnStreamSize += SettingItemsMarshaller.SizeOf(result);
                     // The reply buffer is sized in advance from the result, so SizeOf and Encode
                     // must agree.
                     returnValue = ch.Allocate(returnStreamSize);
-                    SettingItemsMarshaller.Encode(returnValue.Writer, returnValue1, ch, mBrokers);
+                    SettingItemsMarshaller.Encode(returnValue.Writer, result, ch, mBrokers);
 
                     break;
                 }
@@ -94,12 +94,12 @@ namespace Ixvera.IFace.Colori
                 {
                     string key = StringMarshaller.Decode(data.Reader, ch);
                     ch.Free(data);
-                    PossibleValues returnValue1 = Instance.GetPossibleValues(key);
+                    PossibleValues result = Instance.GetPossibleValues(key);
 
                     int returnStreamSize = 0;
-                    returnStreamSize += PossibleValuesMarshaller.SizeOf(returnValue1);
+                    returnStreamSize += PossibleValuesMarshaller.SizeOf(result);
                     returnValue = ch.Allocate(returnStreamSize);
-                    PossibleValuesMarshaller.Encode(returnValue.Writer, returnValue1, ch, mBrokers);
+                    PossibleValuesMarshaller.Encode(returnValue.Writer, result, ch, mBrokers);
 
                     break;
                 }

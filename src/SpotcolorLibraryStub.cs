@@ -62,53 +62,53 @@ namespace Ixvera.IFace.Colori
             // The request buffer is freed before the call into Instance because GET methods take
             // no arguments. SET methods decode their argument first and then free the buffer.
             ch.Free(data);
-            System.String retVal0 = Instance.GetName();
+            System.String result = Instance.GetName();
             int size = 0;
-            size += Ixvera.Proglibs.Ipc2.StringMarshaller.SizeOf(retVal0);
+            size += Ixvera.Proglibs.Ipc2.StringMarshaller.SizeOf(result);
             retVal = ch.Allocate(size);
-            Ixvera.Proglibs.Ipc2.StringMarshaller.Encode(retVal.Writer, retVal0, ch);
+            Ixvera.Proglibs.Ipc2.StringMarshaller.Encode(retVal.Writer, result, ch);
           }
           break;
         case Ixvera.IFace.Colori.FunctionID.SPOTCOLORLIBRARY_SET_NAME:
           {
             System.String newName = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(data.Reader, ch);
             ch.Free(data);
-            System.Boolean retVal0 = Instance.SetName(newName);
+            System.Boolean result = Instance.SetName(newName);
             int size = 0;
-            size += Ixvera.Proglibs.Ipc2.BoolMarshaller.SizeOf(retVal0);
+            size += Ixvera.Proglibs.Ipc2.BoolMarshaller.SizeOf(result);
             retVal = ch.Allocate(size);
-            Ixvera.Proglibs.Ipc2.BoolMarshaller.Encode(retVal.Writer, retVal0, ch);
+            Ixvera.Proglibs.Ipc2.BoolMarshaller.Encode(retVal.Writer, result, ch);
           }
           break;
         case Ixvera.IFace.Colori.FunctionID.SPOTCOLORLIBRARY_GET_DESCRIPTION:
           {
             ch.Free(data);
-            System.String retVal0 = Instance.GetDescription();
+            System.String result = Instance.GetDescription();
             int size = 0;
-            size += Ixvera.Proglibs.Ipc2.StringMarshaller.SizeOf(retVal0);
+            size += Ixvera.Proglibs.Ipc2.StringMarshaller.SizeOf(result);
             retVal = ch.Allocate(size);
-            Ixvera.Proglibs.Ipc2.StringMarshaller.Encode(retVal.Writer, retVal0, ch);
+            Ixvera.Proglibs.Ipc2.StringMarshaller.Encode(retVal.Writer, result, ch);
           }
           break;
         case Ixvera.IFace.Colori.FunctionID.SPOTCOLORLIBRARY_SET_DESCRIPTION:
           {
             System.String description = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(data.Reader, ch);
             ch.Free(data);
-            System.Boolean retVal0 = Instance.SetDescription(description);
+            System.Boolean result = Instance.SetDescription(description);
             int size = 0;
-            size += Ixvera.Proglibs.Ipc2.BoolMarshaller.SizeOf(retVal0);
+            size += Ixvera.Proglibs.Ipc2.BoolMarshaller.SizeOf(result);
             retVal = ch.Allocate(size);
-            Ixvera.Proglibs.Ipc2.BoolMarshaller.Encode(retVal.Writer, retVal0, ch);
+            Ixvera.Proglibs.Ipc2.BoolMarshaller.Encode(retVal.Writer, result, ch);
           }
           break;
         case Ixvera.IFace.Colori.FunctionID.SPOTCOLORLIBRARY_GET_LIBRARY_TYPE:
           {
             ch.Free(data);
-            Ixvera.IFace.Colori.SpotcolorLibraryType retVal0 = Instance.GetLibraryType();
+            Ixvera.IFace.Colori.SpotcolorLibraryType result = Instance.GetLibraryType();
             int size = 0;
-            size += Ixvera.IFace.Colori.SpotcolorLibraryTypeMarshaller.SizeOf(retVal0);
+            size += Ixvera.IFace.Colori.SpotcolorLibraryTypeMarshaller.SizeOf(result);
             retVal = ch.Allocate(size);
-            Ixvera.IFace.Colori.SpotcolorLibraryTypeMarshaller.Encode(retVal.Writer, retVal0, ch);
+            Ixvera.IFace.Colori.SpotcolorLibraryTypeMarshaller.Encode(retVal.Writer, result, ch);
           }
           break;
         default:
