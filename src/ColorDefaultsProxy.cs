@@ -74,8 +74,8 @@ namespace Ixvera.IFace.Colori
 				Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
 				Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS__REMOVE_REF,mConnectionHandler);
 				Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,mReferenceCount,mConnectionHandler);
-				Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-				mConnectionHandler.Free(byteStream2);
+				Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+				mConnectionHandler.Free(reply);
 			}
 		}
 		public void IncreaseReferenceCount()
@@ -100,15 +100,15 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_DEVICE_RGB_PROFILE,mConnectionHandler);
 			// The second argument asks Send to wait for a reply; a null reply means the connection
 			// dropped, which the assert below reports because a result is expected.
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetDeviceRGBProfile' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",93,"GetDeviceRGBProfile");
-			System.String string_result_1 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(reply!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetDeviceRGBProfile' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",93,"GetDeviceRGBProfile");
+			System.String result = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(reply.Reader,mConnectionHandler);
 			// The reply buffer is freed only after decoding has read everything it needs from it.
-			mConnectionHandler.Free(byteStream2);
+			mConnectionHandler.Free(reply);
 			// Keeps the proxy reachable until the call completes, so the finalizer cannot release
 			// the remote references while a request is still in flight.
 			System.GC.KeepAlive(this);
-			return string_result_1;
+			return result;
 
 
 
@@ -122,12 +122,12 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_DEVICE_RGB_INTENT,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetDeviceRGBIntent' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",112,"GetDeviceRGBIntent");
-			Ixvera.IFace.Printqualitysettings.RenderingIntent renderingIntent_result_1 = Ixvera.IFace.Printqualitysettings.RenderingIntentMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
-			mConnectionHandler.Free(byteStream2);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(reply!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetDeviceRGBIntent' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",112,"GetDeviceRGBIntent");
+			Ixvera.IFace.Printqualitysettings.RenderingIntent result = Ixvera.IFace.Printqualitysettings.RenderingIntentMarshaller.Decode(reply.Reader,mConnectionHandler);
+			mConnectionHandler.Free(reply);
 			System.GC.KeepAlive(this);
-			return renderingIntent_result_1;
+			return result;
 
 
 
@@ -141,12 +141,12 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_DEVICE_CMYK_PROFILE,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetDeviceCMYKProfile' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",131,"GetDeviceCMYKProfile");
-			System.String string_result_1 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
-			mConnectionHandler.Free(byteStream2);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(reply!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetDeviceCMYKProfile' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",131,"GetDeviceCMYKProfile");
+			System.String result = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(reply.Reader,mConnectionHandler);
+			mConnectionHandler.Free(reply);
 			System.GC.KeepAlive(this);
-			return string_result_1;
+			return result;
 
 
 
@@ -160,12 +160,12 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_DEVICE_CMYK_INTENT,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetDeviceCMYKIntent' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",150,"GetDeviceCMYKIntent");
-			Ixvera.IFace.Printqualitysettings.RenderingIntent renderingIntent_result_1 = Ixvera.IFace.Printqualitysettings.RenderingIntentMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
-			mConnectionHandler.Free(byteStream2);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(reply!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetDeviceCMYKIntent' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",150,"GetDeviceCMYKIntent");
+			Ixvera.IFace.Printqualitysettings.RenderingIntent result = Ixvera.IFace.Printqualitysettings.RenderingIntentMarshaller.Decode(reply.Reader,mConnectionHandler);
+			mConnectionHandler.Free(reply);
 			System.GC.KeepAlive(this);
-			return renderingIntent_result_1;
+			return result;
 
 
 
@@ -179,12 +179,12 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_BLACK_AND_WHITE,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetBlackAndWhite' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",169,"GetBlackAndWhite");
-			System.Boolean boolean_result_1 = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
-			mConnectionHandler.Free(byteStream2);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(reply!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetBlackAndWhite' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",169,"GetBlackAndWhite");
+			System.Boolean result = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(reply.Reader,mConnectionHandler);
+			mConnectionHandler.Free(reply);
 			System.GC.KeepAlive(this);
-			return boolean_result_1;
+			return result;
 
 
 
@@ -198,12 +198,12 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_BLACK_PRESERVATION,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetBlackPreservation' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",188,"GetBlackPreservation");
-			System.Boolean boolean_result_1 = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
-			mConnectionHandler.Free(byteStream2);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(reply!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetBlackPreservation' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",188,"GetBlackPreservation");
+			System.Boolean result = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(reply.Reader,mConnectionHandler);
+			mConnectionHandler.Free(reply);
 			System.GC.KeepAlive(this);
-			return boolean_result_1;
+			return result;
 
 
 
@@ -217,12 +217,12 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_CMYK_SATURATION_INTENT_ICC_COMPLIENT,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetCMYKSaturationIntentICCComplient' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",207,"GetCMYKSaturationIntentICCComplient");
-			System.Boolean boolean_result_1 = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
-			mConnectionHandler.Free(byteStream2);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(reply!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetCMYKSaturationIntentICCComplient' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",207,"GetCMYKSaturationIntentICCComplient");
+			System.Boolean result = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(reply.Reader,mConnectionHandler);
+			mConnectionHandler.Free(reply);
 			System.GC.KeepAlive(this);
-			return boolean_result_1;
+			return result;
 
 
 
@@ -236,12 +236,12 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_IMAGE_SMOOTHING,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetImageSmoothing' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",226,"GetImageSmoothing");
-			System.Boolean boolean_result_1 = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
-			mConnectionHandler.Free(byteStream2);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(reply!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetImageSmoothing' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",226,"GetImageSmoothing");
+			System.Boolean result = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(reply.Reader,mConnectionHandler);
+			mConnectionHandler.Free(reply);
 			System.GC.KeepAlive(this);
-			return boolean_result_1;
+			return result;
 
 
 
@@ -255,12 +255,12 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_IMAGE_MOIRE_REDUCTION,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetImageMoireReduction' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",245,"GetImageMoireReduction");
-			Ixvera.IFace.Printqualitysettings.ImageMoireReduction imageMoireReduction_result_1 = Ixvera.IFace.Printqualitysettings.ImageMoireReductionMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
-			mConnectionHandler.Free(byteStream2);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(reply!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetImageMoireReduction' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",245,"GetImageMoireReduction");
+			Ixvera.IFace.Printqualitysettings.ImageMoireReduction result = Ixvera.IFace.Printqualitysettings.ImageMoireReductionMarshaller.Decode(reply.Reader,mConnectionHandler);
+			mConnectionHandler.Free(reply);
 			System.GC.KeepAlive(this);
-			return imageMoireReduction_result_1;
+			return result;
 
 
 
@@ -274,12 +274,12 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_PDF_OVERPRINT,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetPDFOverprint' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",264,"GetPDFOverprint");
-			System.Boolean boolean_result_1 = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
-			mConnectionHandler.Free(byteStream2);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(reply!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetPDFOverprint' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",264,"GetPDFOverprint");
+			System.Boolean result = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(reply.Reader,mConnectionHandler);
+			mConnectionHandler.Free(reply);
 			System.GC.KeepAlive(this);
-			return boolean_result_1;
+			return result;
 
 
 
@@ -293,12 +293,12 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_SPOTCOLOR_MATCHING,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetSpotcolorMatching' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",283,"GetSpotcolorMatching");
-			System.Boolean boolean_result_1 = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
-			mConnectionHandler.Free(byteStream2);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(reply!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetSpotcolorMatching' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",283,"GetSpotcolorMatching");
+			System.Boolean result = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(reply.Reader,mConnectionHandler);
+			mConnectionHandler.Free(reply);
 			System.GC.KeepAlive(this);
-			return boolean_result_1;
+			return result;
 
 
 
@@ -312,12 +312,12 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_DEFAULT_CM_SET,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetDefaultCMSet' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",302,"GetDefaultCMSet");
-			System.String string_result_1 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
-			mConnectionHandler.Free(byteStream2);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(reply!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetDefaultCMSet' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",302,"GetDefaultCMSet");
+			System.String result = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(reply.Reader,mConnectionHandler);
+			mConnectionHandler.Free(reply);
 			System.GC.KeepAlive(this);
-			return string_result_1;
+			return result;
 
 
 
@@ -335,10 +335,10 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_SET_DEFAULT_CM_SET,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.StringMarshaller.Encode(byteStream.Writer,name,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
 			// No result is decoded here, so the reply is freed without the null check the getters
 			// make.
-			mConnectionHandler.Free(byteStream2);
+			mConnectionHandler.Free(reply);
 			System.GC.KeepAlive(this);
 
 		}
@@ -351,12 +351,12 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_DEFAULT_COLOR_MODE,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetDefaultColorMode' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",339,"GetDefaultColorMode");
-			System.String string_result_1 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
-			mConnectionHandler.Free(byteStream2);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(reply!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetDefaultColorMode' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",339,"GetDefaultColorMode");
+			System.String result = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(reply.Reader,mConnectionHandler);
+			mConnectionHandler.Free(reply);
 			System.GC.KeepAlive(this);
-			return string_result_1;
+			return result;
 
 
 
@@ -370,12 +370,12 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_PDF_OUTPUT_INTENT,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetPdfOutputIntent' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",358,"GetPdfOutputIntent");
-			System.Boolean boolean_result_1 = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
-			mConnectionHandler.Free(byteStream2);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(reply!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetPdfOutputIntent' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",358,"GetPdfOutputIntent");
+			System.Boolean result = Ixvera.Proglibs.Ipc2.BoolMarshaller.Decode(reply.Reader,mConnectionHandler);
+			mConnectionHandler.Free(reply);
 			System.GC.KeepAlive(this);
-			return boolean_result_1;
+			return result;
 
 
 
@@ -389,12 +389,12 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_OVERRULE_RGB,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetOverruleRGB' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",377,"GetOverruleRGB");
-			Ixvera.IFace.Printqualitysettings.OverruleEmbeddedProfileIntent overruleEmbeddedProfileIntent_result_1 = Ixvera.IFace.Printqualitysettings.OverruleEmbeddedProfileIntentMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
-			mConnectionHandler.Free(byteStream2);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(reply!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetOverruleRGB' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",377,"GetOverruleRGB");
+			Ixvera.IFace.Printqualitysettings.OverruleEmbeddedProfileIntent result = Ixvera.IFace.Printqualitysettings.OverruleEmbeddedProfileIntentMarshaller.Decode(reply.Reader,mConnectionHandler);
+			mConnectionHandler.Free(reply);
 			System.GC.KeepAlive(this);
-			return overruleEmbeddedProfileIntent_result_1;
+			return result;
 
 
 
@@ -408,12 +408,12 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_OVERRULE_CMYK,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetOverruleCMYK' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",396,"GetOverruleCMYK");
-			Ixvera.IFace.Printqualitysettings.OverruleEmbeddedProfileIntent overruleEmbeddedProfileIntent_result_1 = Ixvera.IFace.Printqualitysettings.OverruleEmbeddedProfileIntentMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
-			mConnectionHandler.Free(byteStream2);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(reply!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetOverruleCMYK' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",396,"GetOverruleCMYK");
+			Ixvera.IFace.Printqualitysettings.OverruleEmbeddedProfileIntent result = Ixvera.IFace.Printqualitysettings.OverruleEmbeddedProfileIntentMarshaller.Decode(reply.Reader,mConnectionHandler);
+			mConnectionHandler.Free(reply);
 			System.GC.KeepAlive(this);
-			return overruleEmbeddedProfileIntent_result_1;
+			return result;
 
 
 
@@ -427,12 +427,12 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_HALFTONE_FOR_IMAGES,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetHalftoneForImages' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",415,"GetHalftoneForImages");
-			System.String string_result_1 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
-			mConnectionHandler.Free(byteStream2);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(reply!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetHalftoneForImages' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",415,"GetHalftoneForImages");
+			System.String result = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(reply.Reader,mConnectionHandler);
+			mConnectionHandler.Free(reply);
 			System.GC.KeepAlive(this);
-			return string_result_1;
+			return result;
 
 
 
@@ -446,12 +446,12 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_HALFTONE_FOR_TEXT,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetHalftoneForText' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",434,"GetHalftoneForText");
-			System.String string_result_1 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
-			mConnectionHandler.Free(byteStream2);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(reply!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetHalftoneForText' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",434,"GetHalftoneForText");
+			System.String result = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(reply.Reader,mConnectionHandler);
+			mConnectionHandler.Free(reply);
 			System.GC.KeepAlive(this);
-			return string_result_1;
+			return result;
 
 
 
@@ -465,12 +465,12 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_HALFTONE_FOR_GRAPHICS,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetHalftoneForGraphics' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",453,"GetHalftoneForGraphics");
-			System.String string_result_1 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
-			mConnectionHandler.Free(byteStream2);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(reply!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetHalftoneForGraphics' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",453,"GetHalftoneForGraphics");
+			System.String result = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(reply.Reader,mConnectionHandler);
+			mConnectionHandler.Free(reply);
 			System.GC.KeepAlive(this);
-			return string_result_1;
+			return result;
 
 
 
@@ -484,12 +484,12 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_HALFTONE_FOR_GRAPHICS_AND_IMAGES,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetHalftoneForGraphicsAndImages' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",472,"GetHalftoneForGraphicsAndImages");
-			System.String string_result_1 = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
-			mConnectionHandler.Free(byteStream2);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(reply!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetHalftoneForGraphicsAndImages' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",472,"GetHalftoneForGraphicsAndImages");
+			System.String result = Ixvera.Proglibs.Ipc2.StringMarshaller.Decode(reply.Reader,mConnectionHandler);
+			mConnectionHandler.Free(reply);
 			System.GC.KeepAlive(this);
-			return string_result_1;
+			return result;
 
 
 
@@ -503,12 +503,12 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_MAXIMUM_COVERAGE_PRIORITY,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetMaximumCoveragePriority' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",491,"GetMaximumCoveragePriority");
-			MaximumCoveragePriority maximumCoveragePriority_result_1 = MaximumCoveragePriorityMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
-			mConnectionHandler.Free(byteStream2);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(reply!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetMaximumCoveragePriority' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",491,"GetMaximumCoveragePriority");
+			MaximumCoveragePriority result = MaximumCoveragePriorityMarshaller.Decode(reply.Reader,mConnectionHandler);
+			mConnectionHandler.Free(reply);
 			System.GC.KeepAlive(this);
-			return maximumCoveragePriority_result_1;
+			return result;
 
 
 
@@ -522,12 +522,12 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_FORCE_BLACK_OVERPRINT,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetForceBlackOverprint' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",510,"GetForceBlackOverprint");
-			Ixvera.IFace.Printqualitysettings.ForceBlackOverprint forceBlackOverprint_result_1 = Ixvera.IFace.Printqualitysettings.ForceBlackOverprintMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
-			mConnectionHandler.Free(byteStream2);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(reply!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetForceBlackOverprint' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",510,"GetForceBlackOverprint");
+			Ixvera.IFace.Printqualitysettings.ForceBlackOverprint result = Ixvera.IFace.Printqualitysettings.ForceBlackOverprintMarshaller.Decode(reply.Reader,mConnectionHandler);
+			mConnectionHandler.Free(reply);
 			System.GC.KeepAlive(this);
-			return forceBlackOverprint_result_1;
+			return result;
 
 
 
@@ -541,12 +541,12 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,StubId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_GET_BLACKPOINT_COMPENSATION_TYPE,mConnectionHandler);
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-			Ixvera.Proglibs.Dus.Dus.Assert(byteStream2!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetBlackpointCompensationType' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",529,"GetBlackpointCompensationType");
-			Ixvera.IFace.Printqualitysettings.BlackpointCompensation blackpointCompensation_result_1 = Ixvera.IFace.Printqualitysettings.BlackpointCompensationMarshaller.Decode(byteStream2.Reader,mConnectionHandler);
-			mConnectionHandler.Free(byteStream2);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+			Ixvera.Proglibs.Dus.Dus.Assert(reply!=null,"The connection was lost unexpectedly during method call but 'ColorDefaults.GetBlackpointCompensationType' has a return value or out params!","DUS",@"C:\agent01\_work\5\b\Release_Win32\interfaces\InterMediates\colori.ifcodegen\generated\cs2\colori\csharp2\src\ColorDefaultsProxy.cs",529,"GetBlackpointCompensationType");
+			Ixvera.IFace.Printqualitysettings.BlackpointCompensation result = Ixvera.IFace.Printqualitysettings.BlackpointCompensationMarshaller.Decode(reply.Reader,mConnectionHandler);
+			mConnectionHandler.Free(reply);
 			System.GC.KeepAlive(this);
-			return blackpointCompensation_result_1;
+			return result;
 
 
 
@@ -565,8 +565,8 @@ namespace Ixvera.IFace.Colori
 			// The brokers are passed so the listener can be marshalled as a callback object that
 			// the service can call back into.
 			ColorDefaultsListenerMarshaller.Encode(byteStream.Writer,listener,mConnectionHandler,mBrokers);
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-			mConnectionHandler.Free(byteStream2);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+			mConnectionHandler.Free(reply);
 			// The listener is kept alive until the send finishes, so it cannot be collected while
 			// its reference is still being registered remotely.
 			System.GC.KeepAlive(listener);
@@ -586,8 +586,8 @@ namespace Ixvera.IFace.Colori
 			Ixvera.Proglibs.Ipc2.ByteMarshaller.Encode(byteStream.Writer,mModuleId,mConnectionHandler);
 			Ixvera.Proglibs.Ipc2.IntMarshaller.Encode(byteStream.Writer,(int)FunctionID.COLORDEFAULTS_UNSUBSCRIBE,mConnectionHandler);
 			ColorDefaultsListenerMarshaller.Encode(byteStream.Writer,listener,mConnectionHandler,mBrokers);
-			Ixvera.Proglibs.Ipc2.ByteStream byteStream2 = mConnectionHandler.Send(byteStream,true);
-			mConnectionHandler.Free(byteStream2);
+			Ixvera.Proglibs.Ipc2.ByteStream reply = mConnectionHandler.Send(byteStream,true);
+			mConnectionHandler.Free(reply);
 			// Keeps the listener reachable until the unsubscribe request has completed.
 			System.GC.KeepAlive(listener);
 			System.GC.KeepAlive(this);
